@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace H.Framework.Leaderboards
+{
+    public static class LeaderboardsPathBuilder
+    {
+        public static string BuildPath(string gameName, string gameMode, string leaderboard)
+        {
+            // Only an exact empty string is defaulted; a null mode or leaderboard is passed to the
+            // format as is.
+            if (gameMode == string.Empty)
+            {
+                gameMode = "normal";
+            }
+
+            if (leaderboard == string.Empty)
+            {
+                leaderboard = "global";
+            }
+
+            // Example: ("Game", "", "") gives "leaderboards/Game/normal/global".
+            return string.Format("{0}/{1}/{2}/{3}",
+                "leaderboards",
+                gameName,
+                gameMode,
+                leaderboard);
+        }
+    }
+}

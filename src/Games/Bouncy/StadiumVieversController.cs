@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace H.Games.Bouncy
+{
+    /// <summary>
+    /// Every delay seconds, fires one of three viewer triggers at random.
+    /// </summary>
+    public class StadiumVieversController : MonoBehaviour
+    {
+        public float delay;
+        float startDealy;
+        Animator animatorController;
+        string[] animTriggers = new string[3]{ "viewer01", "viewer02", "viewer03" };
+
+        void Start()
+        {
+            startDealy = delay;
+            animatorController = gameObject.GetComponent<Animator>();
+        }
+
+        void Update()
+        {
+            // The countdown starts at delay, so the first animation waits a full period.
+            if (startDealy <= 0)
+            {
+                PlayRandomAnimation();
+                startDealy = delay;
+            }
+            else
+            {
+                startDealy -= Time.deltaTime;
+            }
+        }
+
+        void PlayRandomAnimation()
+        {
+            // The integer max of Random.Range is exclusive, so this yields 0–2 and matches the
+            // three triggers.
+            int _random = Random.Range(0, 3);
+            animatorController.SetTrigger(animTriggers[_random]);
+        }
+    }
+}

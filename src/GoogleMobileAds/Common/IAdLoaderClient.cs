@@ -1,0 +1,16 @@
+using System;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// Results arrive only through the two events, so subscribe before calling LoadAd.
+    /// </summary>
+    public interface IAdLoaderClient
+    {
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        void LoadAd(AdRequest request);
+    }
+}

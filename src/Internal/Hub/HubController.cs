@@ -1,0 +1,40 @@
+using System;
+using H.Common;
+using H.Framework;
+using H.Framework.PlayerSave;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+
+namespace H.Internal.Hub
+{
+	public class HubController : MonoBehaviour
+	{
+		private bool loadingActionIsSet;
+
+		private void Start()
+		{
+			// Passing null options leaves DOTween's own settings in place.
+			DG.Tweening.DOTween.Init(default(bool?), default(bool?), default(DG.Tweening.LogBehaviour?));
+			// The scene-load handler is only hooked after sign-in completes.
+			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Combine(HCommon.App.OnSignInCompleted, new UnityAction(delegate
+			{
+				// This flag makes OnDestroy remove only a handler that was actually added.
+				loadingActionIsSet = true;
+				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Combine(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
+			}));
+		}
+
+		private void PrepareWalletSave(string sceneName)
+		{
+		}
+
+		private void OnDestroy()
+		{
+			if (!GameController.IsQuitting && loadingActionIsSet)
+			{
+				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Remove(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
+			}
+		}
+	}
+}

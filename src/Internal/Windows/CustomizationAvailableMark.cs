@@ -1,0 +1,34 @@
+using H.Common;
+using H.Framework;
+using UnityEngine;
+
+namespace H.Internal.Windows
+{
+    /// <summary>
+    /// Badge visible only while the economy reports that some item can be bought.
+    /// </summary>
+    public class CustomizationAvailableMark : MonoBehaviour
+    {
+        private void Start()
+        {
+            ShowWhenAvailable();
+        }
+
+        private void ShowWhenAvailable()
+        {
+            bool active = HFramework.Economy.CanBuyAnyItem();
+            gameObject.SetActive(active);
+        }
+
+        private void OnEnable()
+        {
+            // Re-checked after every purchase. Paired with the unsubscribe in OnDisable.
+            HCommon.Game.OnCustomizationBought += ShowWhenAvailable;
+        }
+
+        private void OnDisable()
+        {
+            HCommon.Game.OnCustomizationBought -= ShowWhenAvailable;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace H.Internal.Windows
+{
+    public class PlayerCurrencyField : MonoBehaviour
+    {
+    }
+}
