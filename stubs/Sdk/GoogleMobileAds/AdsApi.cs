@@ -1,0 +1,39 @@
+// Stands in for GoogleMobileAds.Api (Google Mobile Ads Unity plugin 3.x): only the types that the
+// vendored interfaces in src/GoogleMobileAds/Common name. Nothing in the game loads these ads.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// The targeting of an ad request; the game never builds one.
+    /// </summary>
+    public class AdRequest
+    {
+        internal AdRequest()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Payload of an ad loader's failure event.
+    /// </summary>
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        internal AdFailedToLoadEventArgs(string message)
+        {
+            this.Message = message;
+        }
+
+        internal string Message { get; private set; }
+    }
+
+    /// <summary>
+    /// Payload of an ad loader's custom native template event.
+    /// </summary>
+    public class CustomNativeEventArgs : EventArgs
+    {
+        internal CustomNativeEventArgs()
+        {
+        }
+    }
+}
