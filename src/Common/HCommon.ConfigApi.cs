@@ -1,4 +1,3 @@
-using H.Internal.Config;
 using UnityEngine;
 using UnityEngine.Events;
 using H.Framework;

@@ -1,5 +1,4 @@
 using System;
-using H.Common.Development;
 using H.Framework.Utils;
 using UnityEngine.Events;
 

@@ -3,7 +3,6 @@ using H.Common.RetentionBonus;
 using H.Framework;
 using H.Framework.Config;
 using H.Framework.RetentionBonus;
-using H.Internal.Config;
 using UnityEngine.Events;
 
 namespace H.Common

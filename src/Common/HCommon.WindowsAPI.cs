@@ -1,5 +1,6 @@
 using H.Framework;
 using H.Framework.PlayerSave;
+using H.Framework.Windows;
 using H.Internal.Windows;
 using UnityEngine;
 using UnityEngine.Events;

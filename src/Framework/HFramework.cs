@@ -9,7 +9,6 @@ using H.Framework.Auth;
 using H.Common.Utils;
 using H.Framework.Config;
 using H.Common.Analytics;
-using H.Framework.Data;
 using H.Framework.Utils;
 using H.Framework.CrossPromo;
 using H.Framework.Database;

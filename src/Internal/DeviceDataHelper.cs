@@ -1,6 +1,5 @@
 using H.Common;
 using H.Common.Analytics;
-using H.Common.Exceptions;
 using H.Common.Utils;
 using UnityEngine;
 

@@ -201,6 +201,11 @@ namespace H.Internal
 
                 return nicknamesConfig.GetRandomNickname();
             }
+
+            public static Framework.Config.GameHubConfig GetHubConfig()
+            {
+                return Framework.HFramework.Config.GetConfig<Framework.Config.GameHubConfig>();
+            }
         }
         
         public static class Game
@@ -256,7 +261,7 @@ namespace H.Internal
                 // CurrentUser is null.
                 var path = SettingsSavePathBuilder.BuildSystemSettingsPath(Framework.HFramework.Auth.CurrentUser.UId);
 
-                return Framework.HFramework.PlayerSave.GetSaveLocal<SystemSettingsSave>(path);
+                return Framework.HFramework.PlayerSave.GetSaveLocal(path, ScriptableObject.CreateInstance<SystemSettingsSave>());
             }
 
             /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using H.Common.Analytics;
 using H.Framework;
 using H.Framework.PlayerSave;
-using HFramework.Tracking;
 using H.Internal;
 using UnityEngine;
 

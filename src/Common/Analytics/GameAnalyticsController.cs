@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using H.Common.Analytics;
 using H.Framework.PlayerSave;
-using HFramework.Tracking;
 using UnityEngine.Analytics;
 
 namespace H.Common.Analytics

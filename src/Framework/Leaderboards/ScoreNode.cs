@@ -32,7 +32,7 @@ namespace H.Framework.Leaderboards
             avatarUrl = string.Empty;
             // Timestamp is taken at construction in seconds, which StampDate converts back to a
             // date.
-            timestamp = HUtils.TimestampSeconds();
+            timestamp = DateTimeHelper.TimestampSeconds();
         }
 
         public ScoreNode(long score, string displayName, string avatarUrl, string uid)
@@ -41,7 +41,7 @@ namespace H.Framework.Leaderboards
             this.displayName = displayName;
             this.uid = uid;
             this.avatarUrl = avatarUrl;
-            timestamp = HUtils.TimestampSeconds();
+            timestamp = DateTimeHelper.TimestampSeconds();
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using H.Common.CommandSystem;
 using UnityEngine;
 
 namespace H.Framework.Mediator

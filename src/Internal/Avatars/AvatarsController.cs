@@ -61,7 +61,7 @@ namespace H.Internal.Avatars
             }
 
             var cachedSpritesController = Singleton<CachedSpritesController>.GetInstance();
-            cachedSpritesController.GetSprite(url, OnFinishLoadingFacebookAvatar);
+            cachedSpritesController.GetSprite(url, OnFinishLoadingFacebookAvatar, true);
         }
 
         /// <summary>

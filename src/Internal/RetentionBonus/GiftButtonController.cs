@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using H.Common;
 using H.Common.RetentionBonus;
 using H.Framework;
-using H.Framework.Common;
 using H.Framework.Config;
 using H.Framework.RetentionBonus;
 using H.Internal.Windows;

@@ -1,4 +1,3 @@
-using H.Framework.Monetization.Internal;
 using H.Framework.Utils;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections;
 using DG.Tweening;
 using H.Common;
 using H.Framework;
-using H.Framework.Common;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using H.Common.Analytics;
 using H.Internal.Windows.InGameWindows.CurrencyAddAnimation;
 using H.Framework;
 using H.Framework.Windows.Config;
-using H.Framework.Windows.Utils;
 using H.Internal.CrossPromo;
 using UnityEngine;
 

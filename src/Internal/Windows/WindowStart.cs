@@ -1,7 +1,5 @@
 using H.Framework;
 using H.Framework.Config;
-using H.Framework.DependencyManagement;
-using H.Framework.GamePlay.Inputs;
 using H.Common.Analytics;
 using H.Common;
 using H.Common.Utils;

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace H.Common.Leaderboards
+{
+    /// <summary>
+    /// Placed in a scene in place of the real controller; GameObjectHelper finds it there.
+    /// </summary>
+    public class MockLeaderboardsController : MonoBehaviour
+    {
+    }
+}
