@@ -3,8 +3,9 @@ using UnityEngine;
 namespace H.Common
 {
     /// <summary>
-    /// Finds or creates the controllers behind the HCommon facade. A scene may hold a mock
-    /// controller in place of the real one, and it is found the same way.
+    /// Finds or creates the controllers behind the HCommon facade. The mock type arguments name
+    /// the placeholders that a scene may hold, but they implement no controller interface, so only
+    /// the real controller is ever found or made.
     /// </summary>
     public static class GameObjectHelper
     {
@@ -15,13 +16,7 @@ namespace H.Common
 
         public static TI FindController<TI, TMock, TReal>() where TMock : MonoBehaviour where TReal : MonoBehaviour, TI where TI : class
         {
-            TI found = FindController<TI, TReal>();
-            if (found == null)
-            {
-                found = Object.FindObjectOfType<TMock>() as TI;
-            }
-
-            return found;
+            return FindController<TI, TReal>();
         }
 
         /// <summary>

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace H.Common
 {
     /// <summary>
-    /// Placed in a scene in place of the real controller; GameObjectHelper finds it there.
+    /// The placeholder type that GameObjectHelper's calls name beside the real controller; it has
+    /// no behaviour of its own.
     /// </summary>
     public class MockAudioController : MonoBehaviour
     {

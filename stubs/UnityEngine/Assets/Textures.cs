@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Texture, Texture2D, TextureFormat, ImageConversion and Sprite (Unity
 // can't be had here): a texture keeps its size, format and the encoded image it was loaded from;
 // pixels are never decoded. Encoding returns that image when it is already in the asked format,
-// otherwise a plain image file of the texture's size.
+// otherwise a plain image file of the texture's size. Also ScreenCapture, whose screenshot is a
+// blank texture of the screen's size, as nothing is drawn.
 namespace UnityEngine
 {
     public enum TextureFormat
@@ -109,6 +110,14 @@ namespace UnityEngine
             }
 
             return ImageFile.BlankJpeg(tex.width, tex.height);
+        }
+    }
+
+    public static class ScreenCapture
+    {
+        public static Texture2D CaptureScreenshotAsTexture()
+        {
+            return new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         }
     }
 

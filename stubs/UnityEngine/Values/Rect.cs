@@ -31,12 +31,12 @@ namespace UnityEngine
             get { return this.m_YMin; }
         }
 
-        internal float width
+        public float width
         {
             get { return this.m_Width; }
         }
 
-        internal float height
+        public float height
         {
             get { return this.m_Height; }
         }

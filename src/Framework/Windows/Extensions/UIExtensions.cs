@@ -81,7 +81,7 @@ namespace H.Framework.Windows.Extensions
         private static Vector2 HalfSize(RectTransform rectTransform)
         {
             Vector3 scale = rectTransform.lossyScale;
-            return new Vector2(rectTransform.sizeDelta.x * scale.x / 2f, rectTransform.sizeDelta.y * scale.y / 2f);
+            return new Vector2(rectTransform.rect.width * scale.x / 2f, rectTransform.rect.height * scale.y / 2f);
         }
     }
 }

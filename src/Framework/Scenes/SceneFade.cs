@@ -1,0 +1,58 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace H.Framework.Scenes
+{
+    /// <summary>
+    /// A black image over the whole screen on a canvas of its own. FadeIn covers the screen and
+    /// FadeOut uncovers it, on unscaled time so that a paused game still fades; the image never
+    /// catches taps. The game fades in before it restarts a scene and nothing else fades out, so a
+    /// scene that has loaded is uncovered here.
+    /// </summary>
+    [RequireComponent(typeof(Canvas))]
+    public class SceneFade : MonoBehaviour
+    {
+        [SerializeField] private float duration = 0.3f;
+
+        private Image image;
+
+        private void Awake()
+        {
+            this.image = this.gameObject.AddComponent<Image>();
+            this.image.color = new Color(0f, 0f, 0f, 0f);
+            this.image.raycastTarget = false;
+        }
+
+        private void OnEnable()
+        {
+            SceneController.OnSceneLoaded += this.OnSceneLoaded;
+        }
+
+        private void OnDisable()
+        {
+            SceneController.OnSceneLoaded -= this.OnSceneLoaded;
+        }
+
+        private void OnSceneLoaded(string sceneName)
+        {
+            this.FadeOut();
+        }
+
+        public void FadeIn()
+        {
+            this.Fade(1f);
+        }
+
+        public void FadeOut()
+        {
+            this.Fade(0f);
+        }
+
+        private void Fade(float alpha)
+        {
+            this.image.DOKill();
+            this.image.DOFade(alpha, this.duration).SetUpdate(true);
+        }
+    }
+}
