@@ -608,6 +608,14 @@ namespace H.Framework
             }
 
             /// <summary>
+            /// The connection that leaderboards and cloud saves read and write through.
+            /// </summary>
+            internal static IDatabaseService Service
+            {
+                get { return DatabaseModule; }
+            }
+
+            /// <summary>
             /// Database host object is created once and kept across scene loads.
             /// </summary>
             private static void InitDatabase()

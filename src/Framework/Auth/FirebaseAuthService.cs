@@ -157,6 +157,9 @@ namespace H.Framework.Auth
             {
                 if (PlayerPrefs.HasKey(OFFLINE_FLAG_KEY))
                 {
+                    // SignInOffline tells of the offline user only on the switch to it, which an
+                    // earlier launch made, so this launch tells of it here.
+                    DispatchOnSignIn();
                     SignInOffline();
                 }
                 else
@@ -332,7 +335,11 @@ namespace H.Framework.Auth
         IEnumerator TryAuthAnon()
         {
             yield return new WaitForSeconds(authRetryTimer);
-            SignInAnon();
+            // A sign-in that went through meanwhile cleared the flag; another would sign in again.
+            if (IsOfflineAuth())
+            {
+                SignInAnon();
+            }
         }
 
         /// <summary>

@@ -118,11 +118,12 @@ namespace H.Framework.PlayerSave
         }
         
         /// <summary>
-        /// Only categories in the base list survive; categories present only in the merge list are
-        /// not added.
+        /// A category that only the merge list has is added too, so an item bought on either
+        /// device stays owned.
         /// </summary>
         private void MergeVanityItemsInPossesion(List<VanityItemsCategory> baseItems, List<VanityItemsCategory> mergeItems)
         {
+            baseItems.AddRange(mergeItems.FindAll(x => !baseItems.Exists(y => y.Category == x.Category)));
             foreach (VanityItemsCategory vanityItems in baseItems)
             {
                 VanityItemsCategory mergeCategory = mergeItems.Find(x => x.Category == vanityItems.Category);
