@@ -1,16 +1,24 @@
-// Stands in for GoogleMobileAds.Api (Google Mobile Ads Unity plugin 3.x): only the types that the
-// vendored interfaces in src/GoogleMobileAds/Common name. Nothing in the game loads these ads.
+// Stands in for GoogleMobileAds.Api (Google Mobile Ads Unity plugin 3.x): the types that the
+// vendored interfaces in src/GoogleMobileAds/Common name; the ads themselves are in Ads.cs.
 using System;
 
 namespace GoogleMobileAds.Api
 {
     /// <summary>
-    /// The targeting of an ad request; the game never builds one.
+    /// The targeting of an ad request; the game asks for no targeting.
     /// </summary>
     public class AdRequest
     {
         internal AdRequest()
         {
+        }
+
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
         }
     }
 

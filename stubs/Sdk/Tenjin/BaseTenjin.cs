@@ -13,6 +13,10 @@ public abstract class BaseTenjin : MonoBehaviour
     /// Reports an app open (and the install, the first time) to Tenjin.
     /// </summary>
     public abstract void Connect();
+
+    public abstract void SendEvent(string eventName);
+
+    public abstract void SendEvent(string eventName, string eventValue);
 }
 
 public class AndroidTenjin : BaseTenjin
@@ -36,5 +40,15 @@ public class AndroidTenjin : BaseTenjin
         }
         this.Connects++;
         Debug.Log("Tenjin: Connect (apiKey: " + this.ApiKey + ")");
+    }
+
+    public override void SendEvent(string eventName)
+    {
+        Debug.Log("Tenjin: SendEvent(" + eventName + ")");
+    }
+
+    public override void SendEvent(string eventName, string eventValue)
+    {
+        Debug.Log("Tenjin: SendEvent(" + eventName + ", " + eventValue + ")");
     }
 }
