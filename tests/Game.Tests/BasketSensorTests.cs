@@ -9,6 +9,11 @@ namespace Game.Tests
         [Fact]
         public void BallThroughTopThenLowerSensorScores()
         {
+            if (this.Isolated())
+            {
+                return;
+            }
+
             int scores = 0;
             new GameObject("EventManager").AddComponent<EventManager>();
             GameObject ball = new GameObject("Ball");

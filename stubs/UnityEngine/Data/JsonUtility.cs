@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.JsonUtility (Unity can't be had here): JSON text to and from the fields
 // that Unity serializes (SerializedFields), with Unity's shapes: nested [Serializable] objects
 // (never null: a missing one is written and read as a default instance), lists and arrays, enums
-// as numbers, engine objects as {"instanceID":N}; on overwrite, keys missing from the text leave
-// their fields as they are.
+// as numbers, engine objects as {"instanceID":N} (or, in a data file that Resources loads,
+// {"asset":"path"} with an optional "type"); on overwrite, keys missing from the text leave their
+// fields as they are.
 namespace UnityEngine
 {
     using System;
@@ -20,6 +21,13 @@ namespace UnityEngine
     {
         /// <summary>Nesting past this depth is cut off, as Unity's serializer does.</summary>
         private const int MaxDepth = 10;
+
+        /// <summary>
+        /// Set by Resources while it reads a data file: loads an {"asset":path,"type":name}
+        /// reference as an object of the field's type.
+        /// </summary>
+        [ThreadStatic]
+        internal static Func<string, string, Type, Object> AssetLoader;
 
         internal static string ToJson(object obj)
         {
@@ -411,6 +419,13 @@ namespace UnityEngine
             }
 
             JsonElement id;
+            JsonElement asset;
+            if (AssetLoader != null && json.ValueKind == JsonValueKind.Object && json.TryGetProperty("asset", out asset))
+            {
+                result = AssetLoader(asset.GetString(), json.TryGetProperty("type", out id) ? id.GetString() : null, type);
+                return true;
+            }
+
             if (json.ValueKind != JsonValueKind.Object || !json.TryGetProperty("instanceID", out id) || !id.TryGetInt32(out int instanceId))
             {
                 return false;

@@ -1,13 +1,17 @@
 // Stand-in for UnityEngine.Resources and TextAsset (Unity can't be had here): assets are data
 // files in a folder "Resources" beside the running assembly. "path.txt", "path.json" or
 // "path.bytes" loads as a TextAsset, and "path.json" also as a ScriptableObject of the type asked
-// for, filled by JsonUtility. Loaded assets are kept, so that a path gives the same object, until
-// UnloadAsset or Engine.Reset.
+// for, filled by JsonUtility. In such a data file a reference {"asset":"path"} loads that asset as
+// the field's type (or as the subclass of it that "type" names, as an asset file names its
+// script), and one to art that can't be had (Sprite, Texture2D, Font, AudioClip) is a blank
+// placeholder of that name. Loaded assets and placeholders are kept, so that a path gives the same
+// object, until UnloadAsset or Engine.Reset.
 namespace UnityEngine
 {
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
 
     public static class Resources
     {
@@ -18,6 +22,9 @@ namespace UnityEngine
         /// <summary>The loaded assets by path; a path may hold a TextAsset and a ScriptableObject.</summary>
         private static readonly Dictionary<string, List<Object>> Loaded = new Dictionary<string, List<Object>>();
 
+        /// <summary>The blank placeholders by type and name.</summary>
+        private static readonly Dictionary<string, Object> Placeholders = new Dictionary<string, Object>();
+
         static Resources()
         {
             Engine.Resetting += () =>
@@ -25,6 +32,7 @@ namespace UnityEngine
                 lock (Gate)
                 {
                     Loaded.Clear();
+                    Placeholders.Clear();
                 }
             };
         }
@@ -57,6 +65,56 @@ namespace UnityEngine
         internal static string Folder
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        /// <summary>
+        /// A blank Sprite, Texture2D, Font or AudioClip of that name, for the art that can't be
+        /// had; the start's scenes take theirs here too.
+        /// </summary>
+        internal static Object Placeholder(string name, Type type)
+        {
+            lock (Gate)
+            {
+                Object art;
+                string key = type.Name + "/" + name;
+                if (!Placeholders.TryGetValue(key, out art) || !art)
+                {
+                    if (type == typeof(Font))
+                    {
+                        art = new Font(name);
+                    }
+                    else if (type == typeof(AudioClip))
+                    {
+                        art = new AudioClip(name, 1f);
+                    }
+                    else
+                    {
+                        Texture2D texture = new Texture2D(1, 1, TextureFormat.RGBA32, false);
+                        art = type == typeof(Sprite) ? Sprite.Create(texture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f)) : texture;
+                    }
+
+                    art.name = name;
+                    Placeholders[key] = art;
+                }
+
+                return art;
+            }
+        }
+
+        private static Object LoadReference(string path, string typeName, Type type)
+        {
+            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Font) || type == typeof(AudioClip))
+            {
+                return Placeholder(path, type);
+            }
+
+            if (typeName != null)
+            {
+                // Only a subclass of the field's own type: a test may load the game several times.
+                type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.Name == typeName && type.IsAssignableFrom(t));
+            }
+
+            return Load(path, type);
         }
 
         private static Object Load(string path, Type type)
@@ -116,7 +174,17 @@ namespace UnityEngine
             {
                 ScriptableObject asset = ScriptableObject.CreateInstance(type);
                 asset.name = name;
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(file + ".json"), asset);
+                Func<string, string, Type, Object> outer = JsonUtility.AssetLoader;
+                JsonUtility.AssetLoader = LoadReference;
+                try
+                {
+                    JsonUtility.FromJsonOverwrite(File.ReadAllText(file + ".json"), asset);
+                }
+                finally
+                {
+                    JsonUtility.AssetLoader = outer;
+                }
+
                 return asset;
             }
 

@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using H.Common;
+using H.Games.Bouncy;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+    /// <summary>
+    /// The Bouncy scene: the ball, the baskets and the court, the game's managers and its screen.
+    /// Objects are made in the order their Awake and OnEnable need: the gameplay interface and the
+    /// managers before MenuEvents, whose OnEnable starts the game.
+    /// </summary>
+    internal static class Bouncy
+    {
+        internal static void Build()
+        {
+            Make.Add<EventManager>("EventManager", null);
+            Camera camera = Make.Add<Camera>("Main Camera", null);
+            camera.tag = "MainCamera";
+            Hud();
+            GameObject game = Make.Obj("Game", null);
+            GameObject ball = Make.Obj("Ball", game.transform, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(BallController), typeof(ScoreController), typeof(CollisionTrigger), typeof(HighShotController));
+            ball.tag = "Tag1";
+            Make.Set(ball.GetComponent<BallController>(), "speedX", 2.5f, "speedY", 9f, "rotationSpeed", -300f);
+            Make.Set(ball.GetComponent<ScoreController>(), "escapeSpeed", 2f);
+            Make.Add<BallSkinController>("Skin", ball.transform, "balls", Balls());
+            Make.Obj("Floor", game.transform, typeof(BoxCollider2D), typeof(SurfaceController)).tag = "Tag3";
+            GameObject walls = Make.Obj("Walls", game.transform, typeof(BoxCollider2D), typeof(BoxCollider2D), typeof(BoundTrigger));
+            foreach (BoxCollider2D wall in walls.GetComponents<BoxCollider2D>())
+            {
+                wall.isTrigger = true;
+            }
+
+            Make.Set(walls.AddComponent<BoundSetter>(), "refImage", Make.Sprite("Ball1"), "mainCamera", camera);
+            List<GameObject> backgrounds = new List<GameObject>();
+            foreach (string name in new[] { "Stadium", "City", "Beach" })
+            {
+                SpriteRenderer background = Make.Add<SpriteRenderer>(name, game.transform);
+                background.sprite = Make.Sprite(name);
+                backgrounds.Add(background.gameObject);
+            }
+
+            Make.Add<BGswitcher>("Background", game.transform, "backGrounds", backgrounds.ToArray());
+            SoundsController sounds = Make.Add<SoundsController>("Sounds", null, "stadium", Make.Clip("StadiumMusic"), "city", Make.Clip("CityMusic"), "beach", Make.Clip("BeachMusic"));
+            foreach (string name in new[] { "cheersClip", "bounceClip", "rimBounce", "boardBounce", "scoreNet", "applause", "timeout", "addForce", "flameOn", "collectStar", "highscore", "whistle" })
+            {
+                AudioSource source = sounds.gameObject.AddComponent<AudioSource>();
+                source.clip = Make.Clip(name);
+                Make.Set(sounds, name, source);
+            }
+
+            GameObject ui = Make.Obj("UI", null, typeof(Canvas));
+            GameObject screen = Make.Obj("Screen", ui.transform, typeof(Image), typeof(InputController));
+            Image timeBar = Make.Image("TimeBar", ui.transform);
+            Make.Set(timeBar.gameObject.AddComponent<TimePulseAnimController>(), "animController", timeBar.gameObject.AddComponent<Animator>());
+            Make.Obj("ShotMessage", ui.transform, typeof(Text), typeof(Animator), typeof(ClearShootAnimController));
+            Make.Obj("ComboMessage", ui.transform, typeof(Text), typeof(Animator), typeof(ComboMsgController));
+            Text points = Make.Text("PointText", ui.transform);
+            Make.Set(points.gameObject.AddComponent<BallPointTextController>(), "textAmount", points, "time", 0.6f, "distance", 1f);
+            Text best = Make.Text("BestScore", ui.transform);
+            Make.Set(best.gameObject.AddComponent<BestScoreTextController>(), "bestScoreAmout", best);
+            Make.Obj("Coins", ui.transform, typeof(Text), typeof(CoinAmountController));
+            GameObject tutorial = Make.Obj("Tutorial", ui.transform, typeof(Animator));
+            Make.Set(tutorial.AddComponent<TutorialController>(), "anim", tutorial.GetComponent<Animator>());
+
+            GameObject managers = Make.Obj("Managers", null, typeof(PlayerSaveController), typeof(PointsController), typeof(ComboPointsController), typeof(ScaleController), typeof(AnalyticsEventsController));
+            Make.Set(managers.AddComponent<GameTimer>(), "input", screen, "timeBar", timeBar, "startGameOverDealy", 1f);
+            Transform left = Make.Obj("LeftSpawn", null).transform;
+            Transform right = Make.Obj("RightSpawn", null).transform;
+            Make.Set(managers.AddComponent<SpawnMarkersController>(), "mainCamera", camera, "L_startPos", left, "R_startPos", right, "xOffset", -1f, "verticalLimit", 0.5f);
+            using (Engine.BuildingAssets())
+            {
+                GameObject coin = Make.Obj("Coin", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(CoinController));
+                coin.GetComponent<BoxCollider2D>().isTrigger = true;
+                Make.Set(managers.AddComponent<CoinSpawner>(), "coinPrefab", coin, "mainCamera", camera, "percentageLimit", 0.8f);
+                Make.Set(managers.AddComponent<BasketSpawnerController>(), "L_basket", Basket(), "R_basket", Basket(), "L_startPos", left, "R_startPos", right);
+            }
+
+            Make.Add<MenuEvents>("Menu", null, "ball", ball, "timeBar", timeBar.gameObject);
+        }
+
+        /// <summary>The score, the coins and the pause button over the game.</summary>
+        private static void Hud()
+        {
+            GameObject hud = Make.Obj("GameplayInterface", null, typeof(Canvas));
+            GameObject currency = Make.Obj("Currency", hud.transform);
+            DorraniaSoftCurrencyCounter counter = Make.Set(currency.AddComponent<DorraniaSoftCurrencyCounter>(), "autoUpdate", true,
+                "icon", Make.Image("CurrencyIcon", currency.transform), "field", Make.Text("CurrencyAmount", currency.transform));
+            Make.Button("Pause", hud.transform, HCommon.Game.PauseGame);
+            Make.Set(hud.AddComponent<GameplayInterfaceController>(), "scoreField", Make.Text("Score", hud.transform, "0"), "colorizedImages", new Image[0],
+                "defaultFont", Make.Font("DefaultFont"), "softCurrencyCounter", counter);
+        }
+
+        /// <summary>The ball skins in the order of the shop's ids, each with its fire.</summary>
+        private static BallsAsset Balls()
+        {
+            List<Ball> balls = new List<Ball>();
+            using (Engine.BuildingAssets())
+            {
+                for (int id = 1; id <= 3; id++)
+                {
+                    Ball skin = Make.Obj("Ball" + id, null, typeof(SpriteRenderer), typeof(Ball)).GetComponent<Ball>();
+                    balls.Add(Make.Set(skin, "ballSkin", Make.Sprite("Ball" + id), "invertedBallSkin", Make.Sprite("Ball" + id + "Fire"), "particles", Make.Add<ParticleSystem>("Fire", skin)));
+                }
+            }
+
+            return Make.Set(ScriptableObject.CreateInstance<BallsAsset>(), "balls", balls);
+        }
+
+        /// <summary>A basket: its two sensors, a ball through the top one then the bottom one scores, and its rim and board.</summary>
+        private static GameObject Basket()
+        {
+            GameObject basket = Make.Obj("Basket", null, typeof(BasketBehaviours));
+            Make.Set(basket.GetComponent<BasketBehaviours>(), "destroyParticle", Make.Add<ParticleSystem>("Burst", null));
+            GameObject sensors = Make.Obj("Sensors", basket.transform, typeof(ScoreTriggerController));
+            Make.Obj("Top", sensors.transform, typeof(BoxCollider2D), typeof(ScoreTrigger)).GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.3f);
+            Make.Obj("Bottom", sensors.transform, typeof(BoxCollider2D), typeof(ScoreTrigger)).GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.3f);
+            foreach (BoxCollider2D sensor in sensors.GetComponentsInChildren<BoxCollider2D>())
+            {
+                sensor.isTrigger = true;
+            }
+
+            Make.Obj("Rim", basket.transform, typeof(BoxCollider2D), typeof(HingeJoint2D), typeof(RingController)).tag = "Tag5";
+            Make.Obj("Board", basket.transform, typeof(BoxCollider2D), typeof(BoardController)).tag = "Tag5";
+            return basket;
+        }
+    }
+}
