@@ -25,6 +25,7 @@ namespace Start
             Make.Set(ball.GetComponent<BallController>(), "speedX", 2.5f, "speedY", 9f, "rotationSpeed", -300f);
             Make.Set(ball.GetComponent<ScoreController>(), "escapeSpeed", 2f);
             Make.Add<BallSkinController>("Skin", ball.transform, "balls", Balls());
+            Make.Set(ball.AddComponent<AuraController>(), "aura", Make.Add<SpriteRenderer>("Aura", ball.transform).gameObject);
             Make.Obj("Floor", game.transform, typeof(BoxCollider2D), typeof(SurfaceController)).tag = "Tag3";
             GameObject walls = Make.Obj("Walls", game.transform, typeof(BoxCollider2D), typeof(BoxCollider2D), typeof(BoundTrigger));
             foreach (BoxCollider2D wall in walls.GetComponents<BoxCollider2D>())
@@ -42,11 +43,13 @@ namespace Start
             }
 
             Make.Add<BGswitcher>("Background", game.transform, "backGrounds", backgrounds.ToArray());
+            Scenery(game.transform, backgrounds[0].transform, backgrounds[1].transform);
             SoundsController sounds = Make.Add<SoundsController>("Sounds", null, "stadium", Make.Clip("StadiumMusic"), "city", Make.Clip("CityMusic"), "beach", Make.Clip("BeachMusic"));
             foreach (string name in new[] { "cheersClip", "bounceClip", "rimBounce", "boardBounce", "scoreNet", "applause", "timeout", "addForce", "flameOn", "collectStar", "highscore", "whistle" })
             {
                 AudioSource source = sounds.gameObject.AddComponent<AudioSource>();
                 source.clip = Make.Clip(name);
+                source.outputAudioMixerGroup = Game.Sfx;
                 Make.Set(sounds, name, source);
             }
 
@@ -78,6 +81,43 @@ namespace Start
             }
 
             Make.Add<MenuEvents>("Menu", null, "ball", ball, "timeBar", timeBar.gameObject);
+        }
+
+        /// <summary>
+        /// What reacts to the play around the court: the darkening and the fireworks; the stadium's
+        /// lights, flashes and crowd; the city's night, sky, rain, lightning, lamps and crowd.
+        /// </summary>
+        private static void Scenery(Transform game, Transform stadium, Transform city)
+        {
+            GameObject dark = Make.Obj("Dark", game, typeof(SpriteRenderer));
+            Make.Set(dark.AddComponent<DrakenBackround>(), "s", dark.GetComponent<SpriteRenderer>());
+            Transform fireworks = Make.Obj("Fireworks", game).transform;
+            Make.Set(fireworks.gameObject.AddComponent<FireworskController>(), "fireworksParticle", new[] { Make.Add<ParticleSystem>("Firework", fireworks), Make.Add<ParticleSystem>("Firework", fireworks) });
+            Make.Obj("StadiumLights", stadium, typeof(Animator), typeof(StadiumLightsController));
+            Make.Add<FlashesController>("Flashes", stadium, "L_flashParticle", Make.Add<ParticleSystem>("LeftFlash", stadium), "R_flashParticle", Make.Add<ParticleSystem>("RightFlash", stadium));
+            Make.Add<StadiumCheerController>("Crowd", stadium, "people", new[] { Make.Add<Animator>("Fan", stadium), Make.Add<Animator>("Fan", stadium), Make.Add<Animator>("Fan", stadium) });
+            Make.Set(Make.Obj("Viewers", stadium, typeof(Animator), typeof(StadiumVieversController)).GetComponent<StadiumVieversController>(), "delay", 3f);
+            GameObject weather = Make.Obj("Weather", city, typeof(CityBehaviour), typeof(LightsBehaviour));
+            Make.Set(weather.GetComponent<CityBehaviour>(), "rainLimit", 10);
+            Make.Set(weather.GetComponent<LightsBehaviour>(), "commonDelay", 2f);
+            MeshRenderer buildings = Make.Add<MeshRenderer>("Buildings", city);
+            buildings.sharedMaterial = Paint("_Color", Color.white);
+            Make.Add<NightController>("Night", city, "buildings", new[] { buildings }, "dayColor", new Color(0.5f, 0.8f, 1f, 1f), "nightColor", new Color(0.05f, 0.05f, 0.2f, 1f));
+            MeshRenderer sky = Make.Add<MeshRenderer>("Sky", city);
+            sky.sharedMaterial = Paint("_Color1", new Color(0.4f, 0.6f, 1f, 1f));
+            sky.sharedMaterial.SetColor("_Color2", new Color(1f, 0.8f, 0.6f, 1f));
+            sky.gameObject.AddComponent<NightGradient>();
+            Make.Add<WeatherController>("Rain", city, "rain", Make.Add<ParticleSystem>("RainDrops", city));
+            Make.Obj("Lightning", city, typeof(Animator), typeof(LightningController));
+            Make.Obj("StreetLamps", city, typeof(Animator), typeof(StreetLampController));
+            Make.Obj("CityCrowd", city, typeof(Animator), typeof(PeopleAnimationController));
+        }
+
+        private static Material Paint(string property, Color color)
+        {
+            Material material = new Material(new Shader("Sprites/Default"));
+            material.SetColor(property, color);
+            return material;
         }
 
         /// <summary>The score, the coins and the pause button over the game.</summary>

@@ -5,10 +5,12 @@ using System.Linq;
 using System.Text;
 using H.Common;
 using H.Common.Analytics;
+using H.Common.Utils;
 using H.Framework.Ads;
 using H.Framework.Analytics;
 using H.Framework.Audio;
 using H.Framework.Config;
+using H.Framework.Utils;
 using H.Framework.Windows;
 using H.Internal.Avatars;
 using H.Internal.Hub;
@@ -26,6 +28,9 @@ namespace Start
     /// </summary>
     public static class Game
     {
+        /// <summary>The audio mixer's SFX group, which the scenes' sound effects are routed to.</summary>
+        internal static readonly AudioMixerGroup Sfx = new AudioMixerGroup("SFX", new AudioMixer());
+
         public static void Main()
         {
             Boot();
@@ -36,13 +41,14 @@ namespace Start
         }
 
         /// <summary>
-        /// Loads the startup scene and runs frames until the app has initialised and the Start
-        /// window is open.
+        /// Loads the splash scene, which loads the startup scene beneath it, and runs frames until
+        /// the app has initialised and the Start window is open.
         /// </summary>
         public static void Boot()
         {
-            SceneManager.AddScene(0, "Hub", Hub);
+            SceneManager.AddScene(0, "Splash", Splash);
             SceneManager.AddScene(1, "Bouncy", Bouncy.Build);
+            SceneManager.AddScene(2, "Hub", Hub);
             SceneManager.LoadScene(0);
             for (int frame = 0; frame < 600 && UnityEngine.Object.FindObjectOfType<WindowStart>() == null; frame++)
             {
@@ -53,8 +59,9 @@ namespace Start
         }
 
         /// <summary>
-        /// One typed line: tap NAME [N], key escape, type NAME TEXT, hit A B, wait SECONDS, show,
-        /// quit. The input goes in over the next frames; false when the run ends.
+        /// One typed line: tap NAME [N], key escape, type NAME [TEXT], hit A B, leave or return (the
+        /// app goes to the background or comes back), wait SECONDS, show, quit. The input goes in
+        /// over the next frames; false when the run ends.
         /// </summary>
         public static bool Run(string line)
         {
@@ -69,13 +76,17 @@ namespace Start
             {
                 Engine.Key(KeyCode.Escape);
             }
-            else if (command == "type" && words.Length > 2)
+            else if (command == "type" && words.Length > 1)
             {
-                done = Engine.Type(words[1], words[2]);
+                done = Engine.Type(words[1], words.Length > 2 ? words[2] : string.Empty);
             }
             else if (command == "hit" && words.Length > 2)
             {
                 done = Engine.Hit(words[1], words[2]);
+            }
+            else if (command == "leave" || command == "return")
+            {
+                Engine.Pause(command == "leave");
             }
             else if (command == "wait" && words.Length > 1)
             {
@@ -93,7 +104,7 @@ namespace Start
             }
             else
             {
-                Console.WriteLine("commands: tap NAME [N], key escape, type NAME TEXT, hit A B, wait SECONDS, show, quit");
+                Console.WriteLine("commands: tap NAME [N], key escape, type NAME [TEXT], hit A B, leave, return, wait SECONDS, show, quit");
                 return true;
             }
 
@@ -106,7 +117,7 @@ namespace Start
             return !Engine.QuitRequested;
         }
 
-        /// <summary>The open windows, then the texts, buttons and toggles on screen.</summary>
+        /// <summary>The open windows, then the texts, buttons and toggles on screen, and the sounds heard.</summary>
         public static string Show()
         {
             StringBuilder screen = new StringBuilder("windows:");
@@ -128,6 +139,12 @@ namespace Start
                 Toggle toggle = control as Toggle;
                 screen.Append(' ').Append(control.name.Replace("(Clone)", string.Empty)).Append(icon == null ? string.Empty : "[" + icon.sprite.name + "]")
                     .Append(toggle == null ? string.Empty : toggle.isOn ? "(on)" : "(off)");
+            }
+
+            screen.Append("\nsounds:");
+            foreach (AudioSource source in shown.SelectMany(o => o.GetComponents<AudioSource>()).Where(s => s.heard))
+            {
+                screen.Append(' ').Append(source.clip.name);
             }
 
             return screen.Append('\n').ToString();
@@ -154,13 +171,21 @@ namespace Start
         }
 
         /// <summary>
+        /// The standalone game's first scene: the splash, kept over the loads until the game starts.
+        /// </summary>
+        private static void Splash()
+        {
+            Make.Obj("Splash", Make.Obj("SplashCanvas", null, typeof(Canvas), typeof(DontDestroyOnLoad)).transform, typeof(Animator), typeof(StandaloneSplashScene));
+        }
+
+        /// <summary>
         /// The startup scene: the framework's objects, kept across loads, with the configs and the
         /// windows; the loader of the game's scene; the hub.
         /// </summary>
         private static void Hub()
         {
-            GameObject framework = Make.Obj("Framework", null, typeof(FrameworkInit), typeof(AdsModule), typeof(BaseAnalyticsController), typeof(TenjinInitializer));
-            Make.Set(framework.AddComponent<AudioModule>(), "sfxMixer", new AudioMixerGroup("SFX"), "musicMixer", new AudioMixerGroup("Music"));
+            GameObject framework = Make.Obj("Framework", null, typeof(FrameworkInit), typeof(AdsModule), typeof(BaseAnalyticsController), typeof(TenjinInitializer), typeof(CachedSpritesController));
+            Make.Set(framework.AddComponent<AudioModule>(), "sfxMixer", Sfx, "musicMixer", new AudioMixerGroup("Music", Sfx.audioMixer));
             Make.Set(framework.AddComponent<AudioController>(), "sfxClips", Enum.GetValues<SFXType>().Select(type => Sound(type.ToString(), type)).ToList(),
                 "tapSounds", new List<AudioController.TapSounds> { new AudioController.TapSounds { downSound = Sound("TapDown", SFXType.Tap), upSound = Sound("TapUp", SFXType.Tap) } });
             Make.Set(framework.AddComponent<ConfigModule>(), "configsListData", Resources.Load<ConfigsListData>("Configs/ConfigsList"));

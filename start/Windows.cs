@@ -51,7 +51,7 @@ namespace Start
             WindowStart start = Window<WindowStart>(WindowType.Start);
             Transform holder = Make.Obj("CustomizeHolder", start).transform;
             Image customize = Make.Button("Customize", holder, () => HCommon.Windows.OpenCustomization(HCommon.Save.GetGameSave<GameSaveData>())).gameObject.AddComponent<Image>();
-            Make.Obj("Available", customize, typeof(CustomizationAvailableMark));
+            Make.Image("Available", customize, "Available").gameObject.AddComponent<CustomizationAvailableMark>();
             GameObject timer = Make.Obj("GiftTimer", holder);
             Make.Text("Time", timer.transform);
             Make.Set(holder.gameObject.AddComponent<RetentionButtonController>(), "retentionTimer", timer, "customizationButton", customize.gameObject, "customizationImage", customize,
@@ -59,6 +59,7 @@ namespace Start
             Make.Button("Settings", start, () => HCommon.Windows.OpenSettings());
             Make.Button("Leaderboards", start, () => HInternal.Windows.OpenLeaderboards());
             Make.Button("Profile", start, () => HInternal.Windows.OpenProfile());
+            Make.Button("FacebookLogin", start, () => HInternal.Windows.OpenFacebookLogin());
             GameObject promo = Make.Obj("CrossPromo", start, typeof(CanvasGroup), typeof(Animator), typeof(Image), typeof(Button), typeof(CrossPromoController));
             promo.GetComponent<Button>().onClick.AddListener(promo.GetComponent<CrossPromoController>().PromoButtonClick);
             Make.Set(promo.GetComponent<CrossPromoController>(), "crossPromoImage", promo.GetComponent<Image>(), "crossPromoBackground", Make.Image("PromoBackground", promo.transform),
@@ -78,7 +79,7 @@ namespace Start
         private static WindowContinue Continue()
         {
             WindowContinue window = Window<WindowContinue>(WindowType.InGameContinue);
-            Make.Button("Continue", window, window.Hide, HCommon.Game.ContinueGame);
+            Make.Button("Continue", window, window.OnClickContinue);
             Make.Button("Skip", window, HFramework.Windows.CloseContinue);
             return Make.Set(window, "currentScoreField", Make.Text("Score", window), "bestScoreField", Make.Text("BestScore", window),
                 "baseColorImages", new Image[0], "secondColorImages", new Image[0], "continueScreenColorTexts", new Text[0]);
@@ -87,7 +88,8 @@ namespace Start
         private static WindowResult Result(AddCurrencyAnimation reward)
         {
             WindowResult result = Window<WindowResult>(WindowType.InGameResult);
-            Make.Button("Restart", result, HCommon.Game.RestartGame);
+            Make.Button("Restart", result, HCommon.Interstital.ShowRestartAdVideo, HCommon.Game.RestartGame);
+            Make.Button("Share", result, HCommon.Share.ShareScreenshot);
             GameObject banners = Make.Obj("Banners", result);
             Button ad = Make.Button("CurrencyAd", banners.transform);
             Button promo = Make.Button("PromoResult", banners.transform);

@@ -29,7 +29,7 @@ namespace H.Common
     public class StatisticsSaveData : AbstractSaveData
     {
         [SerializeField]
-        private string idType = null;
+        internal string idType = null;
 
         [SerializeField]
         private int sessions = 0;

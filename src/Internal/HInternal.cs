@@ -331,7 +331,7 @@ namespace H.Internal
                 // A fresh ScriptableObject is created on every call as the fallback value; IDType
                 // is marked offline so data that was never saved can be told apart.
                 var prototype = (ScriptableObject.CreateInstance<StatisticsSaveData>());
-                prototype.IDType = AnalyticsConst.VALUE_OFFLINE_ID;
+                prototype.idType = AnalyticsConst.VALUE_OFFLINE_ID;
                 var path = HCommon.Save.PathToCurrentProfileStatistics();
                 
                 var data = Framework.HFramework.PlayerSave.GetSaveLocal(path, prototype);

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.UI.InputField (Unity can't be had here): a Selectable that holds text.
-// A click focuses it from the frame's LateUpdate, as in Unity; typed text (Engine.Type) goes in
-// like a keyboard's, one character at a time through onValidateInput and the character limit,
-// and ends the edit with onEndEdit. Nothing is drawn.
+// A press focuses it: Unity does so in the press's LateUpdate, frames before the finger lifts, and
+// a stand-in tap is one frame, so here at once, and the click finds it focused as in Unity. Typed
+// text (Engine.Type) goes in like a keyboard's, one character at a time through onValidateInput
+// and the character limit, and ends the edit with onEndEdit. Nothing is drawn.
 namespace UnityEngine.UI
 {
     using System;
@@ -9,7 +10,7 @@ namespace UnityEngine.UI
     using UnityEngine.EventSystems;
     using UnityEngine.Events;
 
-    public class InputField : Selectable, IPointerClickHandler, ITextInputHandler
+    public class InputField : Selectable, IPointerDownHandler, IPointerClickHandler, ITextInputHandler
     {
         private string textValue = string.Empty;
         private int characterLimitValue;
@@ -93,6 +94,11 @@ namespace UnityEngine.UI
         {
             get { return this.validateInput; }
             set { this.validateInput = value; }
+        }
+
+        void IPointerDownHandler.OnPointerDown(PointerEventData eventData)
+        {
+            this.focused |= this.IsActive() && this.IsInteractable();
         }
 
         void IPointerClickHandler.OnPointerClick(PointerEventData eventData)

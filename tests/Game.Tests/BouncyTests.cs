@@ -66,6 +66,7 @@ namespace Game.Tests
             Start.Game.Run("wait 9");
             Assert.Null(Engine.FindActive("Basket"));
             Start.Game.Run("tap Continue");
+            Start.Game.Run("wait 3");
             Assert.NotNull(Engine.FindActive("Basket"));
             Assert.Empty(Engine.Exceptions);
         }

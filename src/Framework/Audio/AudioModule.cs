@@ -7,10 +7,11 @@ namespace H.Framework.Audio
 {
     /// <summary>
     /// Plays the app's music on one looping source and its sound effects on sources reused once
-    /// they are done, each routed to its mixer group. Turning SFX off stops the effects that play
-    /// and keeps new ones silent; turning music off mutes the music, which goes on underneath so
-    /// that turning it back on resumes it. The switches live only here: the settings save keeps
-    /// them.
+    /// they are done, each routed to its mixer group. Turning SFX off turns the SFX group's exposed
+    /// volume (its name + "Volume") down to -80 dB, which silences every source routed to it, the
+    /// scenes' too, and stops the effects that play and keeps new ones silent; turning music off
+    /// mutes the music, which goes on underneath so that turning it back on resumes it. The
+    /// switches live only here: the settings save keeps them.
     /// </summary>
     public class AudioModule : MonoBehaviour
     {
@@ -32,6 +33,11 @@ namespace H.Framework.Audio
             if (mode != AudioToggleMode.Music)
             {
                 this.sfxEnabled = value;
+                if (this.sfxMixer != null)
+                {
+                    this.sfxMixer.audioMixer.SetFloat(this.sfxMixer.name + "Volume", value ? 0f : -80f);
+                }
+
                 if (!value)
                 {
                     this.sfxSources.ForEach(x => x.Stop());

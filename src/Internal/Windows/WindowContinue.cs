@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using H.Common;
+using H.Common.Ads;
 using H.Common.Analytics;
 using H.Common.Utils;
 using UnityEngine;
@@ -42,6 +43,22 @@ namespace H.Internal.Windows
             {
                 SetFont(font);
             }
+        }
+
+        /// <summary>
+        /// The continue button: a continue is paid with the rewarded video, so the game goes on
+        /// only once the video has been watched to the end.
+        /// </summary>
+        public void OnClickContinue()
+        {
+            HCommon.Ads.ShowContinueVideo((result, provider) =>
+            {
+                if (result == AdsResult.Finished)
+                {
+                    Hide();
+                    HCommon.Game.ContinueGame();
+                }
+            });
         }
 
         private static void SetImagesColor(IEnumerable<Image> images, Color baseColor)

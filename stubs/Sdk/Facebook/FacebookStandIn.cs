@@ -1,6 +1,7 @@
 // Stands in for the Facebook account on the device and for Facebook's servers: one local account
 // (id, name, e-mail, picture URL, age range) kept with its access token in a file under
-// Application.persistentDataPath, made on first login; the Graph API answers "me" from it.
+// Application.persistentDataPath, made on first login; the Graph API answers "me" from it, and
+// the image host (through the WWW stand-in) its picture.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -287,6 +288,14 @@ namespace Facebook.Unity
                 { "width", width },
             };
             return new Dictionary<string, object> { { "data", data } };
+        }
+
+        /// <summary>
+        /// Facebook's image host: the account's picture URL gives a blank 256x256 PNG; null for any other URL.
+        /// </summary>
+        internal static byte[] PictureFile(string url)
+        {
+            return !Offline && Account != null && url == account.PictureUrl ? ImageFile.BlankPng(256, 256) : null;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.AudioSource, AudioClip and UnityEngine.Audio.AudioMixerGroup (Unity
-// can't be had here): a source keeps its clip and settings and whether it plays, over simulated
-// unscaled time; nothing is heard.
+// Stand-in for UnityEngine.AudioSource, AudioClip and UnityEngine.Audio.AudioMixer and
+// AudioMixerGroup (Unity can't be had here): a source keeps its clip and settings and whether it
+// plays, over simulated unscaled time; nothing is heard. A mixer keeps its exposed parameters; a
+// group's volume is the one named after it plus "Volume", in dB, and at -80 dB the group is silent.
 namespace UnityEngine
 {
     using UnityEngine.Audio;
@@ -75,6 +76,12 @@ namespace UnityEngine
 
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
+        /// <summary>Playing, not muted, and its mixer group not turned down to silence.</summary>
+        internal bool heard
+        {
+            get { return this.isPlaying && !this.mute && (this.outputAudioMixerGroup == null || !this.outputAudioMixerGroup.silent); }
+        }
+
         /// <summary>
         /// True from Play until Stop, or until a clip that does not loop has run its length at its
         /// pitch in unscaled simulated time (audio ignores Time.timeScale).
@@ -147,11 +154,45 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
+    using System.Collections.Generic;
+
+    public class AudioMixer : Object
+    {
+        private readonly Dictionary<string, float> exposed = new Dictionary<string, float>();
+
+        internal AudioMixer()
+        {
+        }
+
+        public bool SetFloat(string name, float value)
+        {
+            this.exposed[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return this.exposed.TryGetValue(name, out value);
+        }
+    }
+
     public class AudioMixerGroup : Object
     {
-        internal AudioMixerGroup(string name)
+        internal AudioMixerGroup(string name, AudioMixer mixer)
         {
             this.name = name;
+            this.audioMixer = mixer;
+        }
+
+        public AudioMixer audioMixer { get; private set; }
+
+        internal bool silent
+        {
+            get
+            {
+                float volume;
+                return this.audioMixer.GetFloat(this.name + "Volume", out volume) && volume <= -80f;
+            }
         }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.WWW (Unity can't be had here): there is no network, so file:// URLs and
-// local paths are read from disk and any other URL fails with a no-network error. The request is
-// done when it is made; a coroutine that yields it goes on at its next step.
+// local paths are read from disk, a web server on this machine (http://localhost/PATH) serves the
+// files beside the program, the Facebook stand-in serves its picture URL, and any other URL
+// fails with a no-network error. The request is done when it is made; a coroutine that yields it
+// goes on at its next step.
 namespace UnityEngine
 {
     using System;
@@ -102,6 +104,15 @@ namespace UnityEngine
             else if (this.url != null && Path.IsPathRooted(this.url) && !this.url.Contains("://"))
             {
                 path = this.url;
+            }
+            else if (this.url != null && this.url.StartsWith("http", StringComparison.OrdinalIgnoreCase) && Uri.TryCreate(this.url, UriKind.Absolute, out uri) && uri.IsLoopback)
+            {
+                path = Path.Combine(AppContext.BaseDirectory, uri.AbsolutePath.TrimStart('/'));
+            }
+
+            if (path == null && (this.data = Facebook.Unity.FacebookStandIn.PictureFile(this.url)) != null)
+            {
+                return;
             }
 
             if (path == null)

@@ -107,6 +107,9 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
+        /// <summary>The frame whose start loads the scene.</summary>
+        internal int readyFrame;
+
         public bool isDone { get; private set; }
 
         public float progress

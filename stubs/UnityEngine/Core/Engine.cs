@@ -582,9 +582,13 @@ namespace UnityEngine
             LiveObjects.Remove(go);
         }
 
-        internal static AsyncOperation RequestLoad(int buildIndex, LoadSceneMode mode)
+        /// <summary>
+        /// The scene loads at the start of the next frame, or, loaded in the background, of the
+        /// one after: Unity's async loads span frames.
+        /// </summary>
+        internal static AsyncOperation RequestLoad(int buildIndex, LoadSceneMode mode, bool background = false)
         {
-            AsyncOperation operation = new AsyncOperation();
+            AsyncOperation operation = new AsyncOperation { readyFrame = Time.frameCount + (background ? 2 : 1) };
             if (!SceneManager.registered.ContainsKey(buildIndex))
             {
                 Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded because it has not been added to the build settings");
@@ -602,8 +606,8 @@ namespace UnityEngine
         /// </summary>
         private static void RunLoads()
         {
-            KeyValuePair<int, KeyValuePair<LoadSceneMode, AsyncOperation>>[] due = loads.ToArray();
-            loads.Clear();
+            KeyValuePair<int, KeyValuePair<LoadSceneMode, AsyncOperation>>[] due = loads.Where(l => l.Value.Value.readyFrame <= Time.frameCount).ToArray();
+            loads.RemoveAll(l => l.Value.Value.readyFrame <= Time.frameCount);
             foreach (KeyValuePair<int, KeyValuePair<LoadSceneMode, AsyncOperation>> load in due)
             {
                 KeyValuePair<string, Action> registration = SceneManager.registered[load.Key];

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement (Unity can't be had here). Scene files don't exist:
 // the start registers, per build index, a name and the code that builds the scene's objects;
-// loading runs it at the next frame, after unloading the other scenes for a Single load.
+// loading runs it at the next frame (an async load, read in the background, at the one after),
+// after unloading the other scenes for a Single load.
 namespace UnityEngine.SceneManagement
 {
     using System;
@@ -77,12 +78,12 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            return Engine.RequestLoad(IndexOf(sceneName), mode);
+            return Engine.RequestLoad(IndexOf(sceneName), mode, true);
         }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            return Engine.RequestLoad(sceneBuildIndex, mode);
+            return Engine.RequestLoad(sceneBuildIndex, mode, true);
         }
 
         private static int IndexOf(string sceneName)

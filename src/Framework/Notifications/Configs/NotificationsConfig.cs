@@ -79,13 +79,11 @@ namespace H.Framework.Notifications.Configs
         /// </summary>
         public static int AdjustDelayBySilenceTime(TimeInterval silenceHours, TimeSpan currentTime, int triggeredInSeconds)
         {
-            // The sum may pass 24 h; IsBetween then compares the raw span, so a time past midnight
-            // is not wrapped.
-            TimeSpan notificationTime = currentTime.Add(TimeSpan.FromSeconds(triggeredInSeconds));
+            TimeSpan notificationTime = TimeSpan.FromTicks(currentTime.Add(TimeSpan.FromSeconds(triggeredInSeconds)).Ticks % TimeSpan.TicksPerDay);
 
             if (silenceHours.IsBetween(notificationTime))
             {
-                return GetSecondsToSilenceEnd(silenceHours, currentTime);
+                return triggeredInSeconds + GetSecondsToSilenceEnd(silenceHours, notificationTime);
             }
 
             return triggeredInSeconds;

@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using H.Common;
+using H.Framework;
+using H.Framework.Config;
+using H.Framework.PlayerSave;
+using H.Framework.RetentionBonus;
+using H.Games.Bouncy;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The gift, the shop's rules, the ads, the notifications and the remote config, typed into the start.</summary>
+    public class MonetizationJobsTests : World
+    {
+        [Fact]
+        public void GiftCountsDownThenClaimingGivesTheCashThenTheItem()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            Run("tap Customize", "wait 1");
+            Assert.Matches("GiftTimer: 00:(10:00|09:5)", Start.Game.Show());
+            MoveCountdownBack(600);
+            Run("wait 1", "tap Gift", "wait 1");
+
+            Assert.Equal(25, HCommon.Shop.GetSoftCurrency());
+            Assert.Contains("Added: +25", Start.Game.Show());
+            MoveCountdownBack(3600);
+            Run("wait 1", "tap Gift", "wait 1");
+            Assert.Contains("Item[Ball3]", Start.Game.Show());
+            Assert.Equal(3, HCommon.Save.GetGameSave<BasketSaveData>().GetSelectedBallId);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void LockedItemWithoutCoinsStaysLockedAndTheMarkFollowsTheCoins()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            Assert.Contains(" Customize ", Start.Game.Show());
+            Run("tap Customize", "wait 1", "tap Item 2");
+
+            Assert.Matches("sounds:.* Locked", Start.Game.Show());
+            Assert.Contains("Price: 1\n", Start.Game.Show());
+            HCommon.Shop.TryAddSoftCurrency(1);
+            Engine.Frame();
+            this.Restart(nameof(MarkShowsTillTheCoinIsSpent));
+        }
+
+        private void MarkShowsTillTheCoinIsSpent()
+        {
+            Start.Game.Boot();
+            Assert.Contains(" Customize[Available] ", Start.Game.Show());
+            Run("tap Customize", "wait 1", "tap Item 2");
+            Assert.Contains(" Customize ", Start.Game.Show());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ContinueIsPaidByTheVideoThenTheResultOffersCoinsAndRestartShowsAnInterstitial()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            Run("tap Play", "tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9", "tap Continue", "wait 3");
+            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_finished") && line.Contains("st2: continue"));
+            Run("tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9");
+            Assert.Contains("windows: InGameResult\n", Start.Game.Show());
+            Assert.Contains("Score: 2", Start.Game.Show());
+
+            Run("tap CurrencyAd", "wait 6");
+            Assert.Equal(20, HCommon.Shop.GetSoftCurrency());
+            Assert.Contains("Counter: 20", Start.Game.Show());
+            Run("wait 180", "tap Restart");
+            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_started") && line.Contains("st2: restart"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void LeavingWithAGiftReadySchedulesTheRemindersOutsideQuietHours()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            MoveCountdownBack(600);
+            Run("leave");
+
+            foreach ((int id, int after) in new[] { (2, 599), (4, 86400), (5, 259200) })
+            {
+                int delay = UTNotifications.Manager.Instance.Scheduled.Single(n => n.Id == id).TriggerInSeconds;
+                Assert.InRange(delay, after, after + 36000);
+                Assert.InRange(DateTime.Now.AddSeconds(delay).TimeOfDay.TotalHours, 7.999, 22.001);
+            }
+        }
+
+        [Fact]
+        public void RemotePriceAppliesAfterAFetchAndAtTheNextStart()
+        {
+            if (this.Isolated()) return;
+            Directory.CreateDirectory(DataPath);
+            File.WriteAllText(Path.Combine(DataPath, "remote_config.json"), "{\"BouncyEconomy\": {\"vanityShopLists\": [{\"itemsCategory\": \"Ball\", \"vanityItemsShopList\": [{\"id\": \"2\", \"price\": 5}]}]}}");
+            JsonUtility.FromJsonOverwrite("{\"configFetchDelay\": 5}", Resources.Load<RemoteConfig>("Configs/Remote")); // stands for its hour
+            Start.Game.Boot();
+            Run("tap Customize", "wait 1");
+            Assert.Contains("Price: 1\n", Start.Game.Show());
+            Run("wait 5");
+            Assert.Contains("Price: 5\n", Start.Game.Show());
+            this.Restart(nameof(FetchedPriceAtStart));
+        }
+
+        private void FetchedPriceAtStart()
+        {
+            Start.Game.Boot();
+            Run("tap Customize", "wait 1");
+            Assert.Contains("Price: 5\n", Start.Game.Show());
+        }
+
+        private static void Run(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                Start.Game.Run(line);
+            }
+        }
+
+        /// <summary>Stands for waiting that long: the countdown runs on the device's clock.</summary>
+        private static void MoveCountdownBack(long seconds)
+        {
+            string path = string.Format(PlayerSaveConsts.PLAYER_SAVE_PATH, HFramework.Auth.CurrentUser.UId) + "retentionBonus";
+            HFramework.PlayerSave.GetSave(path, ScriptableObject.CreateInstance<RetentionBonusSave>()).countdownStart -= seconds;
+        }
+    }
+}
