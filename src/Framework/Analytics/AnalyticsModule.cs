@@ -15,8 +15,8 @@ namespace H.Framework.Analytics
         {
             { AnalyticsTarget.Tenjin, new TenjinAnalyticsService() },
             { AnalyticsTarget.HBI, new HbiAnalyticsService() },
-            { AnalyticsTarget.Firebase, new FirebaseAnalyticsService() },
-            { AnalyticsTarget.AppsFlyer, new AppsFlyerAnalyticsService() },
+            { AnalyticsTarget.Firebase, new LogAnalyticsService("Firebase Analytics") },
+            { AnalyticsTarget.AppsFlyer, new LogAnalyticsService("AppsFlyer") },
         };
 
         public void Init(AnalyticsConfig config)

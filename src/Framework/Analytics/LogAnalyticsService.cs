@@ -7,10 +7,18 @@ using UnityEngine;
 namespace H.Framework.Analytics
 {
     /// <summary>
-    /// Firebase Analytics: an event name with its parameters; it needs no settings of ours.
+    /// A service that takes an event name with its parameters and needs no settings of ours, as
+    /// Firebase Analytics and AppsFlyer do; the event goes to the log under the service's name.
     /// </summary>
-    public class FirebaseAnalyticsService : IAnalyticsService
+    public class LogAnalyticsService : IAnalyticsService
     {
+        private readonly string serviceName;
+
+        public LogAnalyticsService(string serviceName)
+        {
+            this.serviceName = serviceName;
+        }
+
         public void Initialize(AnalyticsConfig config)
         {
         }
@@ -25,9 +33,9 @@ namespace H.Framework.Analytics
             LogEvent(AnalyticsConst.VALUE_MONETIZATION + " " + cents + " cents", eventData);
         }
 
-        private static void LogEvent(string eventName, Dictionary<string, object> parameters)
+        private void LogEvent(string eventName, Dictionary<string, object> parameters)
         {
-            Debug.Log("Firebase Analytics: " + eventName + " {" + string.Join(", ", parameters.Select(p => p.Key + ": " + p.Value)) + "}");
+            Debug.Log(serviceName + ": " + eventName + " {" + string.Join(", ", parameters.Select(p => p.Key + ": " + p.Value)) + "}");
         }
     }
 }
