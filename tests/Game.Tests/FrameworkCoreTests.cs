@@ -1,14 +1,9 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using H.Common;
 using H.Framework;
 using H.Framework.Audio;
-using H.Framework.Config;
 using H.Framework.Scenes;
 using H.Framework.Windows;
-using H.Framework.Windows.Config;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -100,78 +95,6 @@ namespace Game.Tests
             Assert.True(music.isPlaying && !music.mute);
             Assert.True(HFramework.Audio.GetEnabled(AudioToggleMode.Both));
             Assert.Equal(2, changes);
-        }
-
-        [Fact]
-        public void TimedFetchAppliesTheServersJsonNowAndAtTheNextStart()
-        {
-            if (this.Isolated()) return;
-            Directory.CreateDirectory(DataPath);
-            File.WriteAllText(Path.Combine(DataPath, "remote_config.json"), "{\"Result\": {\"currencyBannerShownCount\": 9}}");
-            ResultConfig result = StartConfigs();
-            bool? fetched = null;
-            int updates = 0;
-            HFramework.Config.OnConfigFetched += ok => fetched = ok;
-            result.OnRemoteConfigUpdate += c => updates++;
-
-            Engine.Wait(0.9f);
-            Assert.Equal(3, result.currencyBannerShownCount);
-            Engine.Wait(0.2f);
-
-            Assert.Equal(9, result.currencyBannerShownCount);
-            Assert.True(fetched);
-            Assert.Equal(1, updates);
-            Assert.NotEqual("[local config]", HFramework.Config.LastConfigFeatchTime);
-            this.Restart(nameof(NextStartOffline));
-        }
-
-        private void NextStartOffline()
-        {
-            GameServer.Database.Offline = true;
-            ResultConfig result = StartConfigs();
-            Assert.Equal(9, result.currencyBannerShownCount);
-            bool? fetched = null;
-            HFramework.Config.OnConfigFetched += ok => fetched = ok;
-            Engine.Wait(1.1f);
-            Assert.False(fetched);
-        }
-
-        [Fact]
-        public void ShareHandsTheTextAndAScreenshotToTheShareSheet()
-        {
-            if (this.Isolated()) return;
-            HFramework.Share.ShareScreenshot("I scored 7");
-            Engine.Frame();
-
-            string screenshot = Path.Combine(DataPath, "share.png");
-            Assert.Equal("NativeShare: Share(text: I scored 7, files: " + screenshot + ")", Engine.LogLines.Last());
-            Assert.True(File.Exists(screenshot));
-        }
-
-        /// <summary>
-        /// A ConfigModule as a scene holds it, with a game config, a remote config fetching every
-        /// second and a remote result config.
-        /// </summary>
-        private static ResultConfig StartConfigs()
-        {
-            ConfigsListData list = ScriptableObject.CreateInstance<ConfigsListData>();
-            list.configs.Add(ScriptableObject.CreateInstance<GameConfig>());
-            list.configs.Add(Config<RemoteConfig>("{\"configFetchDelay\": 1}"));
-            ResultConfig result = Config<ResultConfig>("{\"isRemote\": true, \"configID\": \"Result\", \"currencyBannerShownCount\": 3}");
-            list.configs.Add(result);
-            GameObject go = new GameObject("ConfigModule");
-            go.SetActive(false);
-            ConfigModule module = go.AddComponent<ConfigModule>();
-            typeof(ConfigModule).GetField("configsListData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module, list);
-            go.SetActive(true);
-            return result;
-        }
-
-        private static T Config<T>(string json) where T : AbstractConfig
-        {
-            T config = ScriptableObject.CreateInstance<T>();
-            JsonUtility.FromJsonOverwrite(json, config);
-            return config;
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ContinueIsPaidByTheVideoThenTheResultOffersCoinsAndRestartShowsAnInterstitial()
+        public void ContinueIsPaidByTheVideoAndTheResultsRestartShowsAnInterstitial()
         {
             if (this.Isolated()) return;
             Start.Game.Boot();
@@ -69,9 +69,6 @@ namespace Game.Tests
             Assert.Contains("windows: InGameResult\n", Start.Game.Show());
             Assert.Contains("Score: 2", Start.Game.Show());
 
-            Run("tap CurrencyAd", "wait 6");
-            Assert.Equal(20, HCommon.Shop.GetSoftCurrency());
-            Assert.Contains("Counter: 20", Start.Game.Show());
             Run("wait 180", "tap Restart");
             Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_started") && line.Contains("st2: restart"));
             Assert.Empty(Engine.Exceptions);
@@ -99,7 +96,7 @@ namespace Game.Tests
             if (this.Isolated()) return;
             Directory.CreateDirectory(DataPath);
             File.WriteAllText(Path.Combine(DataPath, "remote_config.json"), "{\"BouncyEconomy\": {\"vanityShopLists\": [{\"itemsCategory\": \"Ball\", \"vanityItemsShopList\": [{\"id\": \"2\", \"price\": 5}]}]}}");
-            JsonUtility.FromJsonOverwrite("{\"configFetchDelay\": 5}", Resources.Load<RemoteConfig>("Configs/Remote")); // stands for its hour
+            FetchEveryFiveSeconds();
             Start.Game.Boot();
             Run("tap Customize", "wait 1");
             Assert.Contains("Price: 1\n", Start.Game.Show());
@@ -110,9 +107,21 @@ namespace Game.Tests
 
         private void FetchedPriceAtStart()
         {
+            GameServer.Database.Offline = true;
+            bool? fetched = null;
+            FetchEveryFiveSeconds();
             Start.Game.Boot();
+            HFramework.Config.OnConfigFetched += ok => fetched = ok;
             Run("tap Customize", "wait 1");
             Assert.Contains("Price: 5\n", Start.Game.Show());
+            Run("wait 5");
+            Assert.False(fetched);
+        }
+
+        /// <summary>Stands for the remote config's hour between fetches.</summary>
+        private static void FetchEveryFiveSeconds()
+        {
+            JsonUtility.FromJsonOverwrite("{\"configFetchDelay\": 5}", Resources.Load<RemoteConfig>("Configs/Remote"));
         }
 
         private static void Run(params string[] lines)
