@@ -171,11 +171,14 @@ namespace Start
         }
 
         /// <summary>
-        /// The standalone game's first scene: the splash, kept over the loads until the game starts.
+        /// The standalone game's first scene: the splash, kept over the loads until the game starts;
+        /// its animator's Hide clip ends by removing it.
         /// </summary>
         private static void Splash()
         {
-            Make.Obj("Splash", Make.Obj("SplashCanvas", null, typeof(Canvas), typeof(DontDestroyOnLoad)).transform, typeof(Animator), typeof(StandaloneSplashScene));
+            GameObject splash = Make.Obj("Splash", Make.Obj("SplashCanvas", null, typeof(Canvas), typeof(DontDestroyOnLoad)).transform, typeof(Animator), typeof(StandaloneSplashScene));
+            splash.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("Show").AddState("Idle", 0f, null).AddState("Hide", 0.5f, null, "OnAnimationEnded")
+                .AddTransition(null, "Hide", "Hide");
         }
 
         /// <summary>

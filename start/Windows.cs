@@ -54,8 +54,13 @@ namespace Start
             Make.Image("Available", customize, "Available").gameObject.AddComponent<CustomizationAvailableMark>();
             GameObject timer = Make.Obj("GiftTimer", holder);
             Make.Text("Time", timer.transform);
+            GameObject giftIcon = Make.Image("GiftIcon", customize, "Gift").gameObject;
+            giftIcon.SetActive(false);
+            Animator swap = holder.gameObject.AddComponent<Animator>();
+            swap.runtimeAnimatorController = new RuntimeAnimatorController("Brush").AddState("Brush", 0f, null).AddState("ToGift", 0.3f, null, "SwapButton").AddState("ToBrush", 0.3f, null, "SwapButton")
+                .AddTransition(null, "ToGift", "swapButton", "isGiftActivate").AddTransition("ToGift", "ToBrush", "!isGiftActivate");
             Make.Set(holder.gameObject.AddComponent<RetentionButtonController>(), "retentionTimer", timer, "customizationButton", customize.gameObject, "customizationImage", customize,
-                "brushIcon", Make.Obj("Brush", customize), "giftIcon", Make.Obj("GiftIcon", customize), "buttonAnimator", holder.gameObject.AddComponent<Animator>());
+                "brushIcon", Make.Image("Brush", customize, "Brush").gameObject, "giftIcon", giftIcon, "buttonAnimator", swap);
             Make.Button("Settings", start, () => HCommon.Windows.OpenSettings());
             Make.Button("Leaderboards", start, () => HInternal.Windows.OpenLeaderboards());
             Make.Button("Profile", start, () => HInternal.Windows.OpenProfile());
@@ -127,6 +132,9 @@ namespace Start
             GameObject gift = Make.Obj("Gift", window, typeof(Image), typeof(Animator), typeof(Button), typeof(GiftButtonController));
             GiftButtonController giftButton = gift.GetComponent<GiftButtonController>();
             gift.GetComponent<Button>().onClick.AddListener(giftButton.OnClick);
+            gift.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("Pending").AddState("Pending", 0f, Interactable(false))
+                .AddState("Ready", 0.5f, Interactable(true), "TriggerEnableButton").AddState("Disabled", 0.5f, Interactable(false), "TriggerDisableButton")
+                .AddTransition(null, "Ready", "forceEnabled").AddTransition(null, "Ready", "isGiftEnabled").AddTransition("Ready", "Disabled", "!isGiftEnabled");
             GameObject cash = Make.Obj("CashBonus", gift.transform);
             GameObject received = Make.Obj("ItemReceived", null, typeof(ItemRecieveAnimation));
             Make.Set(giftButton, "readyColor", new Color(0.3f, 0.8f, 0.3f, 1f), "pendingColor", new Color(0.5f, 0.5f, 0.5f, 1f), "giftbuttonAnimator", gift.GetComponent<Animator>(),
@@ -138,8 +146,16 @@ namespace Start
             VanityItemButton button = Make.Set(item.GetComponent<VanityItemButton>(), "itemIcon", Make.Image("Icon", item.transform), "itemShadow", Make.Image("Shadow", item.transform),
                 "priceField", Make.Text("Price", item.transform), "currencyIcon", Make.Image("Currency", item.transform), "lockedColor", new Color(0.5f, 0.5f, 0.5f, 1f));
             item.GetComponent<Button>().onClick.AddListener(button.OnClick);
+            item.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("Idle").AddState("Idle", 0f, null).AddState("Recieved", 0.5f, null, "SwapView")
+                .AddTransition(null, "Recieved", "reciviedAnim");
             return Make.Set(window, "smallListContainer", List("SmallList", window), "fullScreenListContainer", List("FullList", window), "buttonPrefab", item,
                 "categoryHeaderPrefab", Make.Obj("Header", null, typeof(RectTransform)), "categoryContainerPrefab", Make.Obj("Category", null, typeof(RectTransform)), "giftButtonController", giftButton, "biggerWindowHeight", 1600f);
+        }
+
+        /// <summary>What a clip sets on the button of its object.</summary>
+        private static System.Action<GameObject> Interactable(bool on)
+        {
+            return go => go.GetComponent<Button>().interactable = on;
         }
 
         private static ScrollRect List(string name, Component parent)

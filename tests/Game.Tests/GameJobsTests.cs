@@ -150,9 +150,7 @@ namespace Game.Tests
             if (this.Isolated()) return;
             Start.Game.Boot();
 
-            Animator splash = Engine.FindActive("Splash").GetComponent<Animator>();
-            Assert.Equal("Idle", splash.currentState);
-            Assert.True(splash.IsTriggerSet("Hide"));
+            Assert.Null(Engine.FindActive("SplashCanvas"));
             Assert.Contains("windows: Start\n", Start.Game.Show());
         }
 

@@ -7,6 +7,7 @@ using H.Framework.Config;
 using H.Framework.PlayerSave;
 using H.Framework.RetentionBonus;
 using H.Games.Bouncy;
+using H.Internal.Windows;
 using UnityEngine;
 using Xunit;
 
@@ -20,17 +21,25 @@ namespace Game.Tests
         {
             if (this.Isolated()) return;
             Start.Game.Boot();
-            Run("tap Customize", "wait 1");
+            Assert.Contains(" Customize[Brush] ", Start.Game.Show());
+            Run("tap Customize", "wait 1", "tap Gift", "wait 1");
             Assert.Matches("GiftTimer: 00:(10:00|09:5)", Start.Game.Show());
+            Assert.Equal(0, HCommon.Shop.GetSoftCurrency());
             MoveCountdownBack(600);
-            Run("wait 1", "tap Gift", "wait 1");
+            Run("wait 2");
+            Assert.Contains("GiftInfo: YOUR GIFT IS READY!\nGiftTimer: CLAIM AND USE!", Start.Game.Show());
+            Assert.Contains(" Customize[Gift] ", Start.Game.Show());
+            Run("tap Gift", "wait 1");
 
             Assert.Equal(25, HCommon.Shop.GetSoftCurrency());
             Assert.Contains("Added: +25", Start.Game.Show());
+            Assert.Matches("GiftInfo: NEXT FREE GIFT\nGiftTimer: (01:00:00|00:59:5)", Start.Game.Show());
             MoveCountdownBack(3600);
-            Run("wait 1", "tap Gift", "wait 1");
+            Run("wait 2", "tap Gift", "wait 1");
             Assert.Contains("Item[Ball3]", Start.Game.Show());
             Assert.Equal(3, HCommon.Save.GetGameSave<BasketSaveData>().GetSelectedBallId);
+            Run("wait 3");
+            Assert.Equal("Recieved", UnityEngine.Object.FindObjectsOfType<VanityItemButton>().Single(b => b.Item.ID == "3").GetComponent<Animator>().currentState);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -39,7 +48,7 @@ namespace Game.Tests
         {
             if (this.Isolated()) return;
             Start.Game.Boot();
-            Assert.Contains(" Customize ", Start.Game.Show());
+            Assert.Contains(" Customize[Brush] ", Start.Game.Show());
             Run("tap Customize", "wait 1", "tap Item 2");
 
             Assert.Matches("sounds:.* Locked", Start.Game.Show());
@@ -54,7 +63,7 @@ namespace Game.Tests
             Start.Game.Boot();
             Assert.Contains(" Customize[Available] ", Start.Game.Show());
             Run("tap Customize", "wait 1", "tap Item 2");
-            Assert.Contains(" Customize ", Start.Game.Show());
+            Assert.Contains(" Customize[Brush] ", Start.Game.Show());
             Assert.Empty(Engine.Exceptions);
         }
 

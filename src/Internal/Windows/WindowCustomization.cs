@@ -113,14 +113,13 @@ namespace H.Internal.Windows
 		}
 
 		/// <summary>
-		/// Plays the received animation on the first button that is not the chosen gift item, then
-		/// stops.
+		/// Plays the received animation on the first button of the chosen gift item, then stops.
 		/// </summary>
 		private void OnItemReciviedEnd(RecievedGift gift)
 		{
 			foreach (var itemButton in itemButtons)
 			{
-				if (itemButton.IsChosenItem(gift))
+				if (!itemButton.IsChosenItem(gift))
 				{
 					continue;
 				}
