@@ -610,7 +610,7 @@ namespace H.Framework
             /// <summary>
             /// The connection that leaderboards and cloud saves read and write through.
             /// </summary>
-            internal static IDatabaseService Service
+            internal static DatabaseModule Service
             {
                 get { return DatabaseModule; }
             }

@@ -12,7 +12,7 @@ namespace H.Framework.Ads
     public class AdMobInterstitialService : IAdsService
     {
         // Google's test unit: no config of the game names an ad unit of its own.
-        private const string AdUnitId = "ca-app-pub-3940256099942544/1033173712";
+        private const string AD_UNIT_ID = "ca-app-pub-3940256099942544/1033173712";
 
         private InterstitialAd interstitial;
 
@@ -54,7 +54,7 @@ namespace H.Framework.Ads
 
         private void Load()
         {
-            interstitial = new InterstitialAd(AdUnitId);
+            interstitial = new InterstitialAd(AD_UNIT_ID);
             interstitial.OnAdClosed += OnAdClosed;
             interstitial.LoadAd(new AdRequest.Builder().Build());
         }

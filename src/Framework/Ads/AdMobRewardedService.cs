@@ -12,7 +12,7 @@ namespace H.Framework.Ads
     public class AdMobRewardedService : IAdsService
     {
         // Google's test unit: no config of the game names an ad unit of its own.
-        private const string AdUnitId = "ca-app-pub-3940256099942544/5224354917";
+        private const string AD_UNIT_ID = "ca-app-pub-3940256099942544/5224354917";
 
         private bool rewarded;
 
@@ -59,7 +59,7 @@ namespace H.Framework.Ads
 
         private static void Load()
         {
-            RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), AdUnitId);
+            RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), AD_UNIT_ID);
         }
     }
 }

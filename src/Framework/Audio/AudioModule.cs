@@ -32,27 +32,27 @@ namespace H.Framework.Audio
         {
             if (mode != AudioToggleMode.Music)
             {
-                this.sfxEnabled = value;
-                if (this.sfxMixer != null)
+                sfxEnabled = value;
+                if (sfxMixer != null)
                 {
-                    this.sfxMixer.audioMixer.SetFloat(this.sfxMixer.name + "Volume", value ? 0f : -80f);
+                    sfxMixer.audioMixer.SetFloat(sfxMixer.name + "Volume", value ? 0f : -80f);
                 }
 
                 if (!value)
                 {
-                    this.sfxSources.ForEach(x => x.Stop());
+                    sfxSources.ForEach(x => x.Stop());
                 }
             }
 
             if (mode != AudioToggleMode.SFX)
             {
-                this.musicEnabled = value;
-                this.MusicSource.mute = !value;
+                musicEnabled = value;
+                MusicSource.mute = !value;
             }
 
-            if (this.OnChange != null)
+            if (OnChange != null)
             {
-                this.OnChange();
+                OnChange();
             }
         }
 
@@ -64,17 +64,17 @@ namespace H.Framework.Audio
             switch (mode)
             {
                 case AudioToggleMode.SFX:
-                    return this.sfxEnabled;
+                    return sfxEnabled;
                 case AudioToggleMode.Music:
-                    return this.musicEnabled;
+                    return musicEnabled;
                 default:
-                    return this.sfxEnabled && this.musicEnabled;
+                    return sfxEnabled && musicEnabled;
             }
         }
 
         public void PlaySFX(AudioClip clip)
         {
-            this.PlaySFX(clip, 1f);
+            PlaySFX(clip, 1f);
         }
 
         /// <summary>
@@ -82,16 +82,16 @@ namespace H.Framework.Audio
         /// </summary>
         public AudioSource PlaySFX(AudioClip clip, float volume)
         {
-            AudioSource source = this.sfxSources.Find(x => !x.isPlaying);
+            AudioSource source = sfxSources.Find(x => !x.isPlaying);
             if (source == null)
             {
-                source = this.AddSource(this.sfxMixer);
-                this.sfxSources.Add(source);
+                source = AddSource(sfxMixer);
+                sfxSources.Add(source);
             }
 
             source.clip = clip;
             source.volume = volume;
-            if (this.sfxEnabled)
+            if (sfxEnabled)
             {
                 source.Play();
             }
@@ -105,45 +105,45 @@ namespace H.Framework.Audio
         /// </summary>
         public AudioSource PlayMusic(AudioClip clip)
         {
-            this.MusicSource.clip = clip;
-            this.MusicSource.volume = 1f;
-            this.MusicSource.Play();
-            return this.MusicSource;
+            MusicSource.clip = clip;
+            MusicSource.volume = 1f;
+            MusicSource.Play();
+            return MusicSource;
         }
 
         public void StopMusic()
         {
-            this.MusicSource.Stop();
+            MusicSource.Stop();
         }
 
         public AudioMixerGroup GetSfxMixer()
         {
-            return this.sfxMixer;
+            return sfxMixer;
         }
 
         public AudioMixerGroup GetMusicMixer()
         {
-            return this.musicMixer;
+            return musicMixer;
         }
 
         private AudioSource MusicSource
         {
             get
             {
-                if (this.musicSource == null)
+                if (musicSource == null)
                 {
-                    this.musicSource = this.AddSource(this.musicMixer);
-                    this.musicSource.loop = true;
-                    this.musicSource.mute = !this.musicEnabled;
+                    musicSource = AddSource(musicMixer);
+                    musicSource.loop = true;
+                    musicSource.mute = !musicEnabled;
                 }
 
-                return this.musicSource;
+                return musicSource;
             }
         }
 
         private AudioSource AddSource(AudioMixerGroup mixer)
         {
-            AudioSource source = this.gameObject.AddComponent<AudioSource>();
+            AudioSource source = gameObject.AddComponent<AudioSource>();
             source.outputAudioMixerGroup = mixer;
             return source;
         }

@@ -17,11 +17,17 @@ namespace H.Framework.Database
             database = GameServer.Database.Connect(url);
         }
 
+        /// <summary>
+        /// onValue gets null when nothing is stored at the path.
+        /// </summary>
         public void Get(string path, UnityAction<string> onValue, UnityAction<string> onError)
         {
             database.Get(path, json => onValue(json), Forward(onError));
         }
 
+        /// <summary>
+        /// A null json removes what is stored at the path.
+        /// </summary>
         public void Set(string path, string json, UnityAction onDone, UnityAction<string> onError)
         {
             database.Set(path, json, () =>
@@ -33,6 +39,10 @@ namespace H.Framework.Database
             }, Forward(onError));
         }
 
+        /// <summary>
+        /// The children of path ordered by the number in their orderByChild field, lowest first,
+        /// the highest limit of them, from startAt when given: key and JSON of each.
+        /// </summary>
         public void Query(string path, string orderByChild, long? startAt, int limit, UnityAction<List<KeyValuePair<string, string>>> onValues, UnityAction<string> onError)
         {
             database.Query(path, orderByChild, startAt, limit, values => onValues(values), Forward(onError));

@@ -19,38 +19,38 @@ namespace H.Framework.Economy
 
         public UnityAction<PlayerGameWalletSave> OnGameWalletUpdate
         {
-            get { return this.economyService.OnGameWalletUpdate; }
-            set { this.economyService.OnGameWalletUpdate = value; }
+            get { return economyService.OnGameWalletUpdate; }
+            set { economyService.OnGameWalletUpdate = value; }
         }
 
         public UnityAction OnGameWalletSwitched
         {
-            get { return this.economyService.OnGameWalletSwitched; }
-            set { this.economyService.OnGameWalletSwitched = value; }
+            get { return economyService.OnGameWalletSwitched; }
+            set { economyService.OnGameWalletSwitched = value; }
         }
 
         public UnityAction OnNotEnaughCurrency { get; set; }
 
         public UnityAction<string> OnVanityItemBought
         {
-            get { return this.economyService.OnVanityItemBought; }
-            set { this.economyService.OnVanityItemBought = value; }
+            get { return economyService.OnVanityItemBought; }
+            set { economyService.OnVanityItemBought = value; }
         }
 
         public UnityAction<long> OnSoftCurrencyUpdate
         {
-            get { return this.economyService.OnSoftCurrencyUpdate; }
-            set { this.economyService.OnSoftCurrencyUpdate = value; }
+            get { return economyService.OnSoftCurrencyUpdate; }
+            set { economyService.OnSoftCurrencyUpdate = value; }
         }
 
         public PlayerGameWalletSave PlayerGameWallet
         {
-            get { return this.playerGameWallet; }
+            get { return playerGameWallet; }
         }
 
         private void Awake()
         {
-            this.economyService = new EconomyService();
+            economyService = new EconomyService();
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace H.Framework.Economy
         /// </summary>
         public void InitializeModule()
         {
-            HFramework.Config.OnCurrentGameConfigChanged += gameName => this.SetupGameWallet(null);
+            HFramework.Config.OnCurrentGameConfigChanged += gameName => SetupGameWallet(null);
         }
 
         /// <summary>
@@ -72,17 +72,17 @@ namespace H.Framework.Economy
                 builder.AddProduct(item.ID, ProductType.Consumable);
             }
 
-            UnityPurchasing.Initialize(this.economyService, builder);
+            UnityPurchasing.Initialize(economyService, builder);
         }
 
         public void SetIAPLocalizedPrice(HardCurrencyShopItem item)
         {
-            this.economyService.SetIAPLocalizedPrice(item);
+            economyService.SetIAPLocalizedPrice(item);
         }
 
         public void SetIAPLocalizedPrice(SoftCurrencyShopItem item)
         {
-            this.economyService.SetIAPLocalizedPrice(item);
+            economyService.SetIAPLocalizedPrice(item);
         }
 
         public long GetSoftCurrency()
@@ -102,22 +102,22 @@ namespace H.Framework.Economy
 
         public bool CanBuyItem(VanityShopItem item)
         {
-            return this.GetSoftCurrency() >= item.Price;
+            return GetSoftCurrency() >= item.Price;
         }
 
         public bool BuyVanityItem(VanityShopItem itemToBuy, string category)
         {
-            if (!this.CanBuyItem(itemToBuy))
+            if (!CanBuyItem(itemToBuy))
             {
-                if (this.OnNotEnaughCurrency != null)
+                if (OnNotEnaughCurrency != null)
                 {
-                    this.OnNotEnaughCurrency();
+                    OnNotEnaughCurrency();
                 }
 
                 return false;
             }
 
-            this.economyService.BuyVanityItem(itemToBuy, category);
+            economyService.BuyVanityItem(itemToBuy, category);
             return true;
         }
 
@@ -127,19 +127,19 @@ namespace H.Framework.Economy
         /// </summary>
         public bool BuyCurrency(SoftCurrencyShopItem itemToBuy)
         {
-            if (!this.economyService.IsStoreReady)
+            if (!economyService.IsStoreReady)
             {
                 return false;
             }
 
-            this.economyService.BuySoftCurrency(itemToBuy);
+            economyService.BuySoftCurrency(itemToBuy);
             return true;
         }
 
         public void SetupGameWallet(PlayerGameWalletSave gameWallet)
         {
-            this.playerGameWallet = gameWallet;
-            this.economyService.SetupPlayerWallet(gameWallet);
+            playerGameWallet = gameWallet;
+            economyService.SetupPlayerWallet(gameWallet);
         }
     }
 }

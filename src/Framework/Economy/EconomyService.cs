@@ -29,7 +29,7 @@ namespace H.Framework.Economy
 
         public bool IsStoreReady
         {
-            get { return this.store != null; }
+            get { return store != null; }
         }
 
         /// <summary>
@@ -40,16 +40,16 @@ namespace H.Framework.Economy
         {
             if (this.gameWallet != null)
             {
-                this.gameWallet.OnCurrencyUpdate -= this.OnCurrencyUpdate;
+                this.gameWallet.OnCurrencyUpdate -= OnCurrencyUpdate;
             }
 
             this.gameWallet = gameWallet;
             if (gameWallet != null)
             {
-                gameWallet.OnCurrencyUpdate += this.OnCurrencyUpdate;
-                if (this.OnGameWalletSwitched != null)
+                gameWallet.OnCurrencyUpdate += OnCurrencyUpdate;
+                if (OnGameWalletSwitched != null)
                 {
-                    this.OnGameWalletSwitched();
+                    OnGameWalletSwitched();
                 }
             }
         }
@@ -63,21 +63,21 @@ namespace H.Framework.Economy
             PlayerGameWalletSave wallet = HCommon.Save.GetGameWallet();
             wallet.AddVanityItem(category, itemToBuy.ID);
             wallet.RemoveCurrency(itemToBuy.Price);
-            if (this.OnVanityItemBought != null)
+            if (OnVanityItemBought != null)
             {
-                this.OnVanityItemBought(itemToBuy.ID);
+                OnVanityItemBought(itemToBuy.ID);
             }
         }
 
         public void BuySoftCurrency(SoftCurrencyShopItem itemToBuy)
         {
-            this.purchases[itemToBuy.ID] = itemToBuy;
-            this.store.InitiatePurchase(itemToBuy.ID);
+            purchases[itemToBuy.ID] = itemToBuy;
+            store.InitiatePurchase(itemToBuy.ID);
         }
 
         public void SetIAPLocalizedPrice(SoftCurrencyShopItem item)
         {
-            string price = this.GetLocalizedPrice(item.ID);
+            string price = GetLocalizedPrice(item.ID);
             if (price != null)
             {
                 item.LocalizedPrice = price;
@@ -86,7 +86,7 @@ namespace H.Framework.Economy
 
         public void SetIAPLocalizedPrice(HardCurrencyShopItem item)
         {
-            string price = this.GetLocalizedPrice(item.ID);
+            string price = GetLocalizedPrice(item.ID);
             if (price != null)
             {
                 item.LocalizedPrice = price;
@@ -95,7 +95,7 @@ namespace H.Framework.Economy
 
         public void OnInitialized(IStoreController controller)
         {
-            this.store = controller;
+            store = controller;
         }
 
         /// <summary>
@@ -105,9 +105,9 @@ namespace H.Framework.Economy
         public PurchaseProcessingResult ProcessPurchase(Product product)
         {
             SoftCurrencyShopItem item;
-            if (this.purchases.TryGetValue(product.id, out item))
+            if (purchases.TryGetValue(product.id, out item))
             {
-                this.purchases.Remove(product.id);
+                purchases.Remove(product.id);
                 PlayerGameWalletSave wallet = HCommon.Save.GetGameWallet();
                 wallet.RecordIAPTransactionData(product.transactionID, item.Amount);
                 wallet.AddIAPCurrency(item.Amount);
@@ -118,26 +118,26 @@ namespace H.Framework.Economy
 
         public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
         {
-            this.purchases.Remove(product.id);
+            purchases.Remove(product.id);
             Debug.LogWarningFormat("Purchase of {0} failed: {1}", product.id, reason);
         }
 
         private string GetLocalizedPrice(string productId)
         {
-            Product product = this.store == null ? null : this.store.WithID(productId);
+            Product product = store == null ? null : store.WithID(productId);
             return product == null ? null : product.localizedPriceString;
         }
 
         private void OnCurrencyUpdate(long amount)
         {
-            if (this.OnSoftCurrencyUpdate != null)
+            if (OnSoftCurrencyUpdate != null)
             {
-                this.OnSoftCurrencyUpdate(amount);
+                OnSoftCurrencyUpdate(amount);
             }
 
-            if (this.OnGameWalletUpdate != null)
+            if (OnGameWalletUpdate != null)
             {
-                this.OnGameWalletUpdate(this.gameWallet);
+                OnGameWalletUpdate(gameWallet);
             }
         }
     }

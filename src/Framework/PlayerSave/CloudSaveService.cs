@@ -43,25 +43,25 @@ namespace H.Framework.PlayerSave
 
         public void SaveData<T>(string savePath, T saveData, UnityAction<string> onSaveErrorHandler, bool useSaveCoroutines = true) where T : AbstractSaveData
         {
-            this.SaveDataLocally(savePath, saveData, onSaveErrorHandler);
+            SaveDataLocally(savePath, saveData, onSaveErrorHandler);
             bool fetched;
-            if (!this.fetches.TryGetValue(savePath, out fetched))
+            if (!fetches.TryGetValue(savePath, out fetched))
             {
                 // The fetch sends the merged save up when it is done.
-                this.FetchData(savePath, saveData);
+                FetchData(savePath, saveData);
             }
             else if (fetched && !useSaveCoroutines)
             {
-                this.Upload(savePath, saveData, onSaveErrorHandler);
+                Upload(savePath, saveData, onSaveErrorHandler);
             }
             else if (fetched)
             {
-                if (!this.uploads.ContainsKey(savePath))
+                if (!uploads.ContainsKey(savePath))
                 {
-                    this.host.StartCoroutine(this.UploadAtEndOfFrame(savePath, onSaveErrorHandler));
+                    host.StartCoroutine(UploadAtEndOfFrame(savePath, onSaveErrorHandler));
                 }
 
-                this.uploads[savePath] = saveData;
+                uploads[savePath] = saveData;
             }
         }
 
@@ -71,10 +71,10 @@ namespace H.Framework.PlayerSave
         /// </summary>
         public T GetData<T>(string savePath, T prototype) where T : AbstractSaveData
         {
-            T save = this.GetDataLocally(savePath, prototype);
-            if (!this.fetches.ContainsKey(savePath))
+            T save = GetDataLocally(savePath, prototype);
+            if (!fetches.ContainsKey(savePath))
             {
-                this.FetchData(savePath, prototype);
+                FetchData(savePath, prototype);
             }
 
             return save;
@@ -86,10 +86,10 @@ namespace H.Framework.PlayerSave
         /// </summary>
         public void FetchData<T>(string savePath, T prototype) where T : AbstractSaveData
         {
-            this.fetches[savePath] = false;
+            fetches[savePath] = false;
             HFramework.Database.Service.Get(savePath, json =>
             {
-                T save = this.GetDataLocally(savePath, prototype);
+                T save = GetDataLocally(savePath, prototype);
                 if (json != null)
                 {
                     T cloudSave = Object.Instantiate(prototype);
@@ -104,13 +104,13 @@ namespace H.Framework.PlayerSave
                     }
                 }
 
-                this.fetches[savePath] = true;
-                this.SaveData(savePath, save, uploadError => this.onCloudError(savePath, uploadError));
+                fetches[savePath] = true;
+                SaveData(savePath, save, uploadError => onCloudError(savePath, uploadError));
             }, error =>
             {
                 // Forgotten, so the next read or save of the path tries again.
-                this.fetches.Remove(savePath);
-                this.onCloudError(savePath, error);
+                fetches.Remove(savePath);
+                onCloudError(savePath, error);
             });
         }
 
@@ -119,18 +119,18 @@ namespace H.Framework.PlayerSave
         /// </summary>
         public void StopCoroutines()
         {
-            this.host.StopAllCoroutines();
-            this.uploads.Clear();
+            host.StopAllCoroutines();
+            uploads.Clear();
         }
 
         public void SaveDataLocally<T>(string savePath, T save, UnityAction<string> errorHandler) where T : AbstractSaveData
         {
-            this.localSaveService.SaveData(savePath, save, errorHandler);
+            localSaveService.SaveData(savePath, save, errorHandler);
         }
 
         public T GetDataLocally<T>(string savePath, T prototype) where T : AbstractSaveData
         {
-            return this.localSaveService.GetData(savePath, prototype);
+            return localSaveService.GetData(savePath, prototype);
         }
 
         /// <summary>
@@ -139,25 +139,25 @@ namespace H.Framework.PlayerSave
         /// </summary>
         public void ClearStoredData()
         {
-            this.localSaveService.ClearStoredData();
-            this.fetches.Clear();
+            localSaveService.ClearStoredData();
+            fetches.Clear();
         }
 
         private IEnumerator UploadAtEndOfFrame(string savePath, UnityAction<string> onSaveErrorHandler)
         {
             yield return new WaitForEndOfFrame();
-            AbstractSaveData save = this.uploads[savePath];
-            this.uploads.Remove(savePath);
-            this.Upload(savePath, save, onSaveErrorHandler);
+            AbstractSaveData save = uploads[savePath];
+            uploads.Remove(savePath);
+            Upload(savePath, save, onSaveErrorHandler);
         }
 
         private void Upload(string savePath, AbstractSaveData save, UnityAction<string> onSaveErrorHandler)
         {
             HFramework.Database.Service.Set(savePath, JsonUtility.ToJson(save, false), () =>
             {
-                if (this.OnSaveFinished != null)
+                if (OnSaveFinished != null)
                 {
-                    this.OnSaveFinished(save);
+                    OnSaveFinished(save);
                 }
             }, onSaveErrorHandler);
         }

@@ -22,40 +22,40 @@ namespace H.Framework.PlayerSave
 
         public UnityAction<AbstractSaveData> OnSaveFinished
         {
-            get { return this.cloudSaveService.OnSaveFinished; }
-            set { this.cloudSaveService.OnSaveFinished = value; }
+            get { return cloudSaveService.OnSaveFinished; }
+            set { cloudSaveService.OnSaveFinished = value; }
         }
 
         private void Awake()
         {
-            this.cloudSaveService = new CloudSaveService(this, new LocalSaveService(), this.OnCloudError);
+            cloudSaveService = new CloudSaveService(this, new LocalSaveService(), OnCloudError);
         }
 
         public T GetSave<T>(string savePath, T prototype) where T : AbstractSaveData
         {
-            return prototype.IsLocal ? this.GetSaveLocal(savePath, prototype) : this.cloudSaveService.GetData(savePath, prototype);
+            return prototype.IsLocal ? GetSaveLocal(savePath, prototype) : cloudSaveService.GetData(savePath, prototype);
         }
 
         public T GetSaveLocal<T>(string savePath, T prototype) where T : AbstractSaveData
         {
-            return this.cloudSaveService.GetDataLocally(savePath, prototype);
+            return cloudSaveService.GetDataLocally(savePath, prototype);
         }
 
         public void SetSave<T>(string savePath, T save) where T : AbstractSaveData
         {
             if (save.IsLocal)
             {
-                this.SetSaveLocal(savePath, save);
+                SetSaveLocal(savePath, save);
             }
             else
             {
-                this.cloudSaveService.SaveData(savePath, save, this.OnSaveError);
+                cloudSaveService.SaveData(savePath, save, OnSaveError);
             }
         }
 
         public void SetSaveLocal<T>(string savePath, T save) where T : AbstractSaveData
         {
-            this.cloudSaveService.SaveDataLocally(savePath, save, this.OnSaveError);
+            cloudSaveService.SaveDataLocally(savePath, save, OnSaveError);
         }
 
         /// <summary>
@@ -64,30 +64,30 @@ namespace H.Framework.PlayerSave
         /// </summary>
         public void FetchSave<T>(string savePath, T prototype, UnityAction<T> onFetched, UnityAction<string> onError) where T : AbstractSaveData
         {
-            T save = this.GetSaveLocal(savePath, prototype);
+            T save = GetSaveLocal(savePath, prototype);
             UnityAction<AbstractSaveData> onFinished = null;
             onFinished = finished =>
             {
                 if (finished == save)
                 {
-                    this.OnSaveFinished -= onFinished;
-                    this.fetchErrors.Remove(savePath);
+                    OnSaveFinished -= onFinished;
+                    fetchErrors.Remove(savePath);
                     if (onFetched != null)
                     {
                         onFetched(save);
                     }
                 }
             };
-            this.OnSaveFinished += onFinished;
-            this.fetchErrors[savePath] = error =>
+            OnSaveFinished += onFinished;
+            fetchErrors[savePath] = error =>
             {
-                this.OnSaveFinished -= onFinished;
+                OnSaveFinished -= onFinished;
                 if (onError != null)
                 {
                     onError(error);
                 }
             };
-            this.cloudSaveService.FetchData(savePath, prototype);
+            cloudSaveService.FetchData(savePath, prototype);
         }
 
         /// <summary>
@@ -98,37 +98,37 @@ namespace H.Framework.PlayerSave
         public void MergeOldAccountWithNew(string oldUid)
         {
             string uid = HFramework.Auth.CurrentUser.UId;
-            this.MergeOldSave(SavePathBuilder.BuildPath(oldUid, null), SavePathBuilder.BuildPath(uid, null), ScriptableObject.CreateInstance<PlayerProfileSave>());
+            MergeOldSave(SavePathBuilder.BuildPath(oldUid, null), SavePathBuilder.BuildPath(uid, null), ScriptableObject.CreateInstance<PlayerProfileSave>());
             foreach (GameConfig config in HFramework.Config.Configs.OfType<GameConfig>())
             {
                 GameSaveData gameSave = config.CloudSave == null ? config.LocalSave : config.CloudSave;
                 if (gameSave != null)
                 {
-                    this.MergeOldSave(SavePathBuilder.BuildPath(oldUid, config.GameName), SavePathBuilder.BuildPath(uid, config.GameName), gameSave);
+                    MergeOldSave(SavePathBuilder.BuildPath(oldUid, config.GameName), SavePathBuilder.BuildPath(uid, config.GameName), gameSave);
                 }
 
                 if (config.EconomyConfig != null && config.EconomyConfig.GameWalletSave != null)
                 {
-                    this.MergeOldSave(SavePathBuilder.BuildWalletSavePath(oldUid, config.GameName), SavePathBuilder.BuildWalletSavePath(uid, config.GameName), config.EconomyConfig.GameWalletSave);
+                    MergeOldSave(SavePathBuilder.BuildWalletSavePath(oldUid, config.GameName), SavePathBuilder.BuildWalletSavePath(uid, config.GameName), config.EconomyConfig.GameWalletSave);
                 }
             }
         }
 
         public void StopCloudCoroutines(string gameName)
         {
-            this.cloudSaveService.StopCoroutines();
+            cloudSaveService.StopCoroutines();
         }
 
         public void Reset()
         {
-            this.cloudSaveService.ClearStoredData();
+            cloudSaveService.ClearStoredData();
         }
 
         private void MergeOldSave<T>(string oldPath, string newPath, T prototype) where T : AbstractSaveData
         {
-            T save = this.GetSave(newPath, prototype);
-            save.MergeSave(this.GetSaveLocal(oldPath, prototype));
-            this.SetSave(newPath, save);
+            T save = GetSave(newPath, prototype);
+            save.MergeSave(GetSaveLocal(oldPath, prototype));
+            SetSave(newPath, save);
         }
 
         private void OnSaveError(string error)
@@ -138,11 +138,11 @@ namespace H.Framework.PlayerSave
 
         private void OnCloudError(string savePath, string error)
         {
-            this.OnSaveError(error);
+            OnSaveError(error);
             UnityAction<string> onError;
-            if (this.fetchErrors.TryGetValue(savePath, out onError))
+            if (fetchErrors.TryGetValue(savePath, out onError))
             {
-                this.fetchErrors.Remove(savePath);
+                fetchErrors.Remove(savePath);
                 onError(error);
             }
         }

@@ -19,40 +19,40 @@ namespace H.Framework.Scenes
 
         private void Awake()
         {
-            this.image = this.gameObject.AddComponent<Image>();
-            this.image.color = new Color(0f, 0f, 0f, 0f);
-            this.image.raycastTarget = false;
+            image = gameObject.AddComponent<Image>();
+            image.color = new Color(0f, 0f, 0f, 0f);
+            image.raycastTarget = false;
         }
 
         private void OnEnable()
         {
-            SceneController.OnSceneLoaded += this.OnSceneLoaded;
+            SceneController.OnSceneLoaded += OnSceneLoaded;
         }
 
         private void OnDisable()
         {
-            SceneController.OnSceneLoaded -= this.OnSceneLoaded;
+            SceneController.OnSceneLoaded -= OnSceneLoaded;
         }
 
         private void OnSceneLoaded(string sceneName)
         {
-            this.FadeOut();
+            FadeOut();
         }
 
         public void FadeIn()
         {
-            this.Fade(1f);
+            Fade(1f);
         }
 
         public void FadeOut()
         {
-            this.Fade(0f);
+            Fade(0f);
         }
 
         private void Fade(float alpha)
         {
-            this.image.DOKill();
-            this.image.DOFade(alpha, this.duration).SetUpdate(true);
+            image.DOKill();
+            image.DOFade(alpha, duration).SetUpdate(true);
         }
     }
 }

@@ -5,11 +5,11 @@ namespace H.Framework.Utils
     /// </summary>
     public static class StoreURL
     {
-        private const string PlayStoreUrl = "https://play.google.com/store/apps/details?id={0}";
+        private const string PLAY_STORE_URL = "https://play.google.com/store/apps/details?id={0}";
 
         public static string GetStoreURL(string bundleIdentifier)
         {
-            return string.Format(PlayStoreUrl, bundleIdentifier);
+            return string.Format(PLAY_STORE_URL, bundleIdentifier);
         }
     }
 }

@@ -22,25 +22,25 @@ namespace H.Framework.Windows
 
         public WindowType WindowType
         {
-            get { return this.windowType; }
+            get { return windowType; }
         }
 
         public void AnimateShow()
         {
-            this.OnShow();
-            this.GetAnimation().Show();
+            OnShow();
+            GetAnimation().Show();
         }
 
         public float AnimateHide()
         {
-            this.OnHide();
+            OnHide();
 
-            if (this.OnWindowHide != null)
+            if (OnWindowHide != null)
             {
-                this.OnWindowHide.Invoke();
+                OnWindowHide.Invoke();
             }
 
-            return this.GetAnimation().Hide();
+            return GetAnimation().Hide();
         }
 
         /// <summary>
@@ -53,23 +53,23 @@ namespace H.Framework.Windows
 
         public void CloseButtonClick()
         {
-            this.OnCloseButtonClicked();
-            this.Hide();
+            OnCloseButtonClicked();
+            Hide();
         }
 
         public void MoveForeground()
         {
-            if (this.OnMovingToForeground != null)
+            if (OnMovingToForeground != null)
             {
-                this.OnMovingToForeground.Invoke();
+                OnMovingToForeground.Invoke();
             }
         }
 
         public void MoveBackground()
         {
-            if (this.OnMovingToBackground != null)
+            if (OnMovingToBackground != null)
             {
-                this.OnMovingToBackground.Invoke();
+                OnMovingToBackground.Invoke();
             }
         }
 
@@ -90,7 +90,7 @@ namespace H.Framework.Windows
         /// </summary>
         protected virtual IWindowAnimation GetAnimation()
         {
-            return new WindowAnimatorAnimation(GetComponent<Animator>(), this.animationDuration);
+            return new WindowAnimatorAnimation(GetComponent<Animator>(), animationDuration);
         }
     }
 }
