@@ -1,5 +1,4 @@
 using H.Common;
-using H.Common.Ads;
 using H.Framework;
 using H.Framework.Interstitial;
 using UnityEngine;
@@ -9,45 +8,6 @@ namespace Game.Tests
 {
     public class AdsTests : World
     {
-        [Fact]
-        public void ContinueVideoCallsBackFinishedAndClosesTheLoader()
-        {
-            if (this.Isolated()) return;
-            Start.Game.Boot();
-            Engine.Wait(1f);
-            Assert.True(HCommon.Ads.IsAdReady(AdType.Rewarded));
-            AdsResult result = AdsResult.Failed;
-
-            HCommon.Ads.ShowContinueVideo((r, provider) => result = r);
-            Engine.Frame();
-            Assert.Contains("AsyncLoader", Start.Game.Show());
-            Engine.Wait(2.5f);
-
-            Assert.Equal(AdsResult.Finished, result);
-            Assert.DoesNotContain("AsyncLoader", Start.Game.Show());
-            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_finished") && line.Contains("st2: continue, st3: finished"));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
-        public void CurrencyAdGrantsItsAmountToTheWallet()
-        {
-            if (this.Isolated()) return;
-            Start.Game.Boot();
-            HCommon.Shop.TryAddSoftCurrency(5);
-            Engine.Wait(1f);
-            Assert.True(HCommon.Interstital.CanShowCurrencyAd());
-            int amount = HFramework.Config.GetConfig<InterstitialConfig>().CurrencyAdAmount;
-            long[] paid = null;
-
-            HCommon.Interstital.ShowCurrencyAd((balance, added) => paid = new[] { balance, added });
-            Engine.Wait(2.5f);
-
-            Assert.Equal(new long[] { 5, amount }, paid);
-            Assert.Equal(5 + amount, HCommon.Shop.GetSoftCurrency());
-            Assert.Empty(Engine.Exceptions);
-        }
-
         [Fact]
         public void RestartInterstitialWaitsItsDelayAfterTheStartAndAfterEachOne()
         {

@@ -71,6 +71,30 @@ namespace Game.Tests
             Assert.Equal(FirebaseAuth.DefaultInstance.CurrentUser.UserId, HFramework.Auth.CurrentUser.UId);
         }
 
+        /// <summary>Firebase can't be reached to link Facebook, so the error window says so till Ok.</summary>
+        [Fact]
+        public void FailedFacebookSignInOpensTheErrorWindow()
+        {
+            if (this.Isolated())
+            {
+                return;
+            }
+
+            Start.Game.Boot();
+            FirebaseAuth.Offline = true;
+            foreach (string line in new[] { "tap FacebookLogin", "wait 1", "tap Connect", "wait 1" })
+            {
+                Start.Game.Run(line);
+            }
+
+            Assert.Contains("windows: Start FacebookLogin Error\n", Start.Game.Show());
+            Assert.Contains("Title: fbSignInError\nText: Could not connect to Facebook. Check Your internet connection\n", Start.Game.Show());
+            Start.Game.Run("tap Ok");
+            Start.Game.Run("wait 1");
+            Assert.Contains("windows: Start FacebookLogin\n", Start.Game.Show());
+            Assert.Empty(Engine.Exceptions);
+        }
+
         /// <summary>
         /// Facebook is linked to the signed-in player; signed out on a later launch, the next start
         /// gets a new anonymous user, and logging in again finds the Facebook account taken, so the

@@ -9,20 +9,6 @@ namespace Game.Tests
     public class BouncyTests : World
     {
         [Fact]
-        public void BallTouchingACoinAddsOneSoftCurrencyAndTakesTheCoin()
-        {
-            if (this.Isolated()) return;
-            Start.Game.Boot();
-            Object.Instantiate(CoinSpawner.Instance.coinPrefab, new Vector2(1f, 1f), Quaternion.identity);
-
-            Start.Game.Run("hit Ball Coin");
-
-            Assert.Equal(1, HCommon.Shop.GetSoftCurrency());
-            Assert.Null(Engine.FindActive("Coin"));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
         public void BestScoreAndChosenBallSurviveARestart()
         {
             if (this.Isolated()) return;

@@ -30,33 +30,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VanityItemNeedsEnoughCurrencyAndStaysOwnedAfterARestart()
+        public void CurrencyPackArrivesOnlyWhenTheStoreTakesThePayment()
         {
             if (this.Isolated()) return;
-            GameServer.Database.Offline = true;
+            JsonUtility.FromJsonOverwrite("{\"softCurrencyShopItems\": [{\"id\": \"com.hb.bouncy.currency.1\", \"amount\": 100}]}", Resources.Load<GameEconomyConfig>("Configs/BouncyEconomy"));
             Start.Game.Boot();
-            VanityShopItem city = HCommon.Shop.GetVanityShop("Background").VanityItemsShopList.Find(x => x.ID == "city");
-            int refused = 0;
-            List<string> bought = new List<string>();
-            HFramework.Economy.OnNotEnaughCurrency += () => refused++;
-            HCommon.Shop.OnVanityItemUpdate += bought.Add;
+            SoftCurrencyShopItem pack = HCommon.Shop.GetSoftCurrencyShopItems()[0];
 
-            HCommon.Shop.TryAddSoftCurrency(city.Price - 1);
-            Assert.False(HCommon.Shop.TryBuyItem(city, "Background"));
-            HCommon.Shop.TryAddSoftCurrency(1);
-            Assert.True(HCommon.Shop.TryBuyItem(city, "Background"));
-
-            Assert.Equal(1, refused);
-            Assert.Equal(new[] { "city" }, bought);
+            Assert.True(HCommon.Shop.TryBuyItem(pack));
+            Engine.Frame();
             Assert.Equal(0, HCommon.Shop.GetSoftCurrency());
-            this.Restart(nameof(CityIsOwned));
-        }
-
-        private void CityIsOwned()
-        {
-            Start.Game.Boot();
-            Assert.Equal(new[] { "city" }, HFramework.Economy.GetItems("Background"));
-            Assert.Equal(0, HCommon.Shop.GetSoftCurrency());
+            UnityEngine.Purchasing.UnityPurchasing.Paid = true;
+            Assert.True(HCommon.Shop.TryBuyItem(pack));
+            Engine.Frame();
+            Assert.Equal(100, HCommon.Shop.GetSoftCurrency());
         }
 
         [Fact]

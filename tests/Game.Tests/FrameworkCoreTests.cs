@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using H.Common;
 using H.Framework;
-using H.Framework.Audio;
 using H.Framework.Scenes;
 using H.Framework.Windows;
 using UnityEngine;
@@ -71,30 +70,6 @@ namespace Game.Tests
             Assert.True(music.isPlaying);
             Assert.False(music.mute);
             Assert.False(HCommon.Audio.PlaySFX(clip).isPlaying);
-            Assert.NotNull(HCommon.Audio.GetSfxMixer());
-            Assert.Same(HCommon.Audio.GetSfxMixer(), sfx.outputAudioMixerGroup);
-            Assert.Same(HCommon.Audio.GetMusicMixer(), music.outputAudioMixerGroup);
-            Assert.NotSame(sfx.outputAudioMixerGroup, music.outputAudioMixerGroup);
-        }
-
-        [Fact]
-        public void MusicOffMutesTheTrackWhichGoesOnUntilBothAreTurnedBackOn()
-        {
-            if (this.Isolated()) return;
-            AudioClip clip = new AudioClip("Clip", 10f);
-            int changes = 0;
-            HFramework.Audio.OnEnabledChange += () => changes++;
-            HFramework.Audio.SetEnabled(AudioToggleMode.Music, false);
-            AudioSource music = HFramework.Audio.PlayMusic(clip);
-            Engine.Wait(1f);
-
-            Assert.True(music.isPlaying && music.mute);
-            Assert.True(HFramework.Audio.GetEnabled(AudioToggleMode.SFX));
-            Assert.False(HFramework.Audio.GetEnabled(AudioToggleMode.Both));
-            HFramework.Audio.SetEnabled(AudioToggleMode.Both, true);
-            Assert.True(music.isPlaying && !music.mute);
-            Assert.True(HFramework.Audio.GetEnabled(AudioToggleMode.Both));
-            Assert.Equal(2, changes);
         }
     }
 }

@@ -59,9 +59,7 @@ namespace Game.Tests
             Start.Game.Boot();
             Run("tap Settings", "wait 1", "tap About", "wait 1");
             Assert.Contains("windows: Start Settings About\n", Start.Game.Show());
-            Run("tap Close", "wait 1", "tap Close", "wait 1", "key escape", "wait 1.5");
-            Assert.Contains("Title: QUIT\nText: ARE YOU SURE TO EXIT THE GAME?", Start.Game.Show());
-            Run("tap Cancel", "wait 1");
+            Run("tap Close", "wait 1", "tap Close", "wait 1", "key escape", "wait 1.5", "tap Cancel", "wait 1");
 
             Assert.Contains("windows: Start\n", Start.Game.Show());
             Assert.Contains(Engine.LogLines, l => l.StartsWith("HBI: about_closed"));

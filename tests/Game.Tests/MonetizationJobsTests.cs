@@ -4,6 +4,7 @@ using System.Linq;
 using H.Common;
 using H.Framework;
 using H.Framework.Config;
+using H.Framework.Notifications.Configs;
 using H.Framework.PlayerSave;
 using H.Framework.RetentionBonus;
 using H.Games.Bouncy;
@@ -63,8 +64,13 @@ namespace Game.Tests
         {
             if (this.Isolated()) return;
             Start.Game.Boot();
-            Run("tap Play", "tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9", "tap Continue", "wait 3");
-            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_finished") && line.Contains("st2: continue"));
+            Run("tap Play", "tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9", "tap Continue");
+            Assert.Contains("windows: InGameContinue AsyncLoader\n", Start.Game.Show());
+            Run("wait 3");
+            Assert.DoesNotContain("AsyncLoader", Start.Game.Show());
+            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_started") && line.Contains("st2: continue"));
+            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: video_finished") && line.Contains("st2: continue, st3: finished"));
+            Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: game_continued"));
             Run("tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9");
             Assert.Contains("windows: InGameResult\n", Start.Game.Show());
             Assert.Contains("Score: 2", Start.Game.Show());
@@ -74,19 +80,25 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        /// <summary>
+        /// Both reminders of a leave are due at 03:00, in the quiet hours (22:00-08:00) from any
+        /// start, so each is moved on by the five hours to 08:00.
+        /// </summary>
         [Fact]
-        public void LeavingWithAGiftReadySchedulesTheRemindersOutsideQuietHours()
+        public void LeavingWithAGiftReadyMovesTheRemindersOutOfQuietHours()
         {
             if (this.Isolated()) return;
+            int after = (int)(TimeSpan.FromHours(27) - DateTime.Now.TimeOfDay).TotalSeconds;
+            string reminder = "{\"enabled\": true, \"title\": \"Bouncy\", \"text\": \"Come back\", \"triggerInSeconds\": " + after + "}";
+            JsonUtility.FromJsonOverwrite("{\"unclaimedCashBonusNotification\": " + reminder + ", \"reactivationPushNotification\": " + reminder + "}",
+                Resources.Load<NotificationsConfig>("Configs/Notifications"));
             Start.Game.Boot();
             MoveCountdownBack(600);
             Run("leave");
 
-            foreach ((int id, int after) in new[] { (2, 599), (4, 86400), (5, 259200) })
+            foreach (int id in new[] { 4, 5 })
             {
-                int delay = UTNotifications.Manager.Instance.Scheduled.Single(n => n.Id == id).TriggerInSeconds;
-                Assert.InRange(delay, after, after + 36000);
-                Assert.InRange(DateTime.Now.AddSeconds(delay).TimeOfDay.TotalHours, 7.999, 22.001);
+                Assert.InRange(UTNotifications.Manager.Instance.Scheduled.Single(n => n.Id == id).TriggerInSeconds - after, 5 * 3600 - 60, 5 * 3600);
             }
         }
 

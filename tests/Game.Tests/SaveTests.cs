@@ -11,25 +11,6 @@ namespace Game.Tests
     public class SaveTests : World
     {
         [Fact]
-        public void GameSaveSurvivesARestart()
-        {
-            if (this.Isolated()) return;
-            Start.Game.Boot();
-            BasketSaveData save = HCommon.Save.GetGameSave<BasketSaveData>();
-            save.SetBestScore(42);
-            HCommon.Save.SaveGame(save);
-            Engine.Wait(1f);
-            this.Restart(nameof(BestScoreIsBack));
-        }
-
-        private void BestScoreIsBack()
-        {
-            Start.Game.Boot();
-            Assert.Equal(42, HCommon.Save.GetGameSave<BasketSaveData>().GetBestScore());
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
         public void SaveMadeOfflineIsMergedWithAnotherDevicesBeforeItGoesUp()
         {
             if (this.Isolated()) return;

@@ -154,6 +154,7 @@ namespace Game.Tests
             Score();
             Run("wait 5.2", "hit Ball Coin");
             Assert.Equal(1, HCommon.Shop.GetSoftCurrency());
+            Assert.Null(Engine.FindActive("Coin"));
             Run("tap Pause", "tap Restart", "wait 1", "tap Customize", "wait 1", "tap Item 2");
 
             Assert.Equal(0, HCommon.Shop.GetSoftCurrency());

@@ -1,7 +1,8 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing) and the platform store behind it, which can't be
 // had here: the store sells the products that the game registers, has no prices to show (no store
 // console lists any) and answers each purchase on the next frame as unpaid, the payment declined.
-// Only a test may set Paid, and then a purchase goes through with a new transaction id.
+// Only a test may set Paid, and then a purchase goes through with a new transaction id; an
+// engine reset clears it.
 using System;
 using System.Collections.Generic;
 
@@ -83,6 +84,11 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>For tests: the store takes payment instead of declining it.</summary>
         internal static bool Paid { get; set; }
+
+        static UnityPurchasing()
+        {
+            Engine.Resetting += () => Paid = false;
+        }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
