@@ -26,6 +26,13 @@ namespace Start
             Make.Set(ball.GetComponent<ScoreController>(), "escapeSpeed", 2f);
             Make.Add<BallSkinController>("Skin", ball.transform, "balls", Balls());
             Make.Set(ball.AddComponent<AuraController>(), "aura", Make.Add<SpriteRenderer>("Aura", ball.transform).gameObject);
+            Make.Set(ball.AddComponent<BallParticleController>(), "particle", Make.Add<ParticleSystem>("BallParticle", ball.transform));
+            Make.Add<CapsuleCollider>("NetCollider", ball.transform);
+            GameObject wave = Make.Obj("Wave", ball.transform);
+            Make.Set(ball.AddComponent<WaveController>(), "wave", wave, "shockWave", Make.Add<ParticleSystem>("ShockWave", wave.transform), "traits", Make.Add<ParticleSystem>("Traits", wave.transform));
+            Make.Set(Make.Add<SpriteRenderer>("Shadow", game.transform).gameObject.AddComponent<BallShadowController>(), "ball", ball);
+            Make.Set(camera.gameObject.AddComponent<CameraShake>(), "shakedObject", game.transform);
+            Make.Obj("ResetTrigger", game.transform, typeof(BoxCollider2D), typeof(ResetBallPosTrigger)).GetComponent<BoxCollider2D>().isTrigger = true;
             Make.Obj("Floor", game.transform, typeof(BoxCollider2D), typeof(SurfaceController)).tag = "Tag3";
             GameObject walls = Make.Obj("Walls", game.transform, typeof(BoxCollider2D), typeof(BoxCollider2D), typeof(BoundTrigger));
             foreach (BoxCollider2D wall in walls.GetComponents<BoxCollider2D>())
@@ -64,6 +71,9 @@ namespace Start
             Text best = Make.Text("BestScore", ui.transform);
             Make.Set(best.gameObject.AddComponent<BestScoreTextController>(), "bestScoreAmout", best);
             Make.Obj("Coins", ui.transform, typeof(Text), typeof(CoinAmountController));
+            Make.Obj("GetStars", ui.transform, typeof(Image), typeof(GetStarsButton));
+            Make.Obj("GetPoint", ui.transform, typeof(Animator), typeof(GetPointAnimController));
+            Make.Obj("HighscoreText", ui.transform, typeof(Animator), typeof(HighscoreTextController));
             GameObject tutorial = Make.Obj("Tutorial", ui.transform, typeof(Animator));
             Make.Set(tutorial.AddComponent<TutorialController>(), "anim", tutorial.GetComponent<Animator>());
 
@@ -71,12 +81,13 @@ namespace Start
             Make.Set(managers.AddComponent<GameTimer>(), "input", screen, "timeBar", timeBar, "startGameOverDealy", 1f);
             Transform left = Make.Obj("LeftSpawn", null).transform;
             Transform right = Make.Obj("RightSpawn", null).transform;
+            Make.Add<BasketParticleController>("BasketParticles", null, "L_particle", Make.Add<ParticleSystem>("LeftBasketParticle", left), "R_particle", Make.Add<ParticleSystem>("RightBasketParticle", right));
             Make.Set(managers.AddComponent<SpawnMarkersController>(), "mainCamera", camera, "L_startPos", left, "R_startPos", right, "xOffset", -1f, "verticalLimit", 0.5f);
             using (Engine.BuildingAssets())
             {
                 GameObject coin = Make.Obj("Coin", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(CoinController));
                 coin.GetComponent<BoxCollider2D>().isTrigger = true;
-                Make.Set(managers.AddComponent<CoinSpawner>(), "coinPrefab", coin, "mainCamera", camera, "percentageLimit", 0.8f);
+                Make.Set(managers.AddComponent<CoinSpawner>(), "coinPrefab", coin, "mainCamera", camera, "percentageLimit", 0.45f);
                 Make.Set(managers.AddComponent<BasketSpawnerController>(), "L_basket", Basket(), "R_basket", Basket(), "L_startPos", left, "R_startPos", right);
             }
 
@@ -85,7 +96,7 @@ namespace Start
 
         /// <summary>
         /// What reacts to the play around the court: the darkening and the fireworks; the stadium's
-        /// lights, flashes and crowd; the city's night, sky, rain, lightning, lamps and crowd.
+        /// lights, flashes and crowd; the city's night, sky, clouds, rain, lightning, lamps and crowd.
         /// </summary>
         private static void Scenery(Transform game, Transform stadium, Transform city)
         {
@@ -111,6 +122,10 @@ namespace Start
             Make.Obj("Lightning", city, typeof(Animator), typeof(LightningController));
             Make.Obj("StreetLamps", city, typeof(Animator), typeof(StreetLampController));
             Make.Obj("CityCrowd", city, typeof(Animator), typeof(PeopleAnimationController));
+            foreach (int direction in new[] { 1, -1 })
+            {
+                Make.Set(Make.Add<SpriteRenderer>("Cloud", city).gameObject.AddComponent<CloudController>(), "speed", 0.3f, "direction", direction);
+            }
         }
 
         private static Material Paint(string property, Color color)
@@ -163,6 +178,7 @@ namespace Start
 
             Make.Obj("Rim", basket.transform, typeof(BoxCollider2D), typeof(HingeJoint2D), typeof(RingController)).tag = "Tag5";
             Make.Obj("Board", basket.transform, typeof(BoxCollider2D), typeof(BoardController)).tag = "Tag5";
+            Make.Obj("Net", basket.transform, typeof(Cloth), typeof(NetCollideSetter));
             return basket;
         }
     }

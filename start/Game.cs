@@ -59,9 +59,9 @@ namespace Start
         }
 
         /// <summary>
-        /// One typed line: tap NAME [N], key escape, type NAME [TEXT], hit A B, leave or return (the
-        /// app goes to the background or comes back), wait SECONDS, show, quit. The input goes in
-        /// over the next frames; false when the run ends.
+        /// One typed line: tap NAME [N], key escape, type NAME [TEXT], swipe DX, hit A B, leave or
+        /// return (the app goes to the background or comes back), wait SECONDS, show, quit. The
+        /// input goes in over the next frames; false when the run ends.
         /// </summary>
         public static bool Run(string line)
         {
@@ -79,6 +79,10 @@ namespace Start
             else if (command == "type" && words.Length > 1)
             {
                 done = Engine.Type(words[1], words.Length > 2 ? words[2] : string.Empty);
+            }
+            else if (command == "swipe" && words.Length > 1)
+            {
+                Engine.Swipe(float.Parse(words[1], CultureInfo.InvariantCulture));
             }
             else if (command == "hit" && words.Length > 2)
             {
@@ -104,7 +108,7 @@ namespace Start
             }
             else
             {
-                Console.WriteLine("commands: tap NAME [N], key escape, type NAME [TEXT], hit A B, leave, return, wait SECONDS, show, quit");
+                Console.WriteLine("commands: tap NAME [N], key escape, type NAME [TEXT], swipe DX, hit A B, leave, return, wait SECONDS, show, quit");
                 return true;
             }
 
@@ -117,7 +121,10 @@ namespace Start
             return !Engine.QuitRequested;
         }
 
-        /// <summary>The open windows, then the texts, buttons and toggles on screen, and the sounds heard.</summary>
+        /// <summary>
+        /// The open windows, then the texts, buttons and toggles on screen, the sounds heard, the
+        /// effects going and where the bodies are.
+        /// </summary>
         public static string Show()
         {
             StringBuilder screen = new StringBuilder("windows:");
@@ -147,7 +154,44 @@ namespace Start
                 screen.Append(' ').Append(source.clip.name);
             }
 
+            screen.Append("\neffects:");
+            foreach (string effect in shown.SelectMany(Effects).Distinct())
+            {
+                screen.Append(' ').Append(effect);
+            }
+
+            screen.Append("\nbodies:");
+            foreach (Rigidbody2D body in shown.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+            {
+                screen.Append(' ').Append(body.name).Append((Vector2)body.transform.position);
+            }
+
             return screen.Append('\n').ToString();
+        }
+
+        /// <summary>
+        /// What the object shows besides text: particles set going, the last animation triggered,
+        /// a tween on its transform.
+        /// </summary>
+        private static IEnumerable<string> Effects(GameObject o)
+        {
+            string name = o.name.Replace("(Clone)", string.Empty);
+            ParticleSystem particles = o.GetComponent<ParticleSystem>();
+            Animator animator = o.GetComponent<Animator>();
+            if (particles != null && particles.playCount > 0 && particles.isPlaying)
+            {
+                yield return name + "(particles)";
+            }
+
+            if (animator != null && animator.lastTrigger != null)
+            {
+                yield return name + "(" + animator.lastTrigger + ")";
+            }
+
+            if (DG.Tweening.Core.TweenManager.IsTweening(o.transform))
+            {
+                yield return name + "(tween)";
+            }
         }
 
         /// <summary>

@@ -29,6 +29,7 @@ namespace Start
             WindowLeaderboards window = Windows.Window<WindowLeaderboards>(WindowType.Leaderboards, true);
             Change<NextLeaderboardButton>("Next", window);
             Change<PreviousLeaderboardButton>("Previous", window);
+            Make.Set(window.gameObject.AddComponent<LeaderboardSwipeListener>(), "startingDelay", 0.3f, "minWidthPercentToSwipe", 0.25f, "minWidthPercentToMove", 0.1f);
             GameObject row = Make.Obj("Row", null, typeof(ScoreNodeView));
             return Make.Set(window, "scoreNodesParent", Make.Obj("Rows", window).transform, "scoreNodePrefab", Make.Set(row.GetComponent<ScoreNodeView>(), "firstPlaceIcon", Make.Obj("FirstPlace", row.transform),
                 "placeField", Make.Text("Place", row.transform), "avatar", Avatar<LeaderboardsAvatarView>("Avatar", row.transform), "nameField", Make.Text("Name", row.transform), "scoreField", Make.Text("Score", row.transform)));

@@ -7,8 +7,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// Play on awake is on by default, so a system counts as playing until it is stopped.
-        /// Unity also restarts such a system when its object is activated again; this stand-in gets
-        /// no activation call, so after Stop only Play restarts it.
+        /// Unity also restarts such a system when its object is activated again, which counts here
+        /// as a play of a system that plays; after Stop only Play restarts it.
         /// </summary>
         private bool playing = true;
 
@@ -16,7 +16,10 @@ namespace UnityEngine
         private MinMaxCurve rateOverTimeValue = new MinMaxCurve(10f);
         private MinMaxGradient colorOverLifetimeValue = new MinMaxGradient(Color.white);
 
-        /// <summary>How many times Play reached this system (directly or from a parent).</summary>
+        /// <summary>
+        /// How many times Play reached this system (directly or from a parent), or its object was
+        /// activated while it plays.
+        /// </summary>
         internal int playCount;
 
         /// <summary>Playing, on an active object.</summary>
@@ -47,6 +50,15 @@ namespace UnityEngine
             {
                 system.playing = true;
                 system.playCount++;
+            }
+        }
+
+        /// <summary>Its object became active again: a system that plays starts anew, as on awake.</summary>
+        internal void Activated()
+        {
+            if (this.playing)
+            {
+                this.playCount++;
             }
         }
 

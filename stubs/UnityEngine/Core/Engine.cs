@@ -2,8 +2,8 @@
 // sends Unity's messages in Unity's order (Awake and OnEnable as objects become active, Start
 // before the first Update, FixedUpdate with the physics step, Update, coroutines, LateUpdate, end
 // of frame, then the destroys), loads the scenes that the start registered, and takes the input
-// that the start feeds in: taps, keys, typed text and contacts. This class is the stand-in's
-// public API for the start and the tests.
+// that the start feeds in: taps, swipes, keys, typed text and contacts. This class is the
+// stand-in's public API for the start and the tests.
 namespace UnityEngine
 {
     using System;
@@ -17,6 +17,9 @@ namespace UnityEngine
     {
         /// <summary>The simulated length of one frame, in unscaled seconds.</summary>
         public const float FrameStep = 1f / 60f;
+
+        /// <summary>The frames over which a swipe moves, after the one it goes down in.</summary>
+        private const int SwipeSteps = 4;
 
         internal static readonly List<GameObject> LiveObjects = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
@@ -229,6 +232,26 @@ namespace UnityEngine
                 Raise<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             });
             return true;
+        }
+
+        /// <summary>
+        /// A drag: the pointer goes down at the middle of the screen in the next frame, moves dx
+        /// pixels along x over the frames after it, and goes up after the last of them.
+        /// </summary>
+        public static void Swipe(float dx)
+        {
+            Vector3 start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+            Action<int> hold = null;
+            hold = step =>
+            {
+                Input.mousePosition = new Vector3(start.x + dx * step / SwipeSteps, start.y, 0f);
+                Input.pointerHeld = true;
+                if (step < SwipeSteps)
+                {
+                    input.Add(() => hold(step + 1));
+                }
+            };
+            input.Add(() => hold(0));
         }
 
         /// <summary>The key goes down in the next frame and up in the one after.</summary>
@@ -451,7 +474,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The object became active or inactive in the hierarchy: messages go to its components,
-        /// then to the children that follow it. Deactivation stops the coroutines.
+        /// then to the children that follow it. Activation starts its particle systems anew;
+        /// deactivation stops the coroutines.
         /// </summary>
         internal static void ActivationChanged(GameObject go, bool active)
         {
@@ -460,6 +484,10 @@ namespace UnityEngine
                 if (active)
                 {
                     AwakeAndEnable(c);
+                    if (c is ParticleSystem)
+                    {
+                        ((ParticleSystem)c).Activated();
+                    }
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input (Unity can't be had here): the keys and the touch that the start
-// feeds in through Engine.Key and Engine.Tap, held for the frame in which they happen.
+// feeds in through Engine.Key and Engine.Tap, held for the frame in which they happen, and the
+// pointer that Engine.Swipe holds down and moves over several frames.
 namespace UnityEngine
 {
     using System.Collections.Generic;
