@@ -22,6 +22,9 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
+        /// <summary>The last trigger set, or null.</summary>
+        internal string lastTrigger { get; private set; }
+
         /// <summary>The state last entered or passed to Play, or null.</summary>
         internal string currentState { get; private set; }
 
@@ -49,6 +52,8 @@ namespace UnityEngine
             {
                 this.triggers.Add(name);
             }
+
+            this.lastTrigger = name;
         }
 
         internal bool IsTriggerSet(string name)
