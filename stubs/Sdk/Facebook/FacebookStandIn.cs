@@ -23,7 +23,6 @@ namespace Facebook.Unity
         public string Email { get; set; }
         public string PictureUrl { get; set; }
         public int AgeMin { get; set; }
-        public int? AgeMax { get; set; }
         public string Token { get; set; }
         public List<string> Permissions { get; set; } = new List<string>();
         public int Logins { get; set; }
@@ -94,7 +93,7 @@ namespace Facebook.Unity
                 }
                 if (currentToken == null || currentToken.TokenString != token)
                 {
-                    currentToken = new AccessToken(token, account.Id, account.Permissions);
+                    currentToken = new AccessToken(token);
                 }
                 return currentToken;
             }
@@ -229,12 +228,7 @@ namespace Facebook.Unity
                         answer[name] = Picture(modifiers);
                         break;
                     case "age_range":
-                        var range = new Dictionary<string, object> { { "min", account.AgeMin } };
-                        if (account.AgeMax.HasValue)
-                        {
-                            range["max"] = account.AgeMax.Value;
-                        }
-                        answer[name] = range;
+                        answer[name] = new Dictionary<string, object> { { "min", account.AgeMin } };
                         break;
                     default:
                         return Error("(#100) Tried accessing nonexisting field (" + name + ") on node type (User)", 100, "OAuthException");

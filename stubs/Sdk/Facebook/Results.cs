@@ -1,5 +1,4 @@
 // Stands in for the Facebook SDK's result types (IGraphResult, ILoginResult) and AccessToken.
-using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
@@ -31,14 +30,10 @@ namespace Facebook.Unity
     public class AccessToken
     {
         private readonly string tokenString;
-        private readonly string userId;
-        private readonly List<string> permissions;
 
-        internal AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
+        internal AccessToken(string tokenString)
         {
             this.tokenString = tokenString;
-            this.userId = userId;
-            this.permissions = new List<string>(permissions);
         }
 
         /// <summary>
@@ -52,16 +47,6 @@ namespace Facebook.Unity
         public string TokenString
         {
             get { return this.tokenString; }
-        }
-
-        public string UserId
-        {
-            get { return this.userId; }
-        }
-
-        internal IReadOnlyList<string> Permissions
-        {
-            get { return this.permissions; }
         }
     }
 

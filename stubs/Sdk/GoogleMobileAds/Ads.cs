@@ -8,9 +8,6 @@ namespace GoogleMobileAds.Api
 {
     public class Reward : EventArgs
     {
-        public string Type { get; internal set; }
-
-        public double Amount { get; internal set; }
     }
 
     /// <summary>
@@ -132,7 +129,7 @@ namespace GoogleMobileAds.Api
                 Debug.Log("Google Mobile Ads: rewarded video " + this.adUnitId + " rewarded and closed");
                 if (this.OnAdRewarded != null)
                 {
-                    this.OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                    this.OnAdRewarded(this, new Reward());
                 }
                 if (this.OnAdClosed != null)
                 {

@@ -27,12 +27,6 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        internal AdFailedToLoadEventArgs(string message)
-        {
-            this.Message = message;
-        }
-
-        internal string Message { get; private set; }
     }
 
     /// <summary>
@@ -40,8 +34,5 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class CustomNativeEventArgs : EventArgs
     {
-        internal CustomNativeEventArgs()
-        {
-        }
     }
 }

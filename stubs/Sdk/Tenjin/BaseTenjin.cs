@@ -23,8 +23,6 @@ public class AndroidTenjin : BaseTenjin
 {
     internal string ApiKey { get; private set; }
 
-    internal int Connects { get; private set; }
-
     public override void Init(string apiKey)
     {
         this.ApiKey = apiKey;
@@ -38,7 +36,6 @@ public class AndroidTenjin : BaseTenjin
             Debug.LogWarning("Tenjin: Connect called before Init");
             return;
         }
-        this.Connects++;
         Debug.Log("Tenjin: Connect (apiKey: " + this.ApiKey + ")");
     }
 

@@ -21,17 +21,6 @@ namespace UTNotifications
     public sealed class ReceivedNotification
     {
         public readonly int id;
-
-        internal ReceivedNotification(int id, string title, string text)
-        {
-            this.id = id;
-            this.Title = title;
-            this.Text = text;
-        }
-
-        internal string Title { get; private set; }
-
-        internal string Text { get; private set; }
     }
 
     /// <summary>
@@ -41,12 +30,7 @@ namespace UTNotifications
     {
         internal int Id;
         internal int TriggerInSeconds;
-        internal string Title;
         internal string Text;
-        internal IDictionary<string, string> UserData;
-        internal string Profile;
-        internal int BadgeNumber;
-        internal int ButtonCount;
     }
 
     public sealed class Manager
@@ -85,8 +69,6 @@ namespace UTNotifications
 
         internal bool Initialized { get; private set; }
 
-        internal int Badge { get; private set; }
-
         /// <summary>
         /// For tests: the notifications waiting to fire, in the order they were scheduled.
         /// </summary>
@@ -112,7 +94,6 @@ namespace UTNotifications
         public void SetBadge(int badgeNumber)
         {
             Debug.Log("UTNotifications: SetBadge(" + badgeNumber + ")");
-            this.Badge = badgeNumber;
         }
 
         /// <summary>
@@ -133,28 +114,8 @@ namespace UTNotifications
             {
                 Id = id,
                 TriggerInSeconds = triggerInSeconds,
-                Title = title,
                 Text = text,
-                UserData = userData != null ? new Dictionary<string, string>(userData) : null,
-                Profile = notificationProfile,
-                BadgeNumber = badgeNumber,
-                ButtonCount = buttons != null ? buttons.Count : 0,
             });
-        }
-
-        /// <summary>
-        /// For tests and the start: the player taps the notification with this id.
-        /// </summary>
-        internal void Click(int id)
-        {
-            ScheduledNotification notification = this.scheduled.Find(n => n.Id == id);
-            Debug.Log("UTNotifications: notification " + id + " clicked");
-            if (this.OnNotificationClicked != null)
-            {
-                this.OnNotificationClicked(notification != null
-                    ? new ReceivedNotification(id, notification.Title, notification.Text)
-                    : new ReceivedNotification(id, null, null));
-            }
         }
     }
 }

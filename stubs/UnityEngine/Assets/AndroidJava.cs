@@ -30,8 +30,6 @@ namespace UnityEngine
         /// <summary>The Java class that the handle names.</summary>
         internal string className { get; private set; }
 
-        internal bool disposed { get; private set; }
-
         public void Call(string methodName, params object[] args)
         {
             this.Invoke(methodName, args);
@@ -55,7 +53,6 @@ namespace UnityEngine
 
         public void Dispose()
         {
-            this.disposed = true;
         }
 
         internal static T As<T>(object value)

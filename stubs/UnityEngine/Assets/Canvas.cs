@@ -30,15 +30,6 @@ namespace UnityEngine
             return AllGroups(target, group => group.interactable);
         }
 
-        /// <summary>
-        /// Whether a pointer can reach the object: no enabled group on it or its parents has
-        /// blocksRaycasts off.
-        /// </summary>
-        internal static bool AllowsRaycasts(GameObject target)
-        {
-            return AllGroups(target, group => group.blocksRaycasts);
-        }
-
         private static bool AllGroups(GameObject target, System.Func<CanvasGroup, bool> test)
         {
             for (Transform t = target.transform; t != null; t = t.parent)

@@ -57,10 +57,5 @@ namespace UnityEngine
         {
             this.vectors[name] = value;
         }
-
-        internal bool HasProperty(string name)
-        {
-            return this.vectors.ContainsKey(name);
-        }
     }
 }

@@ -4,45 +4,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material shared;
-        private bool ownsInstance;
-
         /// <summary>A renderer's own switch; Renderer is not a Behaviour.</summary>
         public bool enabled { get; set; } = true;
 
-        public Material sharedMaterial
-        {
-            get { return this.shared; }
-            set
-            {
-                this.shared = value;
-                this.ownsInstance = false;
-            }
-        }
-
-        /// <summary>
-        /// As in Unity, the first read makes a copy of the shared material for this renderer alone
-        /// and uses it from then on.
-        /// </summary>
-        internal Material material
-        {
-            get
-            {
-                if (!this.ownsInstance && this.shared != null)
-                {
-                    this.shared = new Material(this.shared);
-                    this.shared.name = this.shared.name + " (Instance)";
-                    this.ownsInstance = true;
-                }
-
-                return this.shared;
-            }
-            set
-            {
-                this.shared = value;
-                this.ownsInstance = value != null;
-            }
-        }
+        public Material sharedMaterial { get; set; }
     }
 
     public class MeshRenderer : Renderer

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Texture, Texture2D, TextureFormat, ImageConversion and Sprite (Unity
-// can't be had here): a texture keeps its size, format and the encoded image it was loaded from;
+// can't be had here): a texture keeps its size and the encoded image it was loaded from;
 // pixels are never decoded. Encoding returns that image when it is already in the asked format,
 // otherwise a plain image file of the texture's size. Also ScreenCapture, whose screenshot is a
 // blank texture of the screen's size, as nothing is drawn.
@@ -28,13 +28,7 @@ namespace UnityEngine
         {
             this.pixelWidth = width;
             this.pixelHeight = height;
-            this.format = textureFormat;
-            this.mipChain = mipChain;
         }
-
-        internal TextureFormat format { get; private set; }
-
-        internal bool mipChain { get; private set; }
 
         /// <summary>The PNG or JPEG file last loaded, or null.</summary>
         internal byte[] encodedImage { get; private set; }
@@ -56,7 +50,6 @@ namespace UnityEngine
         {
             this.pixelWidth = width;
             this.pixelHeight = height;
-            this.format = kind == ImageFile.Kind.Png ? TextureFormat.ARGB32 : TextureFormat.RGB24;
             this.encodedImage = file;
             this.encodedKind = kind;
         }
@@ -66,7 +59,6 @@ namespace UnityEngine
         {
             this.pixelWidth = 8;
             this.pixelHeight = 8;
-            this.format = TextureFormat.ARGB32;
             this.encodedImage = null;
             this.encodedKind = ImageFile.Kind.None;
         }

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     using System;
     using System.IO;
-    using System.Text;
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -42,17 +41,6 @@ namespace UnityEngine
         internal byte[] bytes
         {
             get { return this.data ?? new byte[0]; }
-        }
-
-        /// <summary>The data as UTF-8 text, without a byte order mark.</summary>
-        internal string text
-        {
-            get
-            {
-                byte[] raw = this.bytes;
-                int start = raw.Length >= 3 && raw[0] == 0xEF && raw[1] == 0xBB && raw[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(raw, start, raw.Length - start);
-            }
         }
 
         /// <summary>

@@ -112,11 +112,6 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
 
-        public float progress
-        {
-            get { return this.isDone ? 1f : 0f; }
-        }
-
         internal void Complete()
         {
             this.isDone = true;

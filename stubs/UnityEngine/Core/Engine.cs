@@ -23,7 +23,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> LiveObjects = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad", -1);
+        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
 
         private static readonly List<Component> deferred = new List<Component>();
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
@@ -37,7 +37,7 @@ namespace UnityEngine
         private static int deferDepth;
         private static int assetDepth;
         private static int lastSceneHandle;
-        private static Scene activeScene = new Scene(0, string.Empty, -1);
+        private static Scene activeScene = new Scene(0, string.Empty);
         private static Scene? buildingScene;
 
         /// <summary>Raised by Reset, so that stand-ins with static state start afresh.</summary>
@@ -132,7 +132,7 @@ namespace UnityEngine
             loadedScenes.Clear();
             deferDepth = 0;
             assetDepth = 0;
-            activeScene = new Scene(0, string.Empty, -1);
+            activeScene = new Scene(0, string.Empty);
             buildingScene = null;
             QuitRequested = false;
             Time.Reset();
@@ -226,7 +226,7 @@ namespace UnityEngine
                 Vector3 position = target.transform.position;
                 Input.mousePosition = position;
                 Input.pointerHeld = true;
-                PointerEventData data = new PointerEventData(position);
+                PointerEventData data = new PointerEventData();
                 Raise<IPointerDownHandler>(target, h => h.OnPointerDown(data));
                 Raise<IPointerUpHandler>(target, h => h.OnPointerUp(data));
                 Raise<IPointerClickHandler>(target, h => h.OnPointerClick(data));
@@ -639,7 +639,7 @@ namespace UnityEngine
             foreach (KeyValuePair<int, KeyValuePair<LoadSceneMode, AsyncOperation>> load in due)
             {
                 KeyValuePair<string, Action> registration = SceneManager.registered[load.Key];
-                Scene scene = new Scene(++lastSceneHandle, registration.Key, load.Key);
+                Scene scene = new Scene(++lastSceneHandle, registration.Key);
                 if (load.Value.Key == LoadSceneMode.Single)
                 {
                     foreach (GameObject go in LiveObjects.ToArray())

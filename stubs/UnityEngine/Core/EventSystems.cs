@@ -39,11 +39,5 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        internal PointerEventData(Vector2 position)
-        {
-            this.position = position;
-        }
-
-        public Vector2 position { get; set; }
     }
 }

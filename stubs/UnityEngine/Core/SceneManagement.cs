@@ -15,18 +15,15 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        internal Scene(int handle, string name, int buildIndex)
+        internal Scene(int handle, string name)
         {
             this.handle = handle;
             this.name = name;
-            this.buildIndex = buildIndex;
         }
 
         internal int handle { get; }
 
         public string name { get; }
-
-        public int buildIndex { get; }
 
         public static bool operator ==(Scene a, Scene b)
         {

@@ -122,12 +122,6 @@ namespace UnityEngine
             set { this.rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return this.localRotationValue.eulerAngles; }
-            set { this.localRotationValue = Quaternion.Euler(value); }
-        }
-
         public Vector3 right
         {
             get { return this.rotation * new Vector3(1f, 0f, 0f); }
@@ -242,11 +236,6 @@ namespace UnityEngine
         public void SetAsFirstSibling()
         {
             this.SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            this.SetSiblingIndex(int.MaxValue);
         }
 
         public IEnumerator GetEnumerator()

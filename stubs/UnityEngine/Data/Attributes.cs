@@ -18,15 +18,11 @@ namespace UnityEngine
     {
         public RequireComponent(Type requiredComponent)
         {
-            this.Types = new[] { requiredComponent };
         }
 
         public RequireComponent(Type requiredComponent, Type requiredComponent2)
         {
-            this.Types = new[] { requiredComponent, requiredComponent2 };
         }
-
-        internal Type[] Types { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
@@ -99,10 +95,7 @@ namespace UnityEngine
     {
         public ContextMenu(string itemName)
         {
-            this.ItemName = itemName;
         }
-
-        internal string ItemName { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

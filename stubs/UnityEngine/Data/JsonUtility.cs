@@ -29,11 +29,6 @@ namespace UnityEngine
         [ThreadStatic]
         internal static Func<string, string, Type, Object> AssetLoader;
 
-        internal static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
         /// <summary>The object's serialized fields as JSON; pretty prints with 4-space indents.</summary>
         public static string ToJson(object obj, bool prettyPrint)
         {
@@ -57,24 +52,6 @@ namespace UnityEngine
 
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
-        }
-
-        /// <summary>A new T filled from the JSON; engine objects can't be made this way.</summary>
-        internal static T FromJson<T>(string json)
-        {
-            if (typeof(Object).IsAssignableFrom(typeof(T)))
-            {
-                throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + typeof(T).Name + "'.");
-            }
-
-            if (string.IsNullOrWhiteSpace(json))
-            {
-                return default(T);
-            }
-
-            object target = NewInstance(typeof(T));
-            FromJsonOverwrite(json, target);
-            return (T)target;
         }
 
         /// <summary>Sets the object's serialized fields that the JSON names; the rest stay as they are.</summary>

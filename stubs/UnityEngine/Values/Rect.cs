@@ -59,16 +59,6 @@ namespace UnityEngine
             this.m_Extents = size * 0.5f;
         }
 
-        internal Vector3 center
-        {
-            get { return this.m_Center; }
-        }
-
-        internal Vector3 extents
-        {
-            get { return this.m_Extents; }
-        }
-
         /// <summary>The full size of the box: twice its extents.</summary>
         public Vector3 size
         {
