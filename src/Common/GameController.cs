@@ -181,11 +181,13 @@ namespace H.Common
 
         /// <summary>
         /// Cached saves are cleared on each sign-in so data from a previous account is not reused.
+        /// The signed-in player's wallet is set up at once, so the coin counters show its amount.
         /// </summary>
         private void SignInComplete()
         {
             HFramework.PlayerSave.ClearSaveModule();
             HCommon.Save.ClearCachedSaves();
+            HCommon.Save.SetupGameWallet();
             HInternal.Save.GetProfileStatisticsSave().IDType = AnalyticsConst.VALUE_ONLINE_ID;
 
             if (onInitComplete != null)

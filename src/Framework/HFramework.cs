@@ -1587,6 +1587,8 @@ namespace H.Framework
             {
                 // Precondition: a ResultConfig must exist, since it is used without a null check.
                 Framework.Windows.Config.ResultConfig config = Config.GetConfig<Framework.Windows.Config.ResultConfig>();
+                // A game ends here once, continued or not; the result screen reads the count.
+                HCommon.Save.GetLocalGameSave<GameSaveData>().AddGamesPlayed(true);
                 if(config.SummaryScreenSkip)
                 {
                     FadeIn();

@@ -199,7 +199,8 @@ namespace GameServer
 
     /// <summary>
     /// The remote config that the server hands out: a file remote_config.json under
-    /// persistentDataPath whose keys are config ids and whose values are the configs' JSON.
+    /// persistentDataPath whose keys are config ids and whose values are the configs' JSON. A file
+    /// that is not valid JSON fails the fetch, as a server's error would.
     /// </summary>
     public static class RemoteConfigServer
     {
@@ -218,7 +219,17 @@ namespace GameServer
                 string path = Path.Combine(Application.persistentDataPath, "remote_config.json");
                 if (File.Exists(path))
                 {
-                    JsonObject root = JsonNode.Parse(File.ReadAllText(path)) as JsonObject;
+                    JsonObject root;
+                    try
+                    {
+                        root = JsonNode.Parse(File.ReadAllText(path)) as JsonObject;
+                    }
+                    catch (JsonException e)
+                    {
+                        onError("Remote config unreadable: " + e.Message);
+                        return;
+                    }
+
                     foreach (KeyValuePair<string, JsonNode> entry in root ?? new JsonObject())
                     {
                         values[entry.Key] = entry.Value == null ? null : entry.Value.ToJsonString();

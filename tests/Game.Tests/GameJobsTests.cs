@@ -46,7 +46,7 @@ namespace Game.Tests
             Run("tap CrossPromo");
             Assert.Contains(PromoUrl, Engine.LogLines);
             Round();
-            Run("tap CurrencyAd", "wait 15", "tap PromoResult");
+            Run("tap PromoResult");
 
             Assert.Equal(2, Engine.LogLines.Count(l => l == PromoUrl));
             Assert.Contains(Engine.LogLines, l => l.StartsWith("HBI: cross_promo_click") && l.Contains("st3: cross_promo_result"));
@@ -68,16 +68,25 @@ namespace Game.Tests
             Assert.Contains(Engine.LogLines, l => l.StartsWith("HBI: game_exit_no"));
         }
 
+        /// <summary>
+        /// The currency ad comes after the even games only. The URL buttons' place opens from the
+        /// second game on, where their image is first loaded, so the buttons show from the third.
+        /// </summary>
         [Fact]
-        public void UrlButtonOnTheResultOpensItsUrl()
+        public void ResultsCurrencyAdAndUrlButtonsFollowTheGamesPlayedAndTheButtonOpensItsUrl()
         {
             if (this.Isolated()) return;
             Start.Game.Boot();
-            Round();
-            Run("tap Restart", "wait 1");
-            Round();
-            Run("tap Link");
+            string[] results = new string[5];
+            for (int game = 0; game < 5; game++)
+            {
+                Round();
+                results[game] = Start.Game.Show();
+                Run(game < 4 ? "tap Restart" : "tap Link", "wait 1");
+            }
 
+            Assert.Equal(new[] { false, true, false, true, false }, results.Select(r => r.Contains(" CurrencyAd")));
+            Assert.Equal(new[] { false, false, true, true, true }, results.Select(r => r.Contains(" Link")));
             Assert.Contains(PromoUrl, Engine.LogLines);
             Assert.Contains(Engine.LogLines, l => l.StartsWith("HBI: redirect_button_clicked"));
         }

@@ -50,6 +50,8 @@ namespace Game.Tests
             if (this.Isolated()) return;
             Start.Game.Boot();
             HCommon.Shop.TryAddSoftCurrency(5);
+            // The round is the second game: the currency ad comes after even ones.
+            HCommon.Save.GetLocalGameSave<GameSaveData>().SetGamesPlayed(1);
             foreach (string line in new[] { "tap Play", "tap Screen", "wait 1.2", "hit Ball Top", "hit Ball Bottom", "wait 9", "tap Skip", "wait 1", "tap CurrencyAd" })
             {
                 Start.Game.Run(line);

@@ -27,12 +27,18 @@ namespace Game.Tests
             Assert.Contains(Engine.LogLines, line => line.StartsWith("HBI: fb_connect_completed") && line.Contains("first_name: Player"));
             Run("tap Connect", "wait 1", "tap Profile", "wait 1");
             Assert.Equal(256, Sprite("PlayerAvatar").texture.width);
+            // Offline, no cloud copy refreshes the new wallet: the counters go by its set-up alone.
+            GameServer.Database.Offline = true;
             Run("tap Facebook", "wait 1");
             Assert.False(HCommon.Social.IsFBLoggedIn());
+            Assert.Contains("CurrencyAmount: 0\nScore: 0\nBestScore: 0\nCoins: 0\n", Start.Game.Show());
+            GameServer.Database.Offline = false;
+            // The logged-out player's coin, which the counters must not keep after the switch.
+            HCommon.Shop.TryAddSoftCurrency(1);
             Run("tap Close", "wait 1", "tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
 
             Assert.True(HCommon.Social.IsFBLoggedIn());
-            Assert.Equal(50, HCommon.Shop.GetSoftCurrency());
+            Assert.Contains("CurrencyAmount: 50\nScore: 0\nBestScore: 0\nCoins: 50\n", Start.Game.Show());
             Assert.Empty(Engine.Exceptions);
         }
 

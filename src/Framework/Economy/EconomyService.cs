@@ -35,6 +35,7 @@ namespace H.Framework.Economy
         /// <summary>
         /// Every change of the wallet's balance goes out as a soft currency and a wallet update. A
         /// null wallet only lets go of the old one; the next wallet read sets up the new one.
+        /// A new wallet's balance goes out as a soft currency update, so counters show it at once.
         /// </summary>
         public void SetupPlayerWallet(PlayerGameWalletSave gameWallet)
         {
@@ -50,6 +51,11 @@ namespace H.Framework.Economy
                 if (this.OnGameWalletSwitched != null)
                 {
                     this.OnGameWalletSwitched();
+                }
+
+                if (OnSoftCurrencyUpdate != null)
+                {
+                    OnSoftCurrencyUpdate(gameWallet.GameCurrency);
                 }
             }
         }
