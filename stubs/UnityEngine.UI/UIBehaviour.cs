@@ -1,9 +1,14 @@
 // Stand-in for UnityEngine.EventSystems.UIBehaviour (Unity can't be had here): the base of every
-// UI component, whose enable and disable messages the UI classes override.
+// UI component, whose awake, enable and disable messages the UI classes override.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
+        /// <summary>Sent by the engine; UI classes override it and call base.</summary>
+        protected virtual void Awake()
+        {
+        }
+
         /// <summary>Sent by the engine; UI classes override it and call base.</summary>
         protected virtual void OnEnable()
         {

@@ -91,7 +91,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Both reminders of a leave are due at 03:00, in the quiet hours (22:00-08:00) from any
-        /// start, so each is moved on by the five hours to 08:00.
+        /// start, so each is moved on by the five hours to 08:00. Once the gift is claimed, the
+        /// next leave drops its reminder.
         /// </summary>
         [Fact]
         public void LeavingWithAGiftReadyMovesTheRemindersOutOfQuietHours()
@@ -109,6 +110,11 @@ namespace Game.Tests
             {
                 Assert.InRange(UTNotifications.Manager.Instance.Scheduled.Single(n => n.Id == id).TriggerInSeconds - after, 5 * 3600 - 60, 5 * 3600);
             }
+
+            Run("return", "tap Customize", "wait 1", "tap Gift", "wait 1");
+            Assert.Equal(25, HCommon.Shop.GetSoftCurrency());
+            Run("leave");
+            Assert.DoesNotContain(UTNotifications.Manager.Instance.Scheduled, n => n.Id == 4);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using H.Common;
 using H.Framework.Utils;
 using H.Common.Analytics;
 using Firebase.Auth;
+using Firebase.Extensions;
 using System.Threading.Tasks;
 using Facebook.Unity;
 using System.Collections;
@@ -177,9 +178,9 @@ namespace H.Framework.Auth
         {            
             try
             {
-                // The continuation runs when the task finishes, so AnonAuthCompleted may run off
-                // Unity's main thread.
-                auth.SignInAnonymouslyAsync().ContinueWith(AnonAuthCompleted);
+                // The continuation runs on Unity's main thread once the task finishes, as
+                // AnonAuthCompleted starts coroutines and uses PlayerPrefs.
+                auth.SignInAnonymouslyAsync().ContinueWithOnMainThread(AnonAuthCompleted);
             }
             catch (System.Exception ex)
             {
@@ -206,7 +207,7 @@ namespace H.Framework.Auth
         public void SignOut()
         {
 			// Signing out with no user would fire onSignOut for nothing.
-			if (CurrentUser != null)
+			if (auth.CurrentUser != null)
 			{
 	            FacebookManager.SignOutFacebook();
 	            auth.SignOut();
@@ -353,13 +354,13 @@ namespace H.Framework.Auth
             {
 				if (auth.CurrentUser != null)
 				{
-		            auth.CurrentUser.LinkWithCredentialAsync(credential).ContinueWith(LinkFacebookAccount);
+		            auth.CurrentUser.LinkWithCredentialAsync(credential).ContinueWithOnMainThread(LinkFacebookAccount);
 				}
 				else
 				{
 					oldUidToMerge = CurrentUser.UId;
 
-					auth.SignInWithCredentialAsync(credential).ContinueWith(LogInFacebookAccount);
+					auth.SignInWithCredentialAsync(credential).ContinueWithOnMainThread(LogInFacebookAccount);
 				}
             }
             catch (System.Exception ex)
@@ -379,7 +380,7 @@ namespace H.Framework.Auth
 				oldUidToMerge = auth.CurrentUser.UserId;
 				try
 				{
-					auth.SignInWithCredentialAsync(FBcredential).ContinueWith(LogInFacebookAccount);
+					auth.SignInWithCredentialAsync(FBcredential).ContinueWithOnMainThread(LogInFacebookAccount);
 				}
 				catch (System.Exception ex)
 				{
@@ -499,8 +500,12 @@ namespace H.Framework.Auth
 
         public void DeleteUser()
         {
-            auth.CurrentUser.DeleteAsync().ContinueWith((x) => {
-                Debug.Log("User deleted");
+            auth.CurrentUser.DeleteAsync().ContinueWithOnMainThread((x) => {
+                // A failed deletion, e.g. one that needs a recent login, is logged as a warning.
+                if (!x.HandleTaskWarning(null, "Deleting the user encountered an error: ", "Deleting the user was canceled."))
+                {
+                    Debug.Log("User deleted");
+                }
             });
         }
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using H.Common;
 using H.Common.Utils;
 using H.Framework.Config;
 using H.Framework.Utils;
@@ -94,6 +95,15 @@ namespace H.Framework.CrossPromo
 			HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Combine(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
 		}
 
+		private void OnDestroy()
+		{
+			// Skipped while quitting, so the config module is not touched during shutdown.
+			if (!GameController.IsQuitting)
+			{
+				HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Remove(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
+			}
+		}
+
 		private void OnConfigFetched(bool fetched)
 		{
 			if (fetched)
@@ -133,6 +143,8 @@ namespace H.Framework.CrossPromo
 		private void SetupPromotedGame(PromoGame newPromotedGame)
 		{
 			PromotedGame = newPromotedGame;
+			// The previous game's result link and sprites go, so they are not shown for this one.
+			resultPromo = new CrossPromoModule.ResultPromoData();
 			if (PromotedGame.IsIconSet())
 			{
 				StartFetchingImage(PromotedGame.spriteUrl);
@@ -146,18 +158,32 @@ namespace H.Framework.CrossPromo
 
 		private void StartFetchingImage(string promotedGameSpriteUrl)
 		{
-			Singleton<CachedSpritesController>.GetInstance().GetSprite(promotedGameSpriteUrl, new UnityAction<Sprite>(PromoImageFetched), true);
+			Singleton<CachedSpritesController>.GetInstance().GetSprite(promotedGameSpriteUrl, delegate(Sprite sprite)
+			{
+				// An image that arrives after a swap to another game is dropped.
+				if (promotedGameSpriteUrl == PromotedGame.spriteUrl)
+				{
+					PromoImageFetched(sprite);
+				}
+			}, true);
 		}
 
 		private void StartFetchingResultImages(string buttonDownUrl, string buttonUpUrl)
 		{
+			// Likewise, sprites that arrive after a swap to another game are dropped.
 			Singleton<CachedSpritesController>.GetInstance().GetSprite(buttonDownUrl, delegate(Sprite sprite)
 			{
-				resultPromo.buttonDownSprite = sprite;
+				if (buttonDownUrl == PromotedGame.resultButtonDownUrl)
+				{
+					resultPromo.buttonDownSprite = sprite;
+				}
 			}, true);
 			Singleton<CachedSpritesController>.GetInstance().GetSprite(buttonUpUrl, delegate(Sprite sprite)
 			{
-				resultPromo.buttonUpSprite = sprite;
+				if (buttonUpUrl == PromotedGame.resultButtonUpUrl)
+				{
+					resultPromo.buttonUpSprite = sprite;
+				}
 			}, true);
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using H.Common;
 using H.Common.Analytics;
 using H.Framework.Notifications.Configs;
 using H.Framework.RetentionBonus;
@@ -98,6 +99,15 @@ namespace H.Framework.Notifications
             Manager.Instance.Initialize(false, 0, false);
         }
 
+        private void OnDestroy()
+        {
+            // Skipped while quitting, so the config module is not touched during shutdown.
+            if (!GameController.IsQuitting)
+            {
+                HFramework.Config.OnConfigFetched -= OnConfigFetched;
+            }
+        }
+
         private void OnConfigFetched(bool featched)
         {
             if (featched)
@@ -150,6 +160,9 @@ namespace H.Framework.Notifications
                 return;
             }
 
+            // A reminder of an earlier leave goes, as its gift may have been claimed since.
+            Manager.Instance.CancelNotification((int) NotificationId.UnclaimedItem);
+            Manager.Instance.CancelNotification((int) NotificationId.UnclaimedCash);
             if (IsRetentionGiftReady())
             {
                 if (HFramework.RetentionBonus.IsCurrentItemCash())

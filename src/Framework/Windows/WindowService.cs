@@ -192,9 +192,10 @@ namespace H.Framework.Windows
 
         public void SwapWindows(Window windowToHide, Window windowToShow)
         {
-            // Both calls skip the fade refresh, so the dimming stays unchanged across the swap.
-            Hide(windowToHide, false);
+            // Both calls skip the fade refresh, so the dimming stays unchanged across the swap. The
+            // new window goes in first, so the stack never empties and onWindowsClose stays quiet.
             Show(windowToShow, 0, false);
+            Hide(windowToHide, false);
         }
 
         public void Hide<T>()

@@ -91,6 +91,12 @@ namespace UTNotifications
             this.scheduled.Clear();
         }
 
+        public void CancelNotification(int id)
+        {
+            Debug.Log("UTNotifications: CancelNotification(" + id + ")");
+            this.scheduled.RemoveAll(n => n.Id == id);
+        }
+
         public void SetBadge(int badgeNumber)
         {
             Debug.Log("UTNotifications: SetBadge(" + badgeNumber + ")");

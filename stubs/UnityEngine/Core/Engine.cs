@@ -102,6 +102,12 @@ namespace UnityEngine
             posted.Add(action);
         }
 
+        /// <summary>Runs tasks on the frame loop, Unity's main thread (ContinueWithOnMainThread).</summary>
+        internal static TaskScheduler MainThreadScheduler
+        {
+            get { return MainThread.Instance; }
+        }
+
         /// <summary>
         /// While the returned scope is open, new GameObjects are prefab assets: outside the scenes,
         /// sent no messages; Instantiate makes live copies of them.

@@ -18,6 +18,8 @@ namespace H.Framework.Windows.Behaviours
         {
             var slider = GetComponent<Slider>();
             fillImage = slider.fillRect.GetComponent<Image>();
+            // A copy of its own, so sliders whose fills share a material each show their value.
+            fillImage.material = new Material(fillImage.material);
             slider.onValueChanged.AddListener(OnSliderChange);
             // Applied once at Awake, so the starting value shows before any change event.
             OnSliderChange(slider.value);

@@ -12,6 +12,13 @@ namespace H.Framework.Windows.Shaders
 	public class WindowGradientHelper : Image {
 		public bool shouldRecalculateInEditMode = false;
 		
+		protected override void Awake()
+		{
+			base.Awake();
+			// A copy of its own, as images sharing a material may have other sprites or UVs.
+			this.material = new Material(this.material);
+		}
+
 		protected override void OnPopulateMesh(VertexHelper toFill)
 		{
 			base.OnPopulateMesh(toFill);
