@@ -1,5 +1,6 @@
 using H.Common;
 using H.Framework;
+using H.Internal.Avatars;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -51,6 +52,8 @@ namespace Game.Tests
 
             Assert.Equal("2", HCommon.Save.GetProfile().avatarUrl);
             Assert.Equal("Avatar2", Sprite("PlayerAvatar").name);
+            // The profile is in front again, so its avatar view, off while behind, is back on.
+            Assert.True(Engine.FindActive("PlayerAvatar").GetComponent<CurrentPlayerAvatarView>().enabled);
             Assert.Empty(Engine.Exceptions);
         }
 

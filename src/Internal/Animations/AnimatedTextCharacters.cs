@@ -25,10 +25,11 @@ namespace H.Internal.Animations
             this.textField = this.GetComponent<Text>();
         }
 
-        private void Start()
+        private void OnEnable()
         {
-            // The coroutine's first step is a wait, so the text set up below is in place before
-            // any animation reads it.
+            // Runs on each enable, as OnDisable removes the listener and stops the animation. The
+            // coroutine's first step is a wait, so the text set up below is in place before any
+            // animation reads it.
             StartCoroutine(this.PlayTextAnimation());
 
             if (targetField != null)
@@ -113,9 +114,11 @@ namespace H.Internal.Animations
 
         void OnDisable()
         {
+            // OnEnable starts the animation again, so it is not left running twice.
+            StopAllCoroutines();
             if (targetField != null)
             {
-                // Removes the listener that Start added.
+                // Removes the listener that OnEnable added.
                 this.targetField.onValueChanged.RemoveListener(OnChangeFieldValue);
             }
         }

@@ -31,12 +31,19 @@ namespace H.Internal.Animations
             if (!animationIsEnabled) return;
 
             gameObject.SetActive(true);
+            // Kills a hide still running, so it can't deactivate the icon after this show, and
+            // grows the icon back from the scale the hide left.
+            transform.DOKill();
+            transform.DOScale(Vector3.one, animationTime)
+                .SetEase(Ease.OutBack)
+                .SetUpdate(true);
             if (animator != null)
             {
                 animator.enabled = true;
             }
 
-            // Only Refresh is called here; the view disabled on hide is not re-enabled.
+            // Re-enables the view disabled on hide.
+            currentPlayerAvatar.enabled = true;
             currentPlayerAvatar.Refresh();
         }
 

@@ -24,9 +24,9 @@ namespace H.Internal.Animations
 
         public float Show()
         {
-            // The tap or mouse position becomes the start point in window-local space; a null
-            // camera treats the canvas as screen-space overlay.
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(windowTransform,
+            // The tap or mouse position becomes the start point in the parent's space, where
+            // anchoredPosition lies; a null camera treats the canvas as screen-space overlay.
+            RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)windowTransform.parent,
                 new Vector2(Input.mousePosition.x, Input.mousePosition.y), null, out startingPoint);
 
             // Animator is off during the tween so it can't overwrite position, scale or rotation.

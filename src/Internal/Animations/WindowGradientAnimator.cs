@@ -132,5 +132,11 @@ namespace H.Internal.Animations
             StopCoroutine(animationCoroutine);
             animationCoroutine = null;
         }
+
+        private void OnDestroy()
+        {
+            // The per-instance copy made in Awake is not freed with the object.
+            Destroy(GetComponent<Image>().material);
+        }
     }
 }

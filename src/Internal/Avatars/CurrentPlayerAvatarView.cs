@@ -45,14 +45,6 @@ namespace H.Internal.Avatars
 
         private void PlayChangeSpriteAnimation (Sprite sprite, bool isBuildIn)
         {
-            animator = animator == null ? GetComponent<Animator>() : animator;
-            if (animator != null)
-            {
-                // The Animator is turned off during the tween so it does not overwrite the scale;
-                // AfterFinishAnimation turns it back on.
-                animator.enabled = false;
-            }
-            
             var halfAnimationTime = changeSpriteTime / 2f;
             // Stops any tweens on this transform and completes the previous sequence, so its
             // pending sprite swap is applied before the new one starts.
@@ -61,6 +53,16 @@ namespace H.Internal.Avatars
             {
                 animationSequence.Kill(true);
             }
+
+            animator = animator == null ? GetComponent<Animator>() : animator;
+            if (animator != null)
+            {
+                // The Animator is turned off during the tween so it does not overwrite the scale;
+                // AfterFinishAnimation turns it back on. This comes after the kill above, since
+                // completing the previous sequence runs AfterFinishAnimation too.
+                animator.enabled = false;
+            }
+
             animationSequence = DOTween.Sequence();
             // Uses unscaled time so the swap still plays when Time.timeScale is 0.
             animationSequence.SetUpdate(true);

@@ -11,18 +11,20 @@ namespace H.Internal.Hub
 	public class HubController : MonoBehaviour
 	{
 		private bool loadingActionIsSet;
+		private UnityAction signInAction;
 
 		private void Start()
 		{
 			// Passing null options leaves DOTween's own settings in place.
 			DG.Tweening.DOTween.Init(default(bool?), default(bool?), default(DG.Tweening.LogBehaviour?));
 			// The scene-load handler is only hooked after sign-in completes.
-			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Combine(HCommon.App.OnSignInCompleted, new UnityAction(delegate
+			signInAction = new UnityAction(delegate
 			{
 				// This flag makes OnDestroy remove only a handler that was actually added.
 				loadingActionIsSet = true;
 				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Combine(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
-			}));
+			});
+			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Combine(HCommon.App.OnSignInCompleted, signInAction);
 		}
 
 		private void PrepareWalletSave(string sceneName)
@@ -31,6 +33,7 @@ namespace H.Internal.Hub
 
 		private void OnDestroy()
 		{
+			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Remove(HCommon.App.OnSignInCompleted, signInAction);
 			if (!GameController.IsQuitting && loadingActionIsSet)
 			{
 				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Remove(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));

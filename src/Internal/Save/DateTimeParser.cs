@@ -13,7 +13,7 @@ namespace H.Internal.Save
 
 		public static string DateToString(DateTime dateTime)
 		{
-			return dateTime.ToString(TIME_FORMAT_PATTERN);
+			return dateTime.ToString(TIME_FORMAT_PATTERN, CultureInfo.InvariantCulture);
 		}
 
 		public static DateTime StringToDate(string parsetDateTime)
@@ -25,7 +25,14 @@ namespace H.Internal.Save
 			}
 			catch (Exception)
 			{
-				// Any text that does not match the pattern, including null, yields the current
+				// Dates saved before they were written invariantly used the device's culture.
+				DateTime savedTime;
+				if (DateTime.TryParseExact(parsetDateTime, TIME_FORMAT_PATTERN, CultureInfo.CurrentCulture, DateTimeStyles.None, out savedTime))
+				{
+					return savedTime;
+				}
+
+				// Any other text that does not match the pattern, including null, yields the current
 				// local time instead of throwing.
 				return DateTime.Now;
 			}

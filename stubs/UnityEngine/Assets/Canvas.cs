@@ -3,6 +3,7 @@
 // drawn.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
     }
