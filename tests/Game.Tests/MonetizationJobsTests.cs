@@ -65,6 +65,9 @@ namespace Game.Tests
             Assert.Contains(" Customize[Available] ", Start.Game.Show());
             Run("tap Customize", "wait 1", "tap Item 2");
             Assert.Contains(" Customize[Brush] ", Start.Game.Show());
+            HCommon.Shop.TryAddSoftCurrency(25);
+            Run("tap Item 5");
+            Assert.Contains(" Customize[Available] ", Start.Game.Show());
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -71,8 +71,7 @@ namespace H.Internal.Windows
                 StartCoroutine(PlayCellBuildAnimation(buildingDelay, 0, 0));
             }
 
-            // The last row index is passed as maxRows, so a single-row grid divides 0/0 and yields
-            // NaN.
+            // The last row index is passed as maxRows; it is 0 for a single-row grid.
             StartCoroutine(SetPositionToCurrentAvatar(buildPlayAnimationFromRow, currentRow, 0.5f));
         }
 
@@ -90,8 +89,9 @@ namespace H.Internal.Windows
             // Reapplied each frame for time seconds so layout rebuilds do not override the scroll.
             while(currentTime <= time)
             {
-                // Row 0 maps to 1 (top); the last row maps to 0 (bottom).
-                scrollRect.verticalNormalizedPosition = 1 - (float)rowId / maxRows;
+                // Row 0 maps to 1 (top); the last row maps to 0 (bottom). A single row stays at the
+                // top.
+                scrollRect.verticalNormalizedPosition = 1 - (float)rowId / Mathf.Max(maxRows, 1);
                 yield return null;
                 currentTime += Time.unscaledDeltaTime;
             }

@@ -20,13 +20,14 @@ namespace H.Internal.Windows
             gameObject.SetActive(active);
         }
 
-        private void OnEnable()
+        private void Awake()
         {
-            // Re-checked after every purchase. Paired with the unsubscribe in OnDisable.
+            // Re-checked after every purchase, also while hidden. Paired with the unsubscribe in
+            // OnDestroy.
             HCommon.Game.OnCustomizationBought += ShowWhenAvailable;
         }
 
-        private void OnDisable()
+        private void OnDestroy()
         {
             HCommon.Game.OnCustomizationBought -= ShowWhenAvailable;
         }

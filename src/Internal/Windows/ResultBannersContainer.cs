@@ -41,6 +41,7 @@ namespace H.Internal.Windows
             if (!Config.resultBannerEnabled)
             {
                 gameObject.SetActive(false);
+                return;
             }
 
             bool shownCurrency = TryShowCurrency();

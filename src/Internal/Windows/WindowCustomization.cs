@@ -76,8 +76,8 @@ namespace H.Internal.Windows
 				return;
 			}
 			
-			// These handlers are added on every show when retention is enabled, while OnHide
-			// removes only the gift button's pair and never OnLastItemRecieved.
+			// These handlers are added on every show when retention is enabled; OnHide removes
+			// them.
 			giftButtonController.OnClaimGift += OnClaimGift;
 			giftButtonController.OnItemReciviedEnd += OnItemReciviedEnd;
 			HCommon.RetentionBonus.OnLastItemRecieved += OnLastItemRecieved;
@@ -149,13 +149,13 @@ namespace H.Internal.Windows
 		protected override void OnHide()
 		{
 			base.OnHide();
-			// Unsubscribes only when the gift button is active in the hierarchy; otherwise the
-			// handlers stay attached.
-			if (giftButtonController != null && giftButtonController.gameObject.activeInHierarchy)
+			// The gift button is gone once the last gift was received.
+			if (giftButtonController != null)
 			{
 				giftButtonController.OnClaimGift -= OnClaimGift;
 				giftButtonController.OnItemReciviedEnd -= OnItemReciviedEnd;
 			}
+			HCommon.RetentionBonus.OnLastItemRecieved -= OnLastItemRecieved;
 		}
 
 		private void BuildItemsList()

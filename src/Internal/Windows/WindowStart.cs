@@ -42,7 +42,8 @@ namespace H.Internal.Windows
                 return;
             }
 
-            if (economyConfig.VanityShop.Count > 0)
+            // An earlier show of an empty shop has already removed the button.
+            if (economyConfig.VanityShop.Count > 0 || customizeButton == null)
             {
                 return;
             }

@@ -17,6 +17,8 @@ namespace H.Internal.Windows.InGameWindows.CurrencyAddAnimation
         public Transform smokeCloudsParent;
 
         private List<Image> smokeClouds;
+        private Color flashColor;
+        private Dictionary<Image, Color> cloudColors;
         
         void Awake()
         {
@@ -25,6 +27,9 @@ namespace H.Internal.Windows.InGameWindows.CurrencyAddAnimation
             // Clouds are collected once, inactive ones included. Clouds added later are never
             // animated.
             smokeClouds = smokeCloudsParent.GetComponentsInChildren<Image>(true).ToList();
+            // Each burst fades these to clear, so the next one starts again from them.
+            flashColor = flashImage.color;
+            cloudColors = smokeClouds.ToDictionary(cloud => cloud, cloud => cloud.color);
         }
 
         public void Explode(Vector3 position, CurrencyAnimationParameters parameters)
@@ -61,6 +66,7 @@ namespace H.Internal.Windows.InGameWindows.CurrencyAddAnimation
 
         private void HideFlashAfterDelay(CurrencyAnimationParameters parameters)
         {
+            flashImage.color = flashColor;
             flashImage.DOColor(Color.clear, parameters.explosion.flash.flashClearTime)
                 .SetDelay(parameters.explosion.flash.flashColorOutTime);
         }
@@ -68,6 +74,7 @@ namespace H.Internal.Windows.InGameWindows.CurrencyAddAnimation
         private void AnimateSmokeCloud(CurrencyAnimationParameters parameters, Image smokeCloud)
         {
             smokeCloud.rectTransform.position = transform.position;
+            smokeCloud.color = cloudColors[smokeCloud];
             SetRandomRotation(smokeCloud);
             MoveInRandomDirection(parameters, smokeCloud);
 
