@@ -178,6 +178,11 @@ namespace DG.Tweening
             return TweenManager.Kill(target, complete);
         }
 
+        public static int DOKill(this Material target, bool complete = false)
+        {
+            return TweenManager.Kill(target, complete);
+        }
+
         private static Tweener To(object target, float duration, Func<Action<float>> startup)
         {
             return TweenManager.Add(new Tweener(target, duration, startup));

@@ -126,6 +126,24 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        /// <summary>
+        /// A shot off the floor less than a second into the fire brings the background back as it was.
+        /// </summary>
+        [Fact]
+        public void ComboResetJustAfterFireStartsRestoresTheBackground()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            Run("tap Play");
+            Shot();
+            Shot();
+            Shot();
+            Run("wait 0.2", "hit Ball Floor", "hit Ball Top", "hit Ball Bottom", "wait 2");
+
+            Assert.Equal(1f, Engine.FindActive("Stadium").GetComponent<SpriteRenderer>().color.r, 3);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         [Fact]
         public void FireComboBringsNightLampsRainAndTheCrowdToTheCity()
         {

@@ -59,6 +59,34 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        /// <summary>
+        /// Near the floor the shadow keeps its capped size from frame to frame; the point text
+        /// rises by its distance from the ball on a canvas away from the world's origin.
+        /// </summary>
+        [Fact]
+        public void ShadowKeepsItsSizeNearTheFloorAndPointTextRisesFromTheBall()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            Transform ball = Engine.FindActive("Ball").transform;
+            Transform shadow = Engine.FindActive("Shadow").transform;
+            ball.position = new Vector3(0f, -8.2f, 0f);
+            for (int frame = 0; frame < 3; frame++)
+            {
+                Run("wait 0");
+                Assert.Equal(2f, shadow.localScale.x);
+            }
+
+            Engine.FindActive("UI").transform.position = new Vector3(0f, 3f, 0f);
+            Run("tap Play", "tap Screen", "wait 1.2", "hit Ball Top");
+            float scoredAt = ball.position.y;
+            Run("hit Ball Bottom", "wait 1");
+
+            // The ball falls for a frame before the hit is taken.
+            Assert.InRange(Engine.FindActive("PointText").transform.position.y - scoredAt, 0.8f, 1f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         private static void Run(params string[] lines)
         {
             foreach (string line in lines)

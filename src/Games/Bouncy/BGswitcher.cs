@@ -33,7 +33,8 @@ namespace H.Games.Bouncy
             {
                 SpriteRenderer current = currentBgSprites[i];
                 // Doubling the channels undoes the halving in Darken, so it relies on the colours
-                // having been halved first.
+                // having been halved first; a darkening still running is finished before.
+                current.DOKill(true);
                 current.DOColor(new Color(current.color.r * 2, current.color.g * 2, current.color.b * 2, current.color.a), 1);
             }
         }
@@ -79,6 +80,9 @@ namespace H.Games.Bouncy
 
         void SetBackground(string id)
         {
+            // The shown background is lit again before it is left, so Lighten doubles only colours
+            // that were halved.
+            Lighten();
             if (id.Equals("stadium"))
             {
                 Stadium();
@@ -99,7 +103,8 @@ namespace H.Games.Bouncy
             backGrounds[0].SetActive(true);
             backGrounds[1].SetActive(false);
             backGrounds[2].SetActive(false);
-            // AddRange keeps sprites from earlier backgrounds, so the list grows with each switch.
+            // The list holds the shown background's sprites only.
+            currentBgSprites.Clear();
             currentBgSprites.AddRange(backGrounds[0].GetComponentsInChildren<SpriteRenderer>());
         }
 
@@ -108,6 +113,7 @@ namespace H.Games.Bouncy
             backGrounds[0].SetActive(false);
             backGrounds[1].SetActive(true);
             backGrounds[2].SetActive(false);
+            currentBgSprites.Clear();
             currentBgSprites.AddRange(backGrounds[1].GetComponentsInChildren<SpriteRenderer>());
         }
 
@@ -116,6 +122,7 @@ namespace H.Games.Bouncy
             backGrounds[0].SetActive(false);
             backGrounds[1].SetActive(false);
             backGrounds[2].SetActive(true);
+            currentBgSprites.Clear();
             currentBgSprites.AddRange(backGrounds[2].GetComponentsInChildren<SpriteRenderer>());
         }
     }

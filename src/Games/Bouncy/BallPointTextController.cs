@@ -14,7 +14,7 @@ namespace H.Games.Bouncy {
         /// ShowText.
         /// </summary>
         private float EndValue {
-            get => transform.position.y + distance;
+            get => transform.localPosition.y + distance;
         }
 
         public Text textAmount;

@@ -19,9 +19,8 @@ namespace H.Games.Bouncy {
             if (distance < 0.5f) {
                 distance = 0.5f;
             }
-            // The check reads last frame's scale. Once that is above 2, it is set to 2 for this
-            // frame.
-            if (transform.localScale.x > 2f) {
+            // A computed scale above 2 is capped at 2.
+            if (1.2f / distance > 2f) {
                 transform.localScale = new Vector2(2f, 2f);
             } else
                 transform.localScale = new Vector2(1.2f / distance, 1.2f / distance);

@@ -103,13 +103,14 @@ namespace H.Games.Bouncy
             }
 
       
-            // A score back at zero after nightfall clears the flags, so night and rain can trigger
-            // again.
+            // A score back at zero after nightfall brings the day back and clears the flags, so
+            // night and rain can trigger again.
             if (currentPoints == 0 && weatherChanged)
             {
                 weatherChanged = false;
                 itsNight = false;
                 itsRainy = false;
+            EventManager.TriggerEvent(AnimationsEvents.SET_DAY);
             EventManager.TriggerEvent(AnimationsEvents.RAIN_STOP);
             }
 

@@ -37,8 +37,8 @@ namespace H.Games.Bouncy
             if (isNight)
                 return;
 
-            // Colours are read when the tween starts. 0.8 halves to 0.4 and doubles back to 0.8
-            // only if the earlier tween has finished.
+            // Colours are read when the tween starts. 0.8 halves to 0.4 and doubles back to 0.8;
+            // SetDay finishes a darkening still running before it doubles.
             gradient.DOColor((gradient.GetColor("_Color1") / 2), "_Color1", 1.0f);
             gradient.DOColor((gradient.GetColor("_Color2") / 2), "_Color2", 1.0f);
             isNight = true;
@@ -49,6 +49,7 @@ namespace H.Games.Bouncy
             if (!isNight)
                 return;
 
+            gradient.DOKill(true);
             gradient.DOColor((gradient.GetColor("_Color1") * 2), "_Color1", 1.0f);
             gradient.DOColor((gradient.GetColor("_Color2") * 2), "_Color2", 1.0f);
             isNight = false;

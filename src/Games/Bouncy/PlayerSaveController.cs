@@ -28,6 +28,12 @@ namespace H.Games.Bouncy
         private void OnDisable()
         {
             HCommon.Windows.OnVanityItemButtonClick -= SaveSelectedItem;
+            EventManager.StopListening("ShowBestScore", TrySendBestScore);
+        }
+
+        private void OnDestroy()
+        {
+            HCommon.Save.OnSaveFinished -= OnSaveUpdateEvent;
         }
 
         private void Awake()

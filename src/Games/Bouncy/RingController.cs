@@ -17,7 +17,7 @@ namespace H.Games.Bouncy
 		void OnCollisionEnter2D(Collision2D coll) {
 			if(coll.gameObject.CompareTag("Tag1")){
 				// Passing the joint's reaction force makes harder rim hits play at a higher pitch.
-				SoundsController.Instance.PlayRimBounce( joint.GetReactionForce(Time.time).magnitude );
+				SoundsController.Instance.PlayRimBounce( joint.GetReactionForce(Time.fixedDeltaTime).magnitude );
 			}
 		}
 

@@ -80,7 +80,8 @@ namespace H.Games.Bouncy
 		}
         public void PlayCheer()
         {
-
+            // A fade from StopCheer still running would silence the new cheer.
+            cheersClip.DOKill();
             cheersClip.Play();
             cheersClip.volume = 1f;
         }
@@ -88,8 +89,8 @@ namespace H.Games.Bouncy
 
         public void StopCheer ()
         {
-            // A three-second fade to silence; PlayCheer sets the volume back to 1 when it plays
-            // again.
+            // A three-second fade to silence; PlayCheer stops it and sets the volume back to 1 when
+            // it plays again.
             cheersClip.DOFade(0,3f);
         }
 
