@@ -25,14 +25,7 @@ namespace H.Internal.Save
 			}
 			catch (Exception)
 			{
-				// Dates saved before they were written invariantly used the device's culture.
-				DateTime savedTime;
-				if (DateTime.TryParseExact(parsetDateTime, TIME_FORMAT_PATTERN, CultureInfo.CurrentCulture, DateTimeStyles.None, out savedTime))
-				{
-					return savedTime;
-				}
-
-				// Any other text that does not match the pattern, including null, yields the current
+				// Any text that does not match the pattern, including null, yields the current
 				// local time instead of throwing.
 				return DateTime.Now;
 			}
