@@ -268,7 +268,10 @@ namespace H.Common
         private void OnDestroy()
         {
             if (!IsQuitting)
+            {
                 HFramework.Auth.SignInHandler -= SignInComplete;
+                HFramework.Scenes.OnSceneLoaded -= OnSceneLoaded;
+            }
         }
     }	
 }

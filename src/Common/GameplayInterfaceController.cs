@@ -61,7 +61,8 @@ namespace H.Common
         private void StartTracking()
         {
             UpdateCurrencyCounter(HCommon.Shop.GetSoftCurrency());
-            // Each call adds another subscription; StopTracking removes one per call.
+            // Removed first, so each wallet switch keeps one subscription, which StopTracking removes.
+            HCommon.Shop.OnSoftCurrencyUpdate -= UpdateCurrencyCounter;
             HCommon.Shop.OnSoftCurrencyUpdate += UpdateCurrencyCounter;
         }
 

@@ -88,10 +88,11 @@ namespace H.Common
                 }
                 set
                 {
-                    // Plain assignment replaces every handler, including the internal
-                    // OnPictureUrlFetched added at init, after which OnFBPictureFetched no longer
-                    // receives sprites; use += instead.
-                    SocialController.OnFBPictureFetched = value;
+                    // Replaces earlier handlers; the internal OnPictureUrlFetched added at init
+                    // stays first, once, so OnFBPictureFetched still receives sprites.
+                    value -= OnPictureUrlFetched;
+                    SocialController.OnFBPictureFetched = OnPictureUrlFetched;
+                    SocialController.OnFBPictureFetched += value;
                 }
             }
 

@@ -104,11 +104,12 @@ namespace H.Common
         }
 
         /// <summary>
-        /// Walks picture.data.url in the response. A missing key or wrong shape throws before the
-        /// callback, so subscribers never hear of the failure.
+        /// Walks picture.data.url in the response. A failed request is skipped, so the saved
+        /// picture stays.
         /// </summary>
         private void OnFBGetPicture(IGraphResult result)
         {
+            if (result.Error != null) return;
             // picture.type=square
             var responseDict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
             responseDict = responseDict["picture"] as Dictionary<string, object>;
@@ -125,12 +126,15 @@ namespace H.Common
             var responseDict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
             if(onFBNameFetched != null)
             {
-                onFBNameFetched(responseDict["name"].ToString());
+                // A failed request carries an error instead of the name: an empty string.
+                onFBNameFetched(result.Error == null ? responseDict["name"].ToString() : "");
             }            
         }
 
         private void OnFBGetAgeRange(IGraphResult result)
         {
+            // A failed request carries no age range to log.
+            if (result.Error != null) return;
             var responseDict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
             var age_range = responseDict["age_range"] as Dictionary<string, object>;
             // MiniJSON returns numbers as boxed objects, so the value goes through its string form

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Facebook.Unity;
 using H.Common;
 using H.Framework;
 using UnityEngine;
@@ -39,6 +41,36 @@ namespace Game.Tests
 
             Assert.True(HCommon.Social.IsFBLoggedIn());
             Assert.Contains("CurrencyAmount: 50\nScore: 0\nBestScore: 0\nCoins: 50\n", Start.Game.Show());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        /// <summary>Handlers assigned to the picture callbacks hear the linked picture's URL, then its sprite.</summary>
+        [Fact]
+        public void AssignedPictureHandlersHearTheUrlAndTheSprite()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            List<string> heard = new List<string>();
+            HCommon.Social.OnFBPictureURLFetched = url => heard.Add(url);
+            HCommon.Social.OnFBPictureFetched = sprite => heard.Add("sprite " + sprite.texture.width);
+            Run("tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
+
+            Assert.Equal(new[] { "https://graph.facebook.com/103061479046166/picture", "sprite 256" }, heard);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        /// <summary>The network drops once Facebook is linked: the name comes back empty, and nothing throws.</summary>
+        [Fact]
+        public void FailedProfileRequestsReportAnEmptyName()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            List<string> names = new List<string>();
+            HCommon.Social.OnFBNameFetched = name => names.Add(name);
+            HCommon.Social.OnLogInFBCompleted += linked => FacebookStandIn.Offline = true;
+            Run("tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
+
+            Assert.Equal(new[] { "" }, names);
             Assert.Empty(Engine.Exceptions);
         }
 
