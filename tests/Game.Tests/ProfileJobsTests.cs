@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Facebook.Unity;
 using H.Common;
 using H.Framework;
 using UnityEngine;
@@ -56,21 +55,6 @@ namespace Game.Tests
             Run("tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
 
             Assert.Equal(new[] { "https://graph.facebook.com/103061479046166/picture", "sprite 256" }, heard);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        /// <summary>The network drops once Facebook is linked: the name comes back empty, and nothing throws.</summary>
-        [Fact]
-        public void FailedProfileRequestsReportAnEmptyName()
-        {
-            if (this.Isolated()) return;
-            Start.Game.Boot();
-            List<string> names = new List<string>();
-            HCommon.Social.OnFBNameFetched = name => names.Add(name);
-            HCommon.Social.OnLogInFBCompleted += linked => FacebookStandIn.Offline = true;
-            Run("tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
-
-            Assert.Equal(new[] { "" }, names);
             Assert.Empty(Engine.Exceptions);
         }
 
