@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using H.Common;
 using H.Framework;
 using H.Internal.Avatars;
@@ -40,6 +41,21 @@ namespace Game.Tests
 
             Assert.True(HCommon.Social.IsFBLoggedIn());
             Assert.Contains("CurrencyAmount: 50\nScore: 0\nBestScore: 0\nCoins: 50\n", Start.Game.Show());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        /// <summary>Handlers assigned to the picture callbacks hear the linked picture's URL, then its sprite.</summary>
+        [Fact]
+        public void AssignedPictureHandlersHearTheUrlAndTheSprite()
+        {
+            if (this.Isolated()) return;
+            Start.Game.Boot();
+            List<string> heard = new List<string>();
+            HCommon.Social.OnFBPictureURLFetched = url => heard.Add(url);
+            HCommon.Social.OnFBPictureFetched = sprite => heard.Add("sprite " + sprite.texture.width);
+            Run("tap FacebookLogin", "wait 1", "tap Connect", "wait 1");
+
+            Assert.Equal(new[] { "https://graph.facebook.com/103061479046166/picture", "sprite 256" }, heard);
             Assert.Empty(Engine.Exceptions);
         }
 
