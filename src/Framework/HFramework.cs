@@ -307,11 +307,11 @@ namespace H.Framework
             public static UnityAction<string> SignInFromOffline {
                 get
                 {
-                    return AuthModule.onoSignInFromOffline;
+                    return AuthModule.onSignInFromOffline;
                 }
                 set
                 {
-                    AuthModule.onoSignInFromOffline = value;
+                    AuthModule.onSignInFromOffline = value;
                 }
             }
 

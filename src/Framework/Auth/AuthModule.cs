@@ -14,7 +14,7 @@ namespace H.Framework.Auth
         public UnityAction<bool> onFBSignIn;
         public UnityAction<string> onFBMerge;
         public UnityAction onSignOut;
-        public UnityAction<string> onoSignInFromOffline;
+        public UnityAction<string> onSignInFromOffline;
 
         private IAuthService authService;
 
@@ -33,7 +33,7 @@ namespace H.Framework.Auth
             authService.OnSignOut = () => Dispatch(onSignOut);
             authService.OnSignInFB = linked => HUtils.DispatchHandler(onFBSignIn, linked);
             authService.OnFBMerge = oldUid => HUtils.DispatchHandler(onFBMerge, oldUid);
-            authService.OnSignInFromOffline = oldUid => HUtils.DispatchHandler(onoSignInFromOffline, oldUid);
+            authService.OnSignInFromOffline = oldUid => HUtils.DispatchHandler(onSignInFromOffline, oldUid);
         }
 
         public void SignIn()
