@@ -290,13 +290,13 @@ namespace H.Framework.Auth
         /// HandleTaskWarning returns true on failure here, so a failed attempt falls back to
         /// offline mode and schedules the next retry.
         /// </summary>
-        void AnonAuthCompleted(Task<Firebase.Auth.FirebaseUser> task)
+        void AnonAuthCompleted(Task<FirebaseUser> task)
         {
-            bool result = task.HandleTaskWarning(signInError, 
+            bool isError = task.HandleTaskWarning(signInError, 
                 FirebaseAuthConst.FIREBASE_WARN_FAULTED, 
                 FirebaseAuthConst.FIREBASE_WARN_CANCELED);
             
-            if (result)
+            if (isError)
             {
                 SignInOffline();
                 return;
@@ -500,9 +500,9 @@ namespace H.Framework.Auth
 
         public void DeleteUser()
         {
-            auth.CurrentUser.DeleteAsync().ContinueWithOnMainThread((x) => {
+            auth.CurrentUser.DeleteAsync().ContinueWithOnMainThread((task) => {
                 // A failed deletion, e.g. one that needs a recent login, is logged as a warning.
-                if (!x.HandleTaskWarning(null, "Deleting the user encountered an error: ", "Deleting the user was canceled."))
+                if (!task.HandleTaskWarning(null, "Deleting the user encountered an error: ", "Deleting the user was canceled."))
                 {
                     Debug.Log("User deleted");
                 }
