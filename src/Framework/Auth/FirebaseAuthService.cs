@@ -411,7 +411,7 @@ namespace H.Framework.Auth
 		/// </summary>
 		void LogEventOnFacebookLoginSuccess(Task<FirebaseUser> task)
 		{
-			var providerInfo =  task.Result.ProviderData.FirstOrDefault(x => x.ProviderId =="facebook.com");
+			var providerInfo =  task.Result.ProviderData.FirstOrDefault(x => x.ProviderId == FirebaseAuthConst.FB_PROVIDER_ID);
 			string[] names = providerInfo.DisplayName.Split(' ');
 			Dictionary<string,object> param = new Dictionary<string, object>();
 
