@@ -972,7 +972,7 @@ namespace H.Framework
             public static void SetScore(long score)
             {
                 string gameName = Config.CurrentGameConfig.GameName;
-                SetScore(gameName, score, "normal", "global");
+                SetScore(gameName, score, LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD);
             }
             public static void SetScore(string gameName, long score, string mode, string leaderboard)
             {
@@ -1012,7 +1012,7 @@ namespace H.Framework
             {
                 if (Auth.CurrentUser != null)
                 {
-                    GetLeaderboard("normal", "global", 100);
+                    GetLeaderboard(LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD, LeaderboardConsts.DEFAULT_ENTRIES_LIMIT);
                 }
             }
             /// <summary>

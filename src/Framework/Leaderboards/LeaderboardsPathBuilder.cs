@@ -11,17 +11,17 @@ namespace H.Framework.Leaderboards
             // format as is.
             if (gameMode == string.Empty)
             {
-                gameMode = "normal";
+                gameMode = LeaderboardConsts.DEFAULT_MODE;
             }
 
             if (leaderboard == string.Empty)
             {
-                leaderboard = "global";
+                leaderboard = LeaderboardConsts.DEFAULT_LEADERBOARD;
             }
 
             // Example: ("Game", "", "") gives "leaderboards/Game/normal/global".
             return string.Format("{0}/{1}/{2}/{3}",
-                "leaderboards",
+                LeaderboardConsts.LEADERBOARD_ROOT_NODE,
                 gameName,
                 gameMode,
                 leaderboard);
