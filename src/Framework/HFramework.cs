@@ -982,12 +982,12 @@ namespace H.Framework
                     // is read under the user's path with no game name.
                     PlayerProfileSave prototype = ScriptableObject.CreateInstance<PlayerProfileSave>();
                     PlayerProfileSave profile = PlayerSave.GetSave(SavePathBuilder.BuildPath(Auth.CurrentUser.UId, null), prototype);
-                    string userId = profile.displayName;
+                    string displayName = profile.displayName;
                     string avatarUrl = profile.avatarUrl;
                     // Scores are submitted only when the profile has both a display name and an
                     // avatar URL; otherwise nothing is sent and no warning is logged.
-                    if (!string.IsNullOrEmpty(userId) && !string.IsNullOrEmpty(avatarUrl))
-                        LeaderboardModule.SetScore(gameName, score, Auth.CurrentUser.UId, userId, avatarUrl, mode, leaderboard);
+                    if (!string.IsNullOrEmpty(displayName) && !string.IsNullOrEmpty(avatarUrl))
+                        LeaderboardModule.SetScore(gameName, score, Auth.CurrentUser.UId, displayName, avatarUrl, mode, leaderboard);
                 }
                 else
                 {
