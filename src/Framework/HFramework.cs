@@ -189,9 +189,9 @@ namespace H.Framework
             private static AudioModule AudioModule => HUtils.GetComponent (ref audioModule, true, true);
 
 
-            public static void SetEnabled (AudioToggleMode toggleMode, bool val)
+            public static void SetEnabled (AudioToggleMode toggleMode, bool isEnabled)
             {
-                AudioModule.SetModeValue (toggleMode, val);
+                AudioModule.SetModeValue (toggleMode, isEnabled);
             }
 
             public static bool GetEnabled (AudioToggleMode toggleMode)
