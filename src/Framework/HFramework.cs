@@ -173,7 +173,7 @@ namespace H.Framework
                 AnalyticsModule.LogCustomEvent(eventData);
             }
 
-            public static void LogMonetizeEvent(System.Collections.Generic.Dictionary<string, object> eventData, long cents)
+            public static void LogMonetizeEvent(Dictionary<string, object> eventData, long cents)
             {
                 AnalyticsModule.LogMonetizeEvent(eventData, cents);
             }
@@ -924,7 +924,7 @@ namespace H.Framework
                 return Ads.IsAdReady(AdType.Currency) && Service.CanShowCurrencyAd();
             }
 
-            public static void ShowCurrencyAd(System.Action<long, System.Int32> onCurrencyAdEnd)
+            public static void ShowCurrencyAd(System.Action<long, int> onCurrencyAdEnd)
             {
                 Service.TryShowCurrencyAd(onCurrencyAdEnd);
             }
@@ -1530,7 +1530,7 @@ namespace H.Framework
 
             private static bool CanOpenContinue()
             {
-                return HCommon.Game.CanContinue() && HCommon.Ads.IsAdReady(Common.Ads.AdType.Rewarded);
+                return HCommon.Game.CanContinue() && HCommon.Ads.IsAdReady(AdType.Rewarded);
             }
 
             /// <summary>
