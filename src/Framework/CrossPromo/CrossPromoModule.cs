@@ -122,10 +122,10 @@ namespace H.Framework.CrossPromo
 
 		private void GetPromoFromConfig(CrossPromoConfig crossPromoConfig)
 		{
-			string text = HFramework.Config.CurrentGameConfig.GameName;
+			string currentGameName = HFramework.Config.CurrentGameConfig.GameName;
 			// A game never promotes itself: if the config names this game, a random backfill game
 			// is used instead. With no backfill games, the module stays unconfigured.
-			if (crossPromoConfig.PromotedGame.gameName != text)
+			if (crossPromoConfig.PromotedGame.gameName != currentGameName)
 			{
 				SetupPromotedGame(crossPromoConfig.PromotedGame);
 				return;
