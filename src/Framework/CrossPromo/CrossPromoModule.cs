@@ -92,7 +92,7 @@ namespace H.Framework.CrossPromo
 			TryConfigure();
 			// Configures from whatever config is available now, then again after each successful
 			// fetch. Each run can swap the promoted game and start new downloads.
-			HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Combine(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
+			HFramework.Config.OnConfigFetched += OnConfigFetched;
 		}
 
 		private void OnDestroy()
@@ -100,7 +100,7 @@ namespace H.Framework.CrossPromo
 			// Skipped while quitting, so the config module is not touched during shutdown.
 			if (!GameController.IsQuitting)
 			{
-				HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Remove(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
+				HFramework.Config.OnConfigFetched -= OnConfigFetched;
 			}
 		}
 
