@@ -36,7 +36,7 @@ namespace H.Framework.CrossPromo
 
 		private Sprite promoImage;
 
-		private CrossPromoModule.ResultPromoData resultPromo;
+		private ResultPromoData resultPromo;
 
 		public UnityAction<Sprite> OnPromoImageFetched { get; set; }
 
@@ -71,7 +71,7 @@ namespace H.Framework.CrossPromo
 			}
 		}
 
-		public CrossPromoModule.ResultPromoData ResultPromo
+		public ResultPromoData ResultPromo
 		{
 			get
 			{
@@ -144,7 +144,7 @@ namespace H.Framework.CrossPromo
 		{
 			PromotedGame = newPromotedGame;
 			// The previous game's result link and sprites go, so they are not shown for this one.
-			resultPromo = new CrossPromoModule.ResultPromoData();
+			resultPromo = new ResultPromoData();
 			if (PromotedGame.IsIconSet())
 			{
 				StartFetchingImage(PromotedGame.spriteUrl);
