@@ -107,7 +107,7 @@ namespace H.Framework.Config
             RemoteConfig remoteConfig = Configs.Find(x => x.GetType() == typeof(RemoteConfig)) as RemoteConfig;
             if (remoteConfig == null)
             {
-                remoteConfig = ScriptableObject.CreateInstance<RemoteConfig>() as RemoteConfig;
+                remoteConfig = ScriptableObject.CreateInstance<RemoteConfig>();
             }
             
             remoteConfigService.ApplyTimer(remoteConfig.ConfigFetchDelay);
@@ -115,8 +115,7 @@ namespace H.Framework.Config
             BuildConfigMap();
 
             // First throws if the list holds no GameConfig, so at least one is required.
-            GameConfig config = (GameConfig)Configs.First(x => x.GetType() == typeof(GameConfig));
-            currentGameConfig = config;
+            currentGameConfig = (GameConfig)Configs.First(x => x.GetType() == typeof(GameConfig));
         }       
        
         /// <summary>
@@ -179,8 +178,7 @@ namespace H.Framework.Config
 
             TryDispatchOnReturn(concreteConfig);
             // Instantiate throws when no config has this ID, after the error has been logged.
-            T config = UnityEngine.Object.Instantiate(concreteConfig);            
-            return config;
+            return UnityEngine.Object.Instantiate(concreteConfig);
         }
 
         public T GetGameConfig<T>(string gameName) where T : GameConfig
