@@ -37,8 +37,8 @@ namespace H.Framework.Notifications
         /// </summary>
         private static string GetLauncher()
         {
-            AndroidJavaObject currentActivity = GetAndroidContext();
-            var packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+            AndroidJavaObject context = GetAndroidContext();
+            var packageManager = context.Call<AndroidJavaObject>("getPackageManager");
 
             AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.MAIN");
             intent = intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.HOME");
