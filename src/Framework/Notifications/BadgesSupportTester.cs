@@ -22,8 +22,7 @@ namespace H.Framework.Notifications
                 return false;
             }
 
-            string launcher = GetLauncher();
-            return IsLauncherSupported(launcher);
+            return IsLauncherSupported(GetLauncher());
         }
 
         private static bool IsLauncherSupported(string launcher)
@@ -47,16 +46,14 @@ namespace H.Framework.Notifications
             AndroidJavaObject resolveInfo = packageManager.Call<AndroidJavaObject>("resolveActivity", new object[] {intent, 65536});
             AndroidJavaObject activityInfo = resolveInfo.Get<AndroidJavaObject>("activityInfo");
 
-            var currentLauncher = activityInfo.Get<string>("packageName");
-            return currentLauncher;
+            return activityInfo.Get<string>("packageName");
         }
 
         private static AndroidJavaObject GetAndroidContext()
         {
             AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject activityObject = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject context = activityObject.Call<AndroidJavaObject>("getApplicationContext");
-            return context;
+            return activityObject.Call<AndroidJavaObject>("getApplicationContext");
         }
     }
 }
