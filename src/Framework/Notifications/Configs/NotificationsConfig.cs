@@ -97,17 +97,16 @@ namespace H.Framework.Notifications.Configs
                 return 0;
             }
 
-            TimeSpan currTime = currentTime;
             TimeSpan endTime = silenceHours.EndTime.Value;
 
             // End later today: seconds until it. Otherwise end is tomorrow. Example: now 23:00,
             // end 08:00 gives 86400 − 82800 + 28800 = 32400.
-            if (endTime > currTime)
+            if (endTime > currentTime)
             {
-                return (int) (endTime.TotalSeconds - currTime.TotalSeconds);
+                return (int) (endTime.TotalSeconds - currentTime.TotalSeconds);
             }
 
-            return (int) (TimeSpan.FromHours(24).TotalSeconds - currTime.TotalSeconds + endTime.TotalSeconds);
+            return (int) (TimeSpan.FromHours(24).TotalSeconds - currentTime.TotalSeconds + endTime.TotalSeconds);
         }
     }
 
