@@ -145,11 +145,11 @@ namespace H.Framework.Notifications.Configs
 
         private static TimeSpan? ParseTime(string stringTime)
         {
-            TimeSpan timeStan;
+            TimeSpan timeSpan;
             // Negative spans are rejected as well as unparsable text; both yield null.
-            if (TimeSpan.TryParse(stringTime, out timeStan) && timeStan.Ticks >= 0)
+            if (TimeSpan.TryParse(stringTime, out timeSpan) && timeSpan.Ticks >= 0)
             {
-                return timeStan;
+                return timeSpan;
             }
 
             Debug.LogWarningFormat("Cant parse {0} as TimeSpan", stringTime);
