@@ -131,8 +131,7 @@ namespace H.Framework.PlayerSave
 
         public void RecordIAPTransactionData(string recieptID, long transactionValue)
         {
-            IAPTransactionData currIapData = new IAPTransactionData(recieptID, transactionValue);
-            iapTransactionsData.Add(currIapData);
+            iapTransactionsData.Add(new IAPTransactionData(recieptID, transactionValue));
         }
         #endregion
 
