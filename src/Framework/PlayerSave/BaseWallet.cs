@@ -219,55 +219,52 @@ namespace H.Framework.PlayerSave
         {
             long result = 0;
 
-            var transactions = mergeTo;
-
             foreach (var transaction in mergeFrom)
             {
-                int index = transactions.FindIndex(x => x.DeviceID == transaction.DeviceID);
+                int index = mergeTo.FindIndex(x => x.DeviceID == transaction.DeviceID);
 
                 if (index >= 0)
                 {
-                    if (transactions[index].Transactions < transaction.Transactions)
+                    if (mergeTo[index].Transactions < transaction.Transactions)
                     {
-                        transactions[index] = transaction;
+                        mergeTo[index] = transaction;
                     }
                 }
                 else
                 {
-                    transactions.Add(transaction);
+                    mergeTo.Add(transaction);
                 }
             }
 
-            foreach (var transaction in transactions)
+            foreach (var transaction in mergeTo)
             {
                 result += transaction.Balance;
             }
 
-            transactionsData = transactions;
+            transactionsData = mergeTo;
             return result;
         }
 
         private long GetIAPTotalValue(List<IAPTransactionData> mergeTo, List<IAPTransactionData> mergeFrom)
         {
             long result = 0;
-            var transactions = mergeTo;
             foreach (var transaction in mergeFrom)
             {
                 // Duplicates are found with Contains, so matching depends on how
                 // IAPTransactionData defines equality.
-                if (!transactions.Contains(transaction))
+                if (!mergeTo.Contains(transaction))
                 {
-                    transactions.Add(transaction);
+                    mergeTo.Add(transaction);
                 }
             }
 
-            foreach (var transaction in transactions)
+            foreach (var transaction in mergeTo)
             {
                 result += transaction.buyAmount;
             }
 
             // A copy is stored so the wallet's list is separate from the input list.
-            iapTransactionsData = new List<IAPTransactionData>(transactions);
+            iapTransactionsData = new List<IAPTransactionData>(mergeTo);
             return result;
         }
         
