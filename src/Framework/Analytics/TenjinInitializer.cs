@@ -17,8 +17,7 @@ namespace H.Framework.Analytics
             // Without analytics config, Tenjin is never created or connected for this session.
             if (config != null)
             {
-                var instance = Tenjin.getInstance(config.TenjinApiKey);
-                instance.Connect();
+                Tenjin.getInstance(config.TenjinApiKey).Connect();
             }
         }
     }
