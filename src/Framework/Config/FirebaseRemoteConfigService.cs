@@ -59,9 +59,9 @@ namespace H.Framework.Config
                 PlayerPrefs.DeleteKey(valueKeyPrefix + configID);
             }
 
-            foreach (KeyValuePair<string, string> value in values)
+            foreach (KeyValuePair<string, string> entry in values)
             {
-                PlayerPrefs.SetString(valueKeyPrefix + value.Key, value.Value);
+                PlayerPrefs.SetString(valueKeyPrefix + entry.Key, entry.Value);
             }
 
             PlayerPrefs.SetString(configIDsKey, string.Join("\n", values.Keys));
