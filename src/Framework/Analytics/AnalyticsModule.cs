@@ -29,11 +29,11 @@ namespace H.Framework.Analytics
 
         public void LogCustomEvent(CustomEventData eventData)
         {
-            foreach (KeyValuePair<AnalyticsTarget, IAnalyticsService> service in services)
+            foreach (KeyValuePair<AnalyticsTarget, IAnalyticsService> entry in services)
             {
-                if ((eventData.TargetAnalytics & service.Key) != 0)
+                if ((eventData.TargetAnalytics & entry.Key) != 0)
                 {
-                    service.Value.LogCustomEvent(eventData);
+                    entry.Value.LogCustomEvent(eventData);
                 }
             }
         }
