@@ -43,7 +43,7 @@ namespace H.Framework.Auth
         UnityAction<string> onFBMerge;
         UnityAction onSignOut;
 
-        UnityAction<string> signInError;
+        UnityAction<string> signInAnonError;
         UnityAction<string> signInFBError;
 
 		string oldUidToMerge;
@@ -116,11 +116,11 @@ namespace H.Framework.Auth
         {
             get
             {
-                return signInError;
+                return signInAnonError;
             }
             set
             {
-                signInError = value;
+                signInAnonError = value;
             }
         }
 
@@ -292,7 +292,7 @@ namespace H.Framework.Auth
         /// </summary>
         void AnonAuthCompleted(Task<FirebaseUser> task)
         {
-            bool isError = task.HandleTaskWarning(signInError, 
+            bool isError = task.HandleTaskWarning(signInAnonError, 
                 FirebaseAuthConst.FIREBASE_WARN_FAULTED, 
                 FirebaseAuthConst.FIREBASE_WARN_CANCELED);
             
