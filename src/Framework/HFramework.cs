@@ -173,7 +173,7 @@ namespace H.Framework
                 AnalyticsModule.LogCustomEvent(eventData);
             }
 
-            public static void LogMonetizeEvent(System.Collections.Generic.Dictionary<string, object> eventData, long cents)
+            public static void LogMonetizeEvent(Dictionary<string, object> eventData, long cents)
             {
                 AnalyticsModule.LogMonetizeEvent(eventData, cents);
             }
@@ -189,9 +189,9 @@ namespace H.Framework
             private static AudioModule AudioModule => HUtils.GetComponent (ref audioModule, true, true);
 
 
-            public static void SetEnabled (AudioToggleMode toggleMode, bool val)
+            public static void SetEnabled (AudioToggleMode toggleMode, bool isEnabled)
             {
-                AudioModule.SetModeValue (toggleMode, val);
+                AudioModule.SetModeValue (toggleMode, isEnabled);
             }
 
             public static bool GetEnabled (AudioToggleMode toggleMode)
@@ -307,11 +307,11 @@ namespace H.Framework
             public static UnityAction<string> SignInFromOffline {
                 get
                 {
-                    return AuthModule.onoSignInFromOffline;
+                    return AuthModule.onSignInFromOffline;
                 }
                 set
                 {
-                    AuthModule.onoSignInFromOffline = value;
+                    AuthModule.onSignInFromOffline = value;
                 }
             }
 
@@ -924,7 +924,7 @@ namespace H.Framework
                 return Ads.IsAdReady(AdType.Currency) && Service.CanShowCurrencyAd();
             }
 
-            public static void ShowCurrencyAd(System.Action<long, System.Int32> onCurrencyAdEnd)
+            public static void ShowCurrencyAd(System.Action<long, int> onCurrencyAdEnd)
             {
                 Service.TryShowCurrencyAd(onCurrencyAdEnd);
             }
@@ -972,7 +972,7 @@ namespace H.Framework
             public static void SetScore(long score)
             {
                 string gameName = Config.CurrentGameConfig.GameName;
-                SetScore(gameName, score, "normal", "global");
+                SetScore(gameName, score, LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD);
             }
             public static void SetScore(string gameName, long score, string mode, string leaderboard)
             {
@@ -982,12 +982,12 @@ namespace H.Framework
                     // is read under the user's path with no game name.
                     PlayerProfileSave prototype = ScriptableObject.CreateInstance<PlayerProfileSave>();
                     PlayerProfileSave profile = PlayerSave.GetSave(SavePathBuilder.BuildPath(Auth.CurrentUser.UId, null), prototype);
-                    string userId = profile.displayName;
+                    string displayName = profile.displayName;
                     string avatarUrl = profile.avatarUrl;
                     // Scores are submitted only when the profile has both a display name and an
                     // avatar URL; otherwise nothing is sent and no warning is logged.
-                    if (!string.IsNullOrEmpty(userId) && !string.IsNullOrEmpty(avatarUrl))
-                        LeaderboardModule.SetScore(gameName, score, Auth.CurrentUser.UId, userId, avatarUrl, mode, leaderboard);
+                    if (!string.IsNullOrEmpty(displayName) && !string.IsNullOrEmpty(avatarUrl))
+                        LeaderboardModule.SetScore(gameName, score, Auth.CurrentUser.UId, displayName, avatarUrl, mode, leaderboard);
                 }
                 else
                 {
@@ -1012,7 +1012,7 @@ namespace H.Framework
             {
                 if (Auth.CurrentUser != null)
                 {
-                    GetLeaderboard("normal", "global", 100);
+                    GetLeaderboard(LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD, LeaderboardConsts.DEFAULT_ENTRIES_LIMIT);
                 }
             }
             /// <summary>
@@ -1530,7 +1530,7 @@ namespace H.Framework
 
             private static bool CanOpenContinue()
             {
-                return HCommon.Game.CanContinue() && HCommon.Ads.IsAdReady(Common.Ads.AdType.Rewarded);
+                return HCommon.Game.CanContinue() && HCommon.Ads.IsAdReady(AdType.Rewarded);
             }
 
             /// <summary>

@@ -43,7 +43,7 @@ namespace H.Framework.Auth
         UnityAction<string> onFBMerge;
         UnityAction onSignOut;
 
-        UnityAction<string> signInError;
+        UnityAction<string> signInAnonError;
         UnityAction<string> signInFBError;
 
 		string oldUidToMerge;
@@ -116,11 +116,11 @@ namespace H.Framework.Auth
         {
             get
             {
-                return signInError;
+                return signInAnonError;
             }
             set
             {
-                signInError = value;
+                signInAnonError = value;
             }
         }
 
@@ -290,13 +290,13 @@ namespace H.Framework.Auth
         /// HandleTaskWarning returns true on failure here, so a failed attempt falls back to
         /// offline mode and schedules the next retry.
         /// </summary>
-        void AnonAuthCompleted(Task<Firebase.Auth.FirebaseUser> task)
+        void AnonAuthCompleted(Task<FirebaseUser> task)
         {
-            bool result = task.HandleTaskWarning(signInError, 
+            bool isError = task.HandleTaskWarning(signInAnonError, 
                 FirebaseAuthConst.FIREBASE_WARN_FAULTED, 
                 FirebaseAuthConst.FIREBASE_WARN_CANCELED);
             
-            if (result)
+            if (isError)
             {
                 SignInOffline();
                 return;
@@ -411,7 +411,7 @@ namespace H.Framework.Auth
 		/// </summary>
 		void LogEventOnFacebookLoginSuccess(Task<FirebaseUser> task)
 		{
-			var providerInfo =  task.Result.ProviderData.FirstOrDefault(x => x.ProviderId =="facebook.com");
+			var providerInfo =  task.Result.ProviderData.FirstOrDefault(x => x.ProviderId == FirebaseAuthConst.FB_PROVIDER_ID);
 			string[] names = providerInfo.DisplayName.Split(' ');
 			Dictionary<string,object> param = new Dictionary<string, object>();
 
@@ -500,9 +500,9 @@ namespace H.Framework.Auth
 
         public void DeleteUser()
         {
-            auth.CurrentUser.DeleteAsync().ContinueWithOnMainThread((x) => {
+            auth.CurrentUser.DeleteAsync().ContinueWithOnMainThread((task) => {
                 // A failed deletion, e.g. one that needs a recent login, is logged as a warning.
-                if (!x.HandleTaskWarning(null, "Deleting the user encountered an error: ", "Deleting the user was canceled."))
+                if (!task.HandleTaskWarning(null, "Deleting the user encountered an error: ", "Deleting the user was canceled."))
                 {
                     Debug.Log("User deleted");
                 }

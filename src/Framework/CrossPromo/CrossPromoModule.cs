@@ -36,7 +36,7 @@ namespace H.Framework.CrossPromo
 
 		private Sprite promoImage;
 
-		private CrossPromoModule.ResultPromoData resultPromo;
+		private ResultPromoData resultPromo;
 
 		public UnityAction<Sprite> OnPromoImageFetched { get; set; }
 
@@ -71,7 +71,7 @@ namespace H.Framework.CrossPromo
 			}
 		}
 
-		public CrossPromoModule.ResultPromoData ResultPromo
+		public ResultPromoData ResultPromo
 		{
 			get
 			{
@@ -92,7 +92,7 @@ namespace H.Framework.CrossPromo
 			TryConfigure();
 			// Configures from whatever config is available now, then again after each successful
 			// fetch. Each run can swap the promoted game and start new downloads.
-			HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Combine(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
+			HFramework.Config.OnConfigFetched += OnConfigFetched;
 		}
 
 		private void OnDestroy()
@@ -100,7 +100,7 @@ namespace H.Framework.CrossPromo
 			// Skipped while quitting, so the config module is not touched during shutdown.
 			if (!GameController.IsQuitting)
 			{
-				HFramework.Config.OnConfigFetched = (UnityAction<bool>)Delegate.Remove(HFramework.Config.OnConfigFetched, new UnityAction<bool>(OnConfigFetched));
+				HFramework.Config.OnConfigFetched -= OnConfigFetched;
 			}
 		}
 
@@ -122,10 +122,10 @@ namespace H.Framework.CrossPromo
 
 		private void GetPromoFromConfig(CrossPromoConfig crossPromoConfig)
 		{
-			string text = HFramework.Config.CurrentGameConfig.GameName;
+			string currentGameName = HFramework.Config.CurrentGameConfig.GameName;
 			// A game never promotes itself: if the config names this game, a random backfill game
 			// is used instead. With no backfill games, the module stays unconfigured.
-			if (crossPromoConfig.PromotedGame.gameName != text)
+			if (crossPromoConfig.PromotedGame.gameName != currentGameName)
 			{
 				SetupPromotedGame(crossPromoConfig.PromotedGame);
 				return;
@@ -144,7 +144,7 @@ namespace H.Framework.CrossPromo
 		{
 			PromotedGame = newPromotedGame;
 			// The previous game's result link and sprites go, so they are not shown for this one.
-			resultPromo = new CrossPromoModule.ResultPromoData();
+			resultPromo = new ResultPromoData();
 			if (PromotedGame.IsIconSet())
 			{
 				StartFetchingImage(PromotedGame.spriteUrl);

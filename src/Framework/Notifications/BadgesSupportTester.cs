@@ -22,8 +22,7 @@ namespace H.Framework.Notifications
                 return false;
             }
 
-            string launcher = GetLauncher();
-            return IsLauncherSupported(launcher);
+            return IsLauncherSupported(GetLauncher());
         }
 
         private static bool IsLauncherSupported(string launcher)
@@ -37,8 +36,8 @@ namespace H.Framework.Notifications
         /// </summary>
         private static string GetLauncher()
         {
-            AndroidJavaObject currentActivity = GetAndroidContext();
-            var packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+            AndroidJavaObject context = GetAndroidContext();
+            var packageManager = context.Call<AndroidJavaObject>("getPackageManager");
 
             AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.MAIN");
             intent = intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.HOME");
@@ -47,16 +46,14 @@ namespace H.Framework.Notifications
             AndroidJavaObject resolveInfo = packageManager.Call<AndroidJavaObject>("resolveActivity", new object[] {intent, 65536});
             AndroidJavaObject activityInfo = resolveInfo.Get<AndroidJavaObject>("activityInfo");
 
-            var currentLauncher = activityInfo.Get<string>("packageName");
-            return currentLauncher;
+            return activityInfo.Get<string>("packageName");
         }
 
         private static AndroidJavaObject GetAndroidContext()
         {
             AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject activityObject = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject context = activityObject.Call<AndroidJavaObject>("getApplicationContext");
-            return context;
+            return activityObject.Call<AndroidJavaObject>("getApplicationContext");
         }
     }
 }

@@ -97,17 +97,16 @@ namespace H.Framework.Notifications.Configs
                 return 0;
             }
 
-            TimeSpan currTime = currentTime;
             TimeSpan endTime = silenceHours.EndTime.Value;
 
             // End later today: seconds until it. Otherwise end is tomorrow. Example: now 23:00,
             // end 08:00 gives 86400 − 82800 + 28800 = 32400.
-            if (endTime > currTime)
+            if (endTime > currentTime)
             {
-                return (int) (endTime.TotalSeconds - currTime.TotalSeconds);
+                return (int) (endTime.TotalSeconds - currentTime.TotalSeconds);
             }
 
-            return (int) (TimeSpan.FromHours(24).TotalSeconds - currTime.TotalSeconds + endTime.TotalSeconds);
+            return (int) (TimeSpan.FromHours(24).TotalSeconds - currentTime.TotalSeconds + endTime.TotalSeconds);
         }
     }
 
@@ -146,11 +145,11 @@ namespace H.Framework.Notifications.Configs
 
         private static TimeSpan? ParseTime(string stringTime)
         {
-            TimeSpan timeStan;
+            TimeSpan timeSpan;
             // Negative spans are rejected as well as unparsable text; both yield null.
-            if (TimeSpan.TryParse(stringTime, out timeStan) && timeStan.Ticks >= 0)
+            if (TimeSpan.TryParse(stringTime, out timeSpan) && timeSpan.Ticks >= 0)
             {
-                return timeStan;
+                return timeSpan;
             }
 
             Debug.LogWarningFormat("Cant parse {0} as TimeSpan", stringTime);
