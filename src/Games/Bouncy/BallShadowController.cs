@@ -5,9 +5,6 @@ namespace H.Games.Bouncy {
         public GameObject ball;
         private float distance;
 
-        public BallShadowController() {
-        }
-
         private void LateUpdate() {
             // The shadow follows the ball's x on a fixed floor at y = -8.5 and is kept upright.
             transform.position = new Vector2(ball.transform.position.x, -8.5f);

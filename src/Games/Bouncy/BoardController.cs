@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace H.Games.Bouncy {
     public class BoardController : MonoBehaviour {
-        public BoardController() {
-        }
-
         /// <summary>
         /// Only objects tagged "Tag1" count as board touches. The event sets the combo board flag.
         /// </summary>

@@ -7,9 +7,6 @@ namespace H.Games.Bouncy {
     public class CoinAmountController : MonoBehaviour {
         private Text currentCoinText;
 
-        public CoinAmountController() {
-        }
-
         /// <summary>
         /// Subscribed in Awake and removed in OnDestroy, so the text keeps updating while the
         /// object is disabled. The current balance is shown right away.
