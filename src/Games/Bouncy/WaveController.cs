@@ -45,8 +45,8 @@ namespace H.Games.Bouncy
 			// Colours the shock wave and trail to match the current ball skin.
 			var ballColor = BallSkinController.GetInstance().GetCurrentBall().GetParticlesStartColor();
 			
-			var collision = shockWave.colorOverLifetime;
-			collision.color = ballColor;
+			var colorOverLifetime = shockWave.colorOverLifetime;
+			colorOverLifetime.color = ballColor;
 			
 			var main = traits.main;
 			main.startColor = ballColor;
