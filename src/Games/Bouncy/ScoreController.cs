@@ -128,7 +128,7 @@ namespace H.Games.Bouncy
 				
 				PointsController.Instance.AddPoint (score);
 				
-				BallPointTextController.Instance.ShowText(base.gameObject.transform, score);
+				BallPointTextController.Instance.ShowText(gameObject.transform, score);
                 EventManager.TriggerEvent ("ResetTouch");
                 EventManager.TriggerEvent ("BasketSpawn");
 
