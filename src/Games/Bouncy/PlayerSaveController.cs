@@ -14,7 +14,7 @@ namespace H.Games.Bouncy
         /// GetGameSave returns at that moment.
         /// </summary>
         private BasketSaveData BasketSaveData => HCommon.Save.GetGameSave<BasketSaveData>();
-        private PlayerGameWalletSave towerWalletSave => HCommon.Save.GetGameWallet();
+        private PlayerGameWalletSave gameWalletSave => HCommon.Save.GetGameWallet();
 
         public UnityAction PlayerSaveInitialized;
         public UnityAction<long, bool> OnBestScoreChanged;
