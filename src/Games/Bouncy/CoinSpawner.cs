@@ -18,8 +18,8 @@ namespace H.Games.Bouncy {
         private float timer;
         private bool startSpwaning;
 
-        private float h_limit;
-        private float v_limit;
+        private float spawnX;
+        private float spawnY;
         private Vector2 horizontalLimits;
         private Vector2 verticalLimits;
 
@@ -51,8 +51,8 @@ namespace H.Games.Bouncy {
 
         private void DefineBounds() {
             // World x of the right screen edge. The horizontal range is mirrored around x = 0.
-            float leftBoundry = mainCamera.ScreenToWorldPoint(new Vector2(Screen.width, 0)).x;
-            horizontalLimits = new Vector2(-leftBoundry, leftBoundry);
+            float rightBoundary = mainCamera.ScreenToWorldPoint(new Vector2(Screen.width, 0)).x;
+            horizontalLimits = new Vector2(-rightBoundary, rightBoundary);
             // The vertical range runs from minus the top edge's world y up to the world y at 75%
             // of the screen height.
             verticalLimits = new Vector2(-mainCamera.ScreenToWorldPoint(new Vector2(0, Screen.height)).y, mainCamera.ScreenToWorldPoint(new Vector2(0, Screen.height * 0.75f)).y);
@@ -61,14 +61,14 @@ namespace H.Games.Bouncy {
         private void RandomPosition() {
             // percentageLimit shrinks the range toward 0. With limits (-5, 5) and 0.8, x falls in
             // (-4, 4). Vertical values are scaled by twice that factor.
-            h_limit = Random.Range(horizontalLimits.x, horizontalLimits.y) * percentageLimit;
-            v_limit = Random.Range(verticalLimits.x, verticalLimits.y) * percentageLimit * 2;
+            spawnX = Random.Range(horizontalLimits.x, horizontalLimits.y) * percentageLimit;
+            spawnY = Random.Range(verticalLimits.x, verticalLimits.y) * percentageLimit * 2;
         }
 
         private void SpawnCoin() {
             timer = TimeToNextCoin;
             RandomPosition();
-            Instantiate(coinPrefab, new Vector2(h_limit, v_limit), Quaternion.identity);
+            Instantiate(coinPrefab, new Vector2(spawnX, spawnY), Quaternion.identity);
         }
 
         public void StartSpawningCoins() {
