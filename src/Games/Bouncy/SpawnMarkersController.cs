@@ -68,30 +68,30 @@ namespace H.Games.Bouncy
 
 		void RandomizePosition()
 		{
-			float RandYRange = 0f;
+			float randomY = 0f;
 			// The height range grows with the score, so early hoops stay near the centre.
 			int points = PointsController.Instance.CurrentPoints;
 			
 			// For example, 2 points gives heights within ±3 world units.
-			float minPointsCount = points * 1.5f;
+			float scoreRange = points * 1.5f;
 			
 			Vector2 topEdgePosition = mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height));
 			
 			// Once the score-based range passes verticalLimit times the top edge, that cap is used
 			// instead.
-			if(minPointsCount < topEdgePosition.y * verticalLimit)
+			if(scoreRange < topEdgePosition.y * verticalLimit)
 			{
-				RandYRange = Random.Range(-minPointsCount, minPointsCount);
+				randomY = Random.Range(-scoreRange, scoreRange);
 			}
 			else
 			{
-				RandYRange = Random.Range(-topEdgePosition.y * verticalLimit, topEdgePosition.y * verticalLimit);
+				randomY = Random.Range(-topEdgePosition.y * verticalLimit, topEdgePosition.y * verticalLimit);
 			}
 			
 			// Both markers get the same Y, so the basket appears at the same height on either
 			// side.
-			L_startPos.position = new Vector2(L_startPos.position.x, RandYRange);	
-			R_startPos.position = new Vector2(R_startPos.position.x, RandYRange);
+			L_startPos.position = new Vector2(L_startPos.position.x, randomY);	
+			R_startPos.position = new Vector2(R_startPos.position.x, randomY);
 		}
 	}
 }
