@@ -8,27 +8,27 @@ namespace H.Games.Bouncy
     public class StadiumVieversController : MonoBehaviour
     {
         public float delay;
-        float startDealy;
+        float countdown;
         Animator animatorController;
         string[] animTriggers = new string[3]{ "viewer01", "viewer02", "viewer03" };
 
         void Start()
         {
-            startDealy = delay;
+            countdown = delay;
             animatorController = gameObject.GetComponent<Animator>();
         }
 
         void Update()
         {
             // The countdown starts at delay, so the first animation waits a full period.
-            if (startDealy <= 0)
+            if (countdown <= 0)
             {
                 PlayRandomAnimation();
-                startDealy = delay;
+                countdown = delay;
             }
             else
             {
-                startDealy -= Time.deltaTime;
+                countdown -= Time.deltaTime;
             }
         }
 
