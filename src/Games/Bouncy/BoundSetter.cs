@@ -41,10 +41,10 @@ namespace H.Games.Bouncy
             float wallWidth = 50f;
             float wallHeight = 1000f;
 
-            Vector3 lastPointPosition = mainCamera.ScreenToWorldPoint(new Vector2(0, 0));
-            Vector3 targetPointPosition = mainCamera.ScreenToWorldPoint(new Vector2(Screen.width, 0));
+            Vector3 leftEdgePosition = mainCamera.ScreenToWorldPoint(new Vector2(0, 0));
+            Vector3 rightEdgePosition = mainCamera.ScreenToWorldPoint(new Vector2(Screen.width, 0));
 
-            Vector3 worldScreenVector = targetPointPosition - lastPointPosition;
+            Vector3 worldScreenVector = rightEdgePosition - leftEdgePosition;
             // Half the world screen width plus half a wall puts the wall's inner edge at the
             // screen edge, then pushed out by one sprite width; e.g. 5.6 world units wide, sprite
             // 0.5 gives 2.8 + 25 + 0.5 = 28.3.
