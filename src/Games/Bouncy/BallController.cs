@@ -18,7 +18,7 @@ namespace H.Games.Bouncy {
         private Rigidbody2D rb2D;
         private float offset;
         private float startSpeedX;
-        private float startRotation;
+        private float startRotationSpeed;
         public float speedX, speedY;
         public float rotationSpeed;
 
@@ -41,7 +41,7 @@ namespace H.Games.Bouncy {
             targetRigidbodyType = rb2D.bodyType;
             rb2D.bodyType = RigidbodyType2D.Static; // prevents from falling during setup
             startSpeedX = speedX;
-            startRotation = rotationSpeed;
+            startRotationSpeed = rotationSpeed;
         }
 
         private void OnEnable() {
@@ -111,7 +111,7 @@ namespace H.Games.Bouncy {
         /// </summary>
         private void RestartBall() {
             speedX = startSpeedX;
-            rotationSpeed = startRotation;
+            rotationSpeed = startRotationSpeed;
         }
 
         private void ResetBallPos() {
