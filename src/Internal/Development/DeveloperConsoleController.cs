@@ -87,11 +87,11 @@ namespace H.Internal.Development
 
 		private bool CheckClickOrTouch()
 		{
-			float num = activateAreaSize * Screen.width;
-			Vector2? vector = ClickOrTouchPoint();
+			float areaSize = activateAreaSize * Screen.width;
+			Vector2? point = ClickOrTouchPoint();
 			// The hot area is a square sized from screen width; at 1080 wide and 0.1 it is the
 			// top-right 108 px. Touch y grows upward, hence height minus y.
-			return vector.HasValue && vector.Value.x >= Screen.width - num && Screen.height - vector.Value.y <= num;
+			return point.HasValue && point.Value.x >= Screen.width - areaSize && Screen.height - point.Value.y <= areaSize;
 		}
 
 		private Vector2? ClickOrTouchPoint()
@@ -109,29 +109,29 @@ namespace H.Internal.Development
 
 		private bool ShouldActivate()
 		{
-			float num = float.MaxValue;
-			float num2 = float.MinValue;
+			float firstClickTime = float.MaxValue;
+			float lastClickTime = float.MinValue;
 			for (int i = 0; i < clickTimes.Length; i++)
 			{
-				float num3 = clickTimes[i];
+				float clickTime = clickTimes[i];
 				// A slot still at float.MinValue means fewer than clicksCount taps have been
 				// recorded.
-				if (num3 < 0f)
+				if (clickTime < 0f)
 				{
 					return false;
 				}
-				if (num3 < num)
+				if (clickTime < firstClickTime)
 				{
-					num = num3;
+					firstClickTime = clickTime;
 				}
-				if (num3 > num2)
+				if (clickTime > lastClickTime)
 				{
-					num2 = num3;
+					lastClickTime = clickTime;
 				}
 			}
 			// For example, five taps from 10.0 to 11.5 span 1.5 s, which is within 2 s, so the
 			// console opens.
-			return num2 - num <= clicksDelays;
+			return lastClickTime - firstClickTime <= clicksDelays;
 		}
 
 		private void Activate()
