@@ -127,9 +127,9 @@ namespace H.Internal.Development
 			PrepareButton("Log configs", new UnityAction(LogConfigs));
 			PrepareButton("Delete user and quit", new UnityAction(DeleteUser));
 			// Custom actions sit between the fixed buttons and Close, which always stays last.
-			foreach (KeyValuePair<string, UnityAction> current in instance.customActions)
+			foreach (KeyValuePair<string, UnityAction> customAction in instance.customActions)
 			{
-				PrepareButton(current.Key, current.Value);
+				PrepareButton(customAction.Key, customAction.Value);
 			}
 			PrepareButton("Close", new UnityAction(instance.CloseConsole));
 		}
@@ -149,11 +149,11 @@ namespace H.Internal.Development
 		private void LogConfigs()
 		{
 			string text = string.Format("\nConfigs:\nlast fetch: {0}\n\n", HFramework.Config.LastConfigFeatchTime);
-			foreach (AbstractConfig current in HFramework.Config.Configs)
+			foreach (AbstractConfig config in HFramework.Config.Configs)
 			{
-				string text2 = string.Format("{0}: {1}\n\n", current.name, JsonUtility.ToJson(current, true));
-				Debug.Log(text2);
-				text += text2;
+				string configText = string.Format("{0}: {1}\n\n", config.name, JsonUtility.ToJson(config, true));
+				Debug.Log(configText);
+				text += configText;
 			}
 			Debug.LogFormat("configs lenght: {0}", new object[]
 			{
@@ -173,12 +173,12 @@ namespace H.Internal.Development
 
 		private void PrepareButton(string title, UnityAction action)
 		{
-			GameObject gameObject = Instantiate(buttonPrefab, transform);
-			Text componentInChildren = gameObject.GetComponentInChildren<Text>();
-			componentInChildren.text = title;
-			Button componentInChildren2 = gameObject.GetComponentInChildren<Button>();
-			componentInChildren2.onClick.AddListener(action);
-			buttons.Add(gameObject);
+			GameObject buttonObject = Instantiate(buttonPrefab, transform);
+			Text titleText = buttonObject.GetComponentInChildren<Text>();
+			titleText.text = title;
+			Button button = buttonObject.GetComponentInChildren<Button>();
+			button.onClick.AddListener(action);
+			buttons.Add(buttonObject);
 		}
 
 		public void ResetButtons()
