@@ -56,10 +56,7 @@ namespace H.Internal.Development
 		{
 			if (configsWindowPrefab == null)
 			{
-				Debug.LogErrorFormat("{0}: Configs window prefab is null. Find \"ConfigsWindow\" in project and assign it", new object[]
-				{
-					base.name
-				});
+				Debug.LogErrorFormat("{0}: Configs window prefab is null. Find \"ConfigsWindow\" in project and assign it", name);
 			}
 		}
 
@@ -123,24 +120,21 @@ namespace H.Internal.Development
 		private void PrepareButtons()
 		{
 			DeveloperConsoleController instance = Singleton<DeveloperConsoleController>.GetInstance();
-			PrepareButton("Add soft currency", new UnityAction(instance.AddSoftCurrency));
-			PrepareButton("Log configs", new UnityAction(LogConfigs));
-			PrepareButton("Delete user and quit", new UnityAction(DeleteUser));
+			PrepareButton("Add soft currency", instance.AddSoftCurrency);
+			PrepareButton("Log configs", LogConfigs);
+			PrepareButton("Delete user and quit", DeleteUser);
 			// Custom actions sit between the fixed buttons and Close, which always stays last.
 			foreach (KeyValuePair<string, UnityAction> customAction in instance.customActions)
 			{
 				PrepareButton(customAction.Key, customAction.Value);
 			}
-			PrepareButton("Close", new UnityAction(instance.CloseConsole));
+			PrepareButton("Close", instance.CloseConsole);
 		}
 
 		private void DeleteUser()
 		{
 			// Logged before deletion so the removed uid still appears in the log.
-			Debug.LogFormat("clear data - uid: {0}", new object[]
-			{
-				HFramework.Auth.CurrentUser.UId
-			});
+			Debug.LogFormat("clear data - uid: {0}", HFramework.Auth.CurrentUser.UId);
 			HFramework.Auth.DeleteUser();
 			PlayerPrefs.DeleteAll();
 			Application.Quit();
@@ -155,10 +149,7 @@ namespace H.Internal.Development
 				Debug.Log(configText);
 				text += configText;
 			}
-			Debug.LogFormat("configs lenght: {0}", new object[]
-			{
-				text.Length
-			});
+			Debug.LogFormat("configs lenght: {0}", text.Length);
 			int length = text.Length;
 			// Only the window text is capped; each config was already logged in full. For example,
 			// 12500 characters shows the first 10000 followed by "(12500/10000)".

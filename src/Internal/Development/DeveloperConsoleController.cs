@@ -40,7 +40,7 @@ namespace H.Internal.Development
 
 		private void Awake()
 		{
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 
 		private void Start()
@@ -101,10 +101,10 @@ namespace H.Internal.Development
 				Touch touch = Input.touches[0];
 				if (touch.phase == TouchPhase.Began)
 				{
-					return new Vector2?(touch.position);
+					return touch.position;
 				}
 			}
-			return default(Vector2?);
+			return null;
 		}
 
 		private bool ShouldActivate()
