@@ -529,9 +529,9 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    // Delegate.Combine appends action; adding it twice makes it run twice, and
+                    // += appends action; adding it twice makes it run twice, and
                     // each Remove takes off one copy.
-                    windowParent.OnMovingToForeground = (UnityAction)Delegate.Combine(windowParent.OnMovingToForeground, action);
+                    windowParent.OnMovingToForeground += action;
                 }
             }
 
@@ -540,7 +540,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToForeground = (UnityAction)Delegate.Remove(windowParent.OnMovingToForeground, action);
+                    windowParent.OnMovingToForeground -= action;
                 }
             }
 
@@ -549,7 +549,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToBackground = (UnityAction)Delegate.Combine(windowParent.OnMovingToBackground, action);
+                    windowParent.OnMovingToBackground += action;
                 }
             }
 
@@ -558,7 +558,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToBackground = (UnityAction)Delegate.Remove(windowParent.OnMovingToBackground, action);
+                    windowParent.OnMovingToBackground -= action;
                 }
             }
 

@@ -59,12 +59,12 @@ namespace H.Internal.CrossPromo
 				}
 				else
 				{
-					HFramework.CrossPromo.OnPromotedImageFetched = (UnityAction<Sprite>)Delegate.Combine(HFramework.CrossPromo.OnPromotedImageFetched, new UnityAction<Sprite>(OnPromotedImageFetched));
+					HFramework.CrossPromo.OnPromotedImageFetched += OnPromotedImageFetched;
 				}
 			}
 			else
 			{
-				HFramework.CrossPromo.OnPromotedImageFetched = (UnityAction<Sprite>)Delegate.Combine(HFramework.CrossPromo.OnPromotedImageFetched, new UnityAction<Sprite>(OnPromotedImageFetched));
+				HFramework.CrossPromo.OnPromotedImageFetched += OnPromotedImageFetched;
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace H.Internal.CrossPromo
 			{
 				// Removing a new delegate works because delegates compare by target and method.
 				// This step is skipped while the app quits.
-				HFramework.CrossPromo.OnPromotedImageFetched = (UnityAction<Sprite>)Delegate.Remove(HFramework.CrossPromo.OnPromotedImageFetched, new UnityAction<Sprite>(OnPromotedImageFetched));
+				HFramework.CrossPromo.OnPromotedImageFetched -= OnPromotedImageFetched;
 			}
 		}
 	}

@@ -45,7 +45,7 @@ namespace H.Internal.Development
 
 		private void Start()
 		{
-			HFramework.Scenes.OnLoadScene = (UnityAction<string>)Delegate.Combine(HFramework.Scenes.OnLoadScene, new UnityAction<string>(ResetOnSceneLoad));
+			HFramework.Scenes.OnLoadScene += ResetOnSceneLoad;
 			isInitialized = true;
 			clickTimes = new float[clicksCount];
 			ResetClicks();
@@ -160,7 +160,7 @@ namespace H.Internal.Development
 		{
 			if (!GameController.IsQuitting && isInitialized)
 			{
-				HFramework.Scenes.OnLoadScene = (UnityAction<string>)Delegate.Remove(HFramework.Scenes.OnLoadScene, new UnityAction<string>(ResetOnSceneLoad));
+				HFramework.Scenes.OnLoadScene -= ResetOnSceneLoad;
 			}
 		}
 

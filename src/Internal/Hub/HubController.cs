@@ -22,9 +22,9 @@ namespace H.Internal.Hub
 			{
 				// This flag makes OnDestroy remove only a handler that was actually added.
 				loadingActionIsSet = true;
-				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Combine(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
+				HFramework.Scenes.OnSceneLoaded += PrepareWalletSave;
 			});
-			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Combine(HCommon.App.OnSignInCompleted, signInAction);
+			HCommon.App.OnSignInCompleted += signInAction;
 		}
 
 		private void PrepareWalletSave(string sceneName)
@@ -33,10 +33,10 @@ namespace H.Internal.Hub
 
 		private void OnDestroy()
 		{
-			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Remove(HCommon.App.OnSignInCompleted, signInAction);
+			HCommon.App.OnSignInCompleted -= signInAction;
 			if (!GameController.IsQuitting && loadingActionIsSet)
 			{
-				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Remove(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
+				HFramework.Scenes.OnSceneLoaded -= PrepareWalletSave;
 			}
 		}
 	}

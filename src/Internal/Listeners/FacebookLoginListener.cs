@@ -17,10 +17,10 @@ namespace H.Internal.Listeners
 	{
 		private void Awake()
 		{
-			HCommon.Social.OnLogInFBCompleted = (UnityAction<bool>)Delegate.Combine(HCommon.Social.OnLogInFBCompleted, new UnityAction<bool>(ClaimReward));
+			HCommon.Social.OnLogInFBCompleted += ClaimReward;
 			// Both handlers receive the same flag. SetSignIn ignores it, so the profile is marked
 			// signed in on every completed login, after any reward.
-			HCommon.Social.OnLogInFBCompleted = (UnityAction<bool>)Delegate.Combine(HCommon.Social.OnLogInFBCompleted, new UnityAction<bool>(SetSignIn));
+			HCommon.Social.OnLogInFBCompleted += SetSignIn;
 		}
 
 		private void ClaimReward(bool shouldClaimReward)
@@ -49,8 +49,8 @@ namespace H.Internal.Listeners
 		{
 			if (!GameController.IsQuitting)
 			{
-				HCommon.Social.OnLogInFBCompleted = (UnityAction<bool>)Delegate.Remove(HCommon.Social.OnLogInFBCompleted, new UnityAction<bool>(ClaimReward));
-				HCommon.Social.OnLogInFBCompleted = (UnityAction<bool>)Delegate.Remove(HCommon.Social.OnLogInFBCompleted, new UnityAction<bool>(SetSignIn));
+				HCommon.Social.OnLogInFBCompleted -= ClaimReward;
+				HCommon.Social.OnLogInFBCompleted -= SetSignIn;
 			}
 		}
 	}

@@ -17,14 +17,14 @@ namespace H.Internal.Listeners
 		private void Start()
 		{
 			Window component = GetComponent<Window>();
-			component.OnWindowHide = (UnityAction)Delegate.Combine(component.OnWindowHide, new UnityAction(CancelAction));
+			component.OnWindowHide += CancelAction;
 		}
 
 		public void CancelAction()
 		{
 			Window component = GetComponent<Window>();
 			// Unhooked before Hide so that closing the window does not call this again.
-			component.OnWindowHide = (UnityAction)Delegate.Remove(component.OnWindowHide, new UnityAction(CancelAction));
+			component.OnWindowHide -= CancelAction;
 			if (parentListener != null)
 			{
 				parentListener.CancelAction();
@@ -37,7 +37,7 @@ namespace H.Internal.Listeners
 			Window component = GetComponent<Window>();
 			// Unhooked first so the Hide below is not taken as a cancel, which would also close
 			// the parent windows.
-			component.OnWindowHide = (UnityAction)Delegate.Remove(component.OnWindowHide, new UnityAction(CancelAction));
+			component.OnWindowHide -= CancelAction;
 			if (onBuyItem != null)
 			{
 				onBuyItem();
@@ -55,7 +55,7 @@ namespace H.Internal.Listeners
 		{
 			GameObject gameObject = window.gameObject;
 			ShopChainActionListener shopChainActionListener = gameObject.gameObject.AddComponent<ShopChainActionListener>();
-			shopChainActionListener.onBuyItem = (UnityAction)Delegate.Combine(shopChainActionListener.onBuyItem, action);
+			shopChainActionListener.onBuyItem += action;
 			// The parent is the listener on the window holding the button, or null for the first
 			// window in the chain.
 			ShopChainActionListener componentInParent = buttonObject.GetComponentInParent<ShopChainActionListener>();
