@@ -16,15 +16,15 @@ namespace H.Internal.Listeners
 
 		private void Start()
 		{
-			Window component = GetComponent<Window>();
-			component.OnWindowHide += CancelAction;
+			Window window = GetComponent<Window>();
+			window.OnWindowHide += CancelAction;
 		}
 
 		public void CancelAction()
 		{
-			Window component = GetComponent<Window>();
+			Window window = GetComponent<Window>();
 			// Unhooked before Hide so that closing the window does not call this again.
-			component.OnWindowHide -= CancelAction;
+			window.OnWindowHide -= CancelAction;
 			if (parentListener != null)
 			{
 				parentListener.CancelAction();
@@ -34,10 +34,10 @@ namespace H.Internal.Listeners
 
 		public void BoughtItem()
 		{
-			Window component = GetComponent<Window>();
+			Window window = GetComponent<Window>();
 			// Unhooked first so the Hide below is not taken as a cancel, which would also close
 			// the parent windows.
-			component.OnWindowHide -= CancelAction;
+			window.OnWindowHide -= CancelAction;
 			if (onBuyItem != null)
 			{
 				onBuyItem();
@@ -47,33 +47,30 @@ namespace H.Internal.Listeners
 
 		private void CloseWindow()
 		{
-			Window component = GetComponent<Window>();
-			component.Hide();
+			Window window = GetComponent<Window>();
+			window.Hide();
 		}
 
 		public static void AddChainActionListener(Window window, GameObject buttonObject, UnityAction action)
 		{
-			GameObject gameObject = window.gameObject;
-			ShopChainActionListener shopChainActionListener = gameObject.gameObject.AddComponent<ShopChainActionListener>();
-			shopChainActionListener.onBuyItem += action;
+			ShopChainActionListener listener = window.gameObject.AddComponent<ShopChainActionListener>();
+			listener.onBuyItem += action;
 			// The parent is the listener on the window holding the button, or null for the first
 			// window in the chain.
-			ShopChainActionListener componentInParent = buttonObject.GetComponentInParent<ShopChainActionListener>();
-			shopChainActionListener.parentListener = componentInParent;
+			listener.parentListener = buttonObject.GetComponentInParent<ShopChainActionListener>();
 		}
 
 		public static void TryProcessChainActionOnBuy(GameObject buttonObject)
 		{
-			Window componentInParent = buttonObject.GetComponentInParent<Window>();
-			ShopChainActionListener[] components = componentInParent.GetComponents<ShopChainActionListener>();
-			ShopChainActionListener[] array = components;
-			for (int i = 0; i < array.Length; i++)
+			Window window = buttonObject.GetComponentInParent<Window>();
+			ShopChainActionListener[] listeners = window.GetComponents<ShopChainActionListener>();
+			for (int i = 0; i < listeners.Length; i++)
 			{
-				ShopChainActionListener shopChainActionListener = array[i];
-				shopChainActionListener.BoughtItem();
+				ShopChainActionListener listener = listeners[i];
+				listener.BoughtItem();
 				// Destroyed after running so each buy action fires only once; a window may hold
 				// several listeners.
-				Destroy(shopChainActionListener);
+				Destroy(listener);
 			}
 		}
 	}
