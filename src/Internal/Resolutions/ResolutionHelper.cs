@@ -12,8 +12,8 @@ namespace H.Internal.Resolutions
 		{
 			// Width over height: 1080x2340 gives 0.46, under 0.528, so the scale is 0.9; 1080x1920
 			// gives 0.56, so the scale is 1.
-			float num = (float)Screen.width / (float)Screen.height;
-			return num < MIN_NORMAL_RATIO;
+			float ratio = (float)Screen.width / Screen.height;
+			return ratio < MIN_NORMAL_RATIO;
 		}
 
 		public static Vector3 GetCurrentIdentityScalingVector()
