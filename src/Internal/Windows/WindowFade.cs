@@ -12,8 +12,8 @@ namespace H.Internal.Windows
 		protected override IWindowAnimation GetAnimation()
 		{
 			// RequireComponent ensures the CanvasGroup exists.
-			CanvasGroup rectTransform = GetComponent<CanvasGroup>();
-			return new WindowFadeAnimation(rectTransform, animationTime);
+			CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
+			return new WindowFadeAnimation(canvasGroup, animationTime);
 		}
 	}
 }
