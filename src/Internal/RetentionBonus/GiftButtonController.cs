@@ -96,10 +96,10 @@ namespace H.Internal.RetentionBonus
 		private void Start()
 		{
 			// True when zero or negative time is left, meaning the gift can be claimed right away.
-			bool timeLeft = HCommon.RetentionBonus.GetTimeLeftToGift() <= 0;
+			bool isGiftReady = HCommon.RetentionBonus.GetTimeLeftToGift() <= 0;
 			SetupGiftButtonView();
 
-			if (timeLeft)
+			if (isGiftReady)
 			{
 				giftbuttonAnimator.SetTrigger(TRIGGER_FORCE_ENABLE);
 				giftbuttonAnimator.SetBool(BOOL_IS_ENABLED, true);
