@@ -36,7 +36,7 @@ namespace H.Internal.RetentionBonus
 		private GameObject giftIcon;
 
 
-		private int timeSinceCountdownStarted;
+		private int secondsLeftToGift;
 		private Text   retentionText;
 
 		private bool forceDisable;
@@ -113,15 +113,15 @@ namespace H.Internal.RetentionBonus
 		private void BeginTimerCountdown()
 		{
 			// Holds the seconds left until the gift, as returned by GetTimeLeftToGift.
-			timeSinceCountdownStarted = HCommon.RetentionBonus.GetTimeLeftToGift();
+			secondsLeftToGift = HCommon.RetentionBonus.GetTimeLeftToGift();
 
-			if (timeSinceCountdownStarted <= 0)
+			if (secondsLeftToGift <= 0)
 			{
 				ActivateRetentionGift();
 			}
 			else
 			{
-				UpdateTimer(timeSinceCountdownStarted);
+				UpdateTimer(secondsLeftToGift);
 				StartCoroutine(StartRetentionCountdown());
 			}
 		}
