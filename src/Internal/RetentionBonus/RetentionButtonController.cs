@@ -151,7 +151,7 @@ namespace H.Internal.RetentionBonus
 		private void UpdateTimer(int time)
 		{
 			// For example, 3725 seconds is shown as "01:02:05".
-			retentionText.text = string.Format(TimeSpan.FromSeconds(time).ToString());
+			retentionText.text = TimeSpan.FromSeconds(time).ToString();
 		}
 
 		private void OnDestroy()
