@@ -22,13 +22,13 @@ namespace H.Internal.Windows
         private void PrepareList()
         {
             string currentAvatarUrl = HInternal.Avatars.GetCurrentAvatarUrl();
-            bool success;
-            // The success flag is unused; the sprite serves as a placeholder for every button.
-            Sprite unknownSprite = HInternal.Avatars.GetSprite(currentAvatarUrl, out success, true);
+            bool isBuildIn;
+            // The build-in flag is unused; every button is given the current avatar's sprite.
+            Sprite currentAvatarSprite = HInternal.Avatars.GetSprite(currentAvatarUrl, out isBuildIn, true);
 
             GridLayoutGroup gridLayout = GetComponent<GridLayoutGroup>();
             // constraintCount is used as the number of cells per row.
-            int maxRow = gridLayout.constraintCount;
+            int cellsPerRow = gridLayout.constraintCount;
             cells = new List<List<GameObject>>();
             cells.Add(new List<GameObject>());
             int currentRow = 0;
@@ -40,7 +40,7 @@ namespace H.Internal.Windows
             // Index -1 adds a leading Facebook avatar cell when one has been downloaded.
             for (int i = HasDownloadedFacebookAvatar() ? -1 : 0; i < count; i++)
             {
-                if (cells[currentRow].Count >= maxRow)
+                if (cells[currentRow].Count >= cellsPerRow)
                 {
                     cells.Add(new List<GameObject>());
                     currentRow++;
@@ -53,7 +53,7 @@ namespace H.Internal.Windows
                     ? HInternal.Avatars.GetCurrentFacebookAvatarUrl()
                     : i.ToString("0");
 
-                avatarButton.Prepare(avatarUrl, unknownSprite);
+                avatarButton.Prepare(avatarUrl, currentAvatarSprite);
 
                 cells[currentRow].Add(button);
                 if (avatarUrl == currentAvatarUrl)
