@@ -330,12 +330,11 @@ namespace H.Internal
             {
                 // A fresh ScriptableObject is created on every call as the fallback value; IDType
                 // is marked offline so data that was never saved can be told apart.
-                var prototype = (ScriptableObject.CreateInstance<StatisticsSaveData>());
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.idType = AnalyticsConst.VALUE_OFFLINE_ID;
                 var path = HCommon.Save.PathToCurrentProfileStatistics();
                 
-                var data = Framework.HFramework.PlayerSave.GetSaveLocal(path, prototype);
-                return data;
+                return Framework.HFramework.PlayerSave.GetSaveLocal(path, prototype);
             }
             
             /// <summary>
@@ -344,7 +343,7 @@ namespace H.Internal
             /// <returns>Statistic save data</returns>
             public static StatisticsSaveData GetCurrGameStatisticsSave()
             {
-                var prototype = ((ScriptableObject.CreateInstance<StatisticsSaveData>()));
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.IsGame = true;
                 // Without a user or a game config no path can be built, so the default
                 // game-flagged prototype is returned.
@@ -365,7 +364,7 @@ namespace H.Internal
 
             public static StatisticsSaveData GetGameStatisticsSave(string gameName)
             {
-                var prototype = ((ScriptableObject.CreateInstance<StatisticsSaveData>()));
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.IsGame = true;
                 if (Framework.HFramework.Auth.CurrentUser == null)
                 {
@@ -586,7 +585,7 @@ namespace H.Internal
             /// <returns>Returns specified window</returns>
             public static Window GetWindow<T>() where T : Window
             {
-                return (Window)Framework.HFramework.Windows.GetWindow<T>();
+                return Framework.HFramework.Windows.GetWindow<T>();
             }
 
             public static int GetWindowsCount()
