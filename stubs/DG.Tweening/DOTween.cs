@@ -10,7 +10,7 @@ namespace DG.Tweening
         /// Creates the runner. The stand-in's settings are fixed (tweens whose target is gone are
         /// killed, as in safe mode), so the options, which the game leaves null, are not kept.
         /// </summary>
-        public static void Init(bool? recycleAllByDefault, bool? useSafeMode, LogBehaviour? logBehaviour)
+        public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
             TweenManager.EnsureRunner();
         }

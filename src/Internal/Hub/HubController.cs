@@ -16,7 +16,7 @@ namespace H.Internal.Hub
 		private void Start()
 		{
 			// Passing null options leaves DOTween's own settings in place.
-			DG.Tweening.DOTween.Init(default(bool?), default(bool?), default(DG.Tweening.LogBehaviour?));
+			DG.Tweening.DOTween.Init();
 			// The scene-load handler is only hooked after sign-in completes.
 			signInAction = new UnityAction(delegate
 			{
