@@ -16,12 +16,11 @@ namespace H.Internal.Save
 			return dateTime.ToString(TIME_FORMAT_PATTERN, CultureInfo.InvariantCulture);
 		}
 
-		public static DateTime StringToDate(string parsetDateTime)
+		public static DateTime StringToDate(string dateTimeText)
 		{
 			try
 			{
-				DateTime tempTime = DateTime.ParseExact(parsetDateTime, TIME_FORMAT_PATTERN, CultureInfo.InvariantCulture);
-				return tempTime;
+				return DateTime.ParseExact(dateTimeText, TIME_FORMAT_PATTERN, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
