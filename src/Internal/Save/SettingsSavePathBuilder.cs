@@ -8,22 +8,22 @@ namespace H.Internal.Save
 	{
 		public static string BuildSystemSettingsPath(string uid)
 		{
-			return string.Format("playerSaves/{0}/settings/systemSettings", uid);
+			return string.Format(SettingsSaveConsts.SYSTEM_SETTINGS_PATH, uid);
 		}
 
 		public static string BuildSocialSettingsPath(string uid)
 		{
-			return string.Format("playerSaves/{0}/settings/socialSettings", uid);
+			return string.Format(SettingsSaveConsts.SOCIAL_SETTINGS_PATH, uid);
 		}
 		
 		public static string BuildRemindersSettingsPath(string uid)
 		{
-			return string.Format("playerSaves/{0}/settings/remindersSettings", uid);
+			return string.Format(SettingsSaveConsts.REMINDERS_SETTINGS_PATH, uid);
 		}
 
         public static string BuildHubTutorialSettingsPath(string uid)
         {
-            return string.Format("playerSaves/{0}/settings/hubTutorialSettings", uid);
+            return string.Format(SettingsSaveConsts.HUB_TUTORIAL_SETTINGS_PATH, uid);
         }
     }
 }
