@@ -33,8 +33,7 @@ namespace H.Internal.Listeners
 			// A bonus of zero or less grants nothing.
 			if (economyConfig.FacebookLoginCurrencyBonus > 0)
 			{
-				int amount = economyConfig.FacebookLoginCurrencyBonus;
-				HCommon.Shop.TryAddSoftCurrency(amount);
+				HCommon.Shop.TryAddSoftCurrency(economyConfig.FacebookLoginCurrencyBonus);
 			}
 		}
 
