@@ -116,8 +116,7 @@ namespace H.Internal.Windows
         public void UpdateSelectState(Dictionary<string, List<string>> selectedItems)
         {
             // A category missing from the dictionary counts as not selected.
-            bool isSelected = selectedItems.ContainsKey(category) && selectedItems[category].Contains(item.ID);
-            IsSelected = isSelected;
+            IsSelected = selectedItems.ContainsKey(category) && selectedItems[category].Contains(item.ID);
         }
 
         private bool IsItemUnlocked(PlayerGameWalletSave gameWallet)
@@ -291,14 +290,14 @@ namespace H.Internal.Windows
             buttonAnimator.SetTrigger("Click");
         }
 
-        private void LogChoosePresetEvent(string presetChosen, string itemId)
+        private void LogChoosePresetEvent(string eventName, string itemId)
         {
             Dictionary<string, object> values = new Dictionary<string, object>
             {
                 {AnalyticsConst.PARAM_VALUE, 1},
                 {AnalyticsConst.PARAM_PRESET_ID, itemId}
             };
-            HCommon.Analytics.LogCustomEvent(new CustomEventData(presetChosen, AnalyticsConst.VALUE_MENU, AnalyticsConst.VALUE_CUSTOM, values,
+            HCommon.Analytics.LogCustomEvent(new CustomEventData(eventName, AnalyticsConst.VALUE_MENU, AnalyticsConst.VALUE_CUSTOM, values,
                 AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
         }
 
