@@ -71,7 +71,7 @@ namespace H.Internal.Animations
                     // A quick tap released before the delay still shows the press state for 0.05 s
                     // of realtime before clearing it.
                     EnableAnimation();
-                    StartCoroutine(DisableAnimationAfterFrame());
+                    StartCoroutine(DisableAnimationAfterDelay());
                 }
             }
             else
@@ -80,7 +80,7 @@ namespace H.Internal.Animations
             }
         }
 
-        IEnumerator DisableAnimationAfterFrame()
+        IEnumerator DisableAnimationAfterDelay()
         {
             yield return new WaitForSecondsRealtime(0.05f);
             DisableAnimation();
