@@ -83,14 +83,10 @@ namespace H.Internal.CrossPromo
 		[UsedImplicitly]
 		public void PromoButtonClick()
 		{
-			string customEventIdentifier = "cross_promo_click";
-			string valueCategory = AnalyticsConst.VALUE_MENU;
-			string valueType = AnalyticsConst.VALUE_BUTTON;
-			string valueName = AnalyticsConst.VALUE_CROSS_PROMO;
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add(AnalyticsConst.PARAM_PROMO_GAME, HFramework.CrossPromo.GetPromotedGameName());
-			dictionary.Add(AnalyticsConst.PARAM_CROSS_PROMO_COLOR, HFramework.CrossPromo.IsRedButton());
-			HCommon.Analytics.LogCustomEvent(new CustomEventData(customEventIdentifier, valueCategory, valueType, valueName, dictionary, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
+			Dictionary<string, object> parameters = new Dictionary<string, object>();
+			parameters.Add(AnalyticsConst.PARAM_PROMO_GAME, HFramework.CrossPromo.GetPromotedGameName());
+			parameters.Add(AnalyticsConst.PARAM_CROSS_PROMO_COLOR, HFramework.CrossPromo.IsRedButton());
+			HCommon.Analytics.LogCustomEvent(new CustomEventData("cross_promo_click", AnalyticsConst.VALUE_MENU, AnalyticsConst.VALUE_BUTTON, AnalyticsConst.VALUE_CROSS_PROMO, parameters, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
 			// The click is logged before the link opens, since opening it can send the app to the
 			// background.
 			Application.OpenURL(promoUrl);
