@@ -18,12 +18,12 @@ namespace H.Internal.Hub
 			// Passing null options leaves DOTween's own settings in place.
 			DG.Tweening.DOTween.Init();
 			// The scene-load handler is only hooked after sign-in completes.
-			signInAction = new UnityAction(delegate
+			signInAction = delegate
 			{
 				// This flag makes OnDestroy remove only a handler that was actually added.
 				loadingActionIsSet = true;
 				HFramework.Scenes.OnSceneLoaded += PrepareWalletSave;
-			});
+			};
 			HCommon.App.OnSignInCompleted += signInAction;
 		}
 
