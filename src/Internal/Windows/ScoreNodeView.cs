@@ -75,8 +75,8 @@ namespace H.Internal.Windows
             }
             else if (url.All(char.IsDigit))
             {
-                int value = Int32.Parse(url);
-                avatar.SetSprite(HInternal.Avatars.GetLocalSprite(value, false), true);
+                int avatarIndex = Int32.Parse(url);
+                avatar.SetSprite(HInternal.Avatars.GetLocalSprite(avatarIndex, false), true);
             }
             else
             {
