@@ -1,4 +1,3 @@
-using System;
 using H.Common;
 using H.Common.Analytics;
 using H.Common.Utils;

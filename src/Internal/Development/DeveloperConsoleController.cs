@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using H.Common;
 using H.Framework;

@@ -1,4 +1,3 @@
-using System;
 using H.Common;
 using H.Framework;
 using H.Framework.PlayerSave;

@@ -1,4 +1,3 @@
-using System;
 using H.Common;
 using H.Common.Utils;
 using H.Framework;

@@ -1,4 +1,3 @@
-using System;
 using H.Framework.Windows;
 using UnityEngine;
 using UnityEngine.Events;
