@@ -1,4 +1,3 @@
-using System;
 using H.Common;
 using H.Common.Analytics;
 using H.Common.Utils;
@@ -330,12 +329,11 @@ namespace H.Internal
             {
                 // A fresh ScriptableObject is created on every call as the fallback value; IDType
                 // is marked offline so data that was never saved can be told apart.
-                var prototype = (ScriptableObject.CreateInstance<StatisticsSaveData>());
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.idType = AnalyticsConst.VALUE_OFFLINE_ID;
                 var path = HCommon.Save.PathToCurrentProfileStatistics();
                 
-                var data = Framework.HFramework.PlayerSave.GetSaveLocal(path, prototype);
-                return data;
+                return Framework.HFramework.PlayerSave.GetSaveLocal(path, prototype);
             }
             
             /// <summary>
@@ -344,7 +342,7 @@ namespace H.Internal
             /// <returns>Statistic save data</returns>
             public static StatisticsSaveData GetCurrGameStatisticsSave()
             {
-                var prototype = ((ScriptableObject.CreateInstance<StatisticsSaveData>()));
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.IsGame = true;
                 // Without a user or a game config no path can be built, so the default
                 // game-flagged prototype is returned.
@@ -365,7 +363,7 @@ namespace H.Internal
 
             public static StatisticsSaveData GetGameStatisticsSave(string gameName)
             {
-                var prototype = ((ScriptableObject.CreateInstance<StatisticsSaveData>()));
+                var prototype = ScriptableObject.CreateInstance<StatisticsSaveData>();
                 prototype.IsGame = true;
                 if (Framework.HFramework.Auth.CurrentUser == null)
                 {
@@ -529,9 +527,9 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    // Delegate.Combine appends action; adding it twice makes it run twice, and
+                    // += appends action; adding it twice makes it run twice, and
                     // each Remove takes off one copy.
-                    windowParent.OnMovingToForeground = (UnityAction)Delegate.Combine(windowParent.OnMovingToForeground, action);
+                    windowParent.OnMovingToForeground += action;
                 }
             }
 
@@ -540,7 +538,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToForeground = (UnityAction)Delegate.Remove(windowParent.OnMovingToForeground, action);
+                    windowParent.OnMovingToForeground -= action;
                 }
             }
 
@@ -549,7 +547,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToBackground = (UnityAction)Delegate.Combine(windowParent.OnMovingToBackground, action);
+                    windowParent.OnMovingToBackground += action;
                 }
             }
 
@@ -558,7 +556,7 @@ namespace H.Internal
                 Window windowParent = GetParentWindow(gameObject);
                 if (windowParent != null)
                 {
-                    windowParent.OnMovingToBackground = (UnityAction)Delegate.Remove(windowParent.OnMovingToBackground, action);
+                    windowParent.OnMovingToBackground -= action;
                 }
             }
 
@@ -586,7 +584,7 @@ namespace H.Internal
             /// <returns>Returns specified window</returns>
             public static Window GetWindow<T>() where T : Window
             {
-                return (Window)Framework.HFramework.Windows.GetWindow<T>();
+                return Framework.HFramework.Windows.GetWindow<T>();
             }
 
             public static int GetWindowsCount()

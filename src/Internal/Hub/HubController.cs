@@ -1,4 +1,3 @@
-using System;
 using H.Common;
 using H.Framework;
 using H.Framework.PlayerSave;
@@ -16,15 +15,15 @@ namespace H.Internal.Hub
 		private void Start()
 		{
 			// Passing null options leaves DOTween's own settings in place.
-			DG.Tweening.DOTween.Init(default(bool?), default(bool?), default(DG.Tweening.LogBehaviour?));
+			DG.Tweening.DOTween.Init();
 			// The scene-load handler is only hooked after sign-in completes.
-			signInAction = new UnityAction(delegate
+			signInAction = delegate
 			{
 				// This flag makes OnDestroy remove only a handler that was actually added.
 				loadingActionIsSet = true;
-				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Combine(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
-			});
-			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Combine(HCommon.App.OnSignInCompleted, signInAction);
+				HFramework.Scenes.OnSceneLoaded += PrepareWalletSave;
+			};
+			HCommon.App.OnSignInCompleted += signInAction;
 		}
 
 		private void PrepareWalletSave(string sceneName)
@@ -33,10 +32,10 @@ namespace H.Internal.Hub
 
 		private void OnDestroy()
 		{
-			HCommon.App.OnSignInCompleted = (UnityAction)Delegate.Remove(HCommon.App.OnSignInCompleted, signInAction);
+			HCommon.App.OnSignInCompleted -= signInAction;
 			if (!GameController.IsQuitting && loadingActionIsSet)
 			{
-				HFramework.Scenes.OnSceneLoaded = (UnityAction<string>)Delegate.Remove(HFramework.Scenes.OnSceneLoaded, new UnityAction<string>(PrepareWalletSave));
+				HFramework.Scenes.OnSceneLoaded -= PrepareWalletSave;
 			}
 		}
 	}
