@@ -71,7 +71,7 @@ namespace H.Common
             // shown opens no duplicate prompt.
             if (HFramework.Windows.GetWindow<WindowInfo>() == null)
             {
-                HCommon.Analytics.LogCustomEvent(new CustomEventData("game_exit_displayed", AnalyticsConst.VALUE_MENU,
+                HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.GAME_EXIT_DISPLAYED, AnalyticsConst.VALUE_MENU,
                         AnalyticsConst.VALUE_EXIT, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
 
                 // ExitWindow is the decline callback and QuitGame the confirm one; the wording
@@ -86,7 +86,7 @@ namespace H.Common
 
         private void ExitWindow()
         {
-            HCommon.Analytics.LogCustomEvent(new CustomEventData("game_exit_no", AnalyticsConst.VALUE_MENU,
+            HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.GAME_EXIT_NO, AnalyticsConst.VALUE_MENU,
                     AnalyticsConst.VALUE_EXIT, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
         }
 
@@ -98,7 +98,7 @@ namespace H.Common
         {
             if (HCommon.App.IsInGameScene())
             {
-                HCommon.Analytics.LogCustomEvent(new CustomEventData("game_exit_yes", AnalyticsConst.VALUE_MENU,
+                HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.GAME_EXIT_YES, AnalyticsConst.VALUE_MENU,
                         AnalyticsConst.VALUE_EXIT, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
 
                 HCommon.Game.QuitGame();
@@ -108,7 +108,7 @@ namespace H.Common
             // AppEnd listeners run before the exit event is logged and the half second delay
             // starts.
             AppEnd();
-            HCommon.Analytics.LogCustomEvent(new CustomEventData("game_exit_yes", AnalyticsConst.VALUE_MENU,
+            HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.GAME_EXIT_YES, AnalyticsConst.VALUE_MENU,
                         AnalyticsConst.VALUE_EXIT, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
             StartCoroutine(QuitApp());
         }

@@ -239,7 +239,7 @@ namespace H.Common
         public void ContinueGame()
         {
             // analytics event for tracking game continue
-            string eventName = "game_continued";
+            string eventName = AnalyticsEventConst.GAME_CONTINUED;
             string category = Common.Analytics.AnalyticsConst.VALUE_GAMEPLAY;
             Dictionary<string, object> eventValues = new Dictionary<string, object>();
             // The continue event records the score shown on screen at the moment of continuing.

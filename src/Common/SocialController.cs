@@ -150,7 +150,7 @@ namespace H.Common
             string param_val = age;
             Dictionary<string, object> parameters = new Dictionary<string, object> { { AnalyticsConst.PARAM_AGE_RANGE, param_val } };
             // The combined flags send one event to HBI, Firebase and AppsFlyer.
-            HCommon.Analytics.LogCustomEvent(new CustomEventData("fb_connect_age_range", AnalyticsConst.VALUE_MENU,
+            HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.FB_CONNECT_AGE_RANGE, AnalyticsConst.VALUE_MENU,
                                                                             AnalyticsConst.VALUE_OPTIONS, AnalyticsConst.VALUE_FACEBOOK,
                                                                             parameters, AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer));
         }
