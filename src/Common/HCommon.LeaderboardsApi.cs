@@ -70,13 +70,13 @@ namespace H.Common
 				string gameName = Config.GetGameConfig().GameName;
 				// "normal" and "global" must match the values used by SetScore to read the same
 				// board.
-				string leaderboardName = "normal";
-				string leaderboardMode = "global";
-				// The user id is passed as the userName argument.
-				string userName = HFramework.Auth.CurrentUser.UId;
+				string mode = "normal";
+				string leaderboard = "global";
+				// The user id is passed as the uid argument.
+				string userId = HFramework.Auth.CurrentUser.UId;
 
 				// The result arrives later through OnBestScoreFetched, not as a return value.
-				HFramework.Leaderboards.GetBestScore(gameName, leaderboardName, leaderboardMode, userName);
+				HFramework.Leaderboards.GetBestScore(gameName, mode, leaderboard, userId);
 			}
 
 			/// <summary>
@@ -86,13 +86,13 @@ namespace H.Common
 			{
 				// Uses the current game name, so call SetupGameConfig first.
 				string gameName = Config.GetGameConfig().GameName;
-				string leaderboardName = "normal";
-				string leaderboardMode = "global";
+				string mode = "normal";
+				string leaderboard = "global";
 				// At most 100 entries are asked for.
-				int visibleRange = 100;
+				int entriesLimit = 100;
 
 				// The result arrives through OnLeaderboardFetched.
-				HFramework.Leaderboards.GetLeaderboard(gameName, leaderboardName, leaderboardMode, visibleRange);
+				HFramework.Leaderboards.GetLeaderboard(gameName, mode, leaderboard, entriesLimit);
 			}
 
 			/// <summary>
