@@ -46,7 +46,7 @@ namespace H.Common
 				string gameName = Config.GetGameConfig().GameName;
 				// Always writes to the "normal" board in "global" mode; FetchBestScore and
 				// FetchLeaderboards read the same pair.
-				HFramework.Leaderboards.SetScore(gameName, score, "normal", "global");
+				HFramework.Leaderboards.SetScore(gameName, score, LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD);
 			}
 
 			/// <summary>
@@ -57,7 +57,7 @@ namespace H.Common
 			public static void SetScore(long score, string gameName)
 			{
 				// Same board and mode as SetScoreDefault, for a game named by the caller.
-				HFramework.Leaderboards.SetScore(gameName, score, "normal", "global");
+				HFramework.Leaderboards.SetScore(gameName, score, LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD);
 			}
 
 			/// <summary>
@@ -70,8 +70,8 @@ namespace H.Common
 				string gameName = Config.GetGameConfig().GameName;
 				// "normal" and "global" must match the values used by SetScore to read the same
 				// board.
-				string mode = "normal";
-				string leaderboard = "global";
+				string mode = LeaderboardConsts.DEFAULT_MODE;
+				string leaderboard = LeaderboardConsts.DEFAULT_LEADERBOARD;
 				// The user id is passed as the uid argument.
 				string userId = HFramework.Auth.CurrentUser.UId;
 
@@ -86,8 +86,8 @@ namespace H.Common
 			{
 				// Uses the current game name, so call SetupGameConfig first.
 				string gameName = Config.GetGameConfig().GameName;
-				string mode = "normal";
-				string leaderboard = "global";
+				string mode = LeaderboardConsts.DEFAULT_MODE;
+				string leaderboard = LeaderboardConsts.DEFAULT_LEADERBOARD;
 				// At most 100 entries are asked for.
 				int entriesLimit = 100;
 
