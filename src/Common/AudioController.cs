@@ -135,9 +135,9 @@ namespace H.Common
         }
 
         // turn on/off audio component
-        public void TurnAudioComponent(AudioToggleMode mode, bool val)
+        public void TurnAudioComponent(AudioToggleMode mode, bool isEnabled)
         {
-            HFramework.Audio.SetEnabled(mode, val);
+            HFramework.Audio.SetEnabled(mode, isEnabled);
         }
 
         public AudioMixerGroup GetSfxMixer()

@@ -100,30 +100,30 @@ namespace H.Common
             /// <summary>
             /// Turns music on or off.
             /// </summary>
-            /// <param name="mode">True/False one is on or off</param>
-            public static void TurnMusic(bool mode)
+            /// <param name="isEnabled">True/False one is on or off</param>
+            public static void TurnMusic(bool isEnabled)
             {
                 // Only the music channel is toggled; SFX keeps its state.
-                AudioController.TurnAudioComponent(AudioToggleMode.Music, mode);
+                AudioController.TurnAudioComponent(AudioToggleMode.Music, isEnabled);
             }
 
             /// <summary>
             /// Turns SFX on or off.
             /// </summary>
-            /// <param name="mode">True/False one is on or off</param>
-            public static void TurnSFX(bool mode)
+            /// <param name="isEnabled">True/False one is on or off</param>
+            public static void TurnSFX(bool isEnabled)
             {
-                AudioController.TurnAudioComponent(AudioToggleMode.SFX, mode);
+                AudioController.TurnAudioComponent(AudioToggleMode.SFX, isEnabled);
             }
 
             /// <summary>
             /// Turns both music and SFX on or off.
             /// </summary>
-            /// <param name="mode">True/False one is on or off</param>
-            public static void TurnAudio(bool mode)
+            /// <param name="isEnabled">True/False one is on or off</param>
+            public static void TurnAudio(bool isEnabled)
             {
                 // Both toggles the music and SFX channels together in one call.
-                AudioController.TurnAudioComponent(AudioToggleMode.Both, mode);
+                AudioController.TurnAudioComponent(AudioToggleMode.Both, isEnabled);
             }
 
             /// <summary>

@@ -36,7 +36,7 @@ namespace H.Common
         /// <summary>
         /// AudioToggleMode.Both addresses SFX and music together.
         /// </summary>
-        void TurnAudioComponent(AudioToggleMode mode, bool val);
+        void TurnAudioComponent(AudioToggleMode mode, bool isEnabled);
         bool GetAudioComponent(AudioToggleMode mode);
         AudioMixerGroup GetSfxMixer();
         AudioMixerGroup GetMusicMixer();
