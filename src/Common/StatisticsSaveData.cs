@@ -59,9 +59,9 @@ namespace H.Common
         /// </summary>
         public void AddEventParam(string paramName, int paramValue)
         {
-            int containsParam = HasEventParam(paramName);
-            if (containsParam != -1)
-                eventParams[containsParam] = new StatisticsEventParam(paramName, paramValue);
+            int paramIndex = IndexOfEventParam(paramName);
+            if (paramIndex != -1)
+                eventParams[paramIndex] = new StatisticsEventParam(paramName, paramValue);
             else
                 eventParams.Add(new StatisticsEventParam(paramName, paramValue));
             SaveLocally();
@@ -72,9 +72,9 @@ namespace H.Common
         /// </summary>
         public void IncrementEventParam(string paramName)
         {
-            int containsParam = HasEventParam(paramName);
-            if (containsParam != -1)
-                eventParams[containsParam] = new StatisticsEventParam(paramName, eventParams[containsParam].paramValue + 1);
+            int paramIndex = IndexOfEventParam(paramName);
+            if (paramIndex != -1)
+                eventParams[paramIndex] = new StatisticsEventParam(paramName, eventParams[paramIndex].paramValue + 1);
             else
                 eventParams.Add(new StatisticsEventParam(paramName, 1));
             SaveLocally();
@@ -86,11 +86,11 @@ namespace H.Common
         /// </summary>
         public object GetParamIfExist(string paramName)
         {
-            int containsParam = HasEventParam(paramName);
-            return containsParam != -1 ? (object)eventParams[containsParam].paramValue : null;
+            int paramIndex = IndexOfEventParam(paramName);
+            return paramIndex != -1 ? (object)eventParams[paramIndex].paramValue : null;
         }
 
-        private int HasEventParam(string paramName)
+        private int IndexOfEventParam(string paramName)
         {
             for (int i = 0; i < eventParams.Count; i++)
                 if (eventParams[i].paramName == paramName)
