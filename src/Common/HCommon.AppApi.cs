@@ -23,7 +23,7 @@ namespace H.Common
             /// Guards against subscribing OnSignInComplete to Game.OnSignIn more than once, which
             /// would raise OnSignInCompleted several times per sign-in.
             /// </summary>
-            private static bool callbacks = false;
+            private static bool handlersAttached = false;
 
             /// <summary>
             /// Every access runs PrepareAppController, so reading any App callback can create the
@@ -145,7 +145,7 @@ namespace H.Common
 
                 // Attaching here, not in a static constructor, means the sign-in hook exists only
                 // after the first App access.
-                if (!callbacks)
+                if (!handlersAttached)
                     AttachActionHandlers();
             }
 
@@ -154,7 +154,7 @@ namespace H.Common
                 // Subscribing touches Game.OnSignIn, which in turn initialises the game
                 // controller.
                 Game.OnSignIn += OnSignInComplete;
-                callbacks = true;
+                handlersAttached = true;
             }
 
             private static void OnSignInComplete()
