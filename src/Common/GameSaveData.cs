@@ -68,12 +68,12 @@ namespace H.Common
         /// </summary>
         public override void MergeSave(AbstractSaveData mergeWith)
         {
-            GameSaveData localSave = (mergeWith as GameSaveData);
-            if (localSave != null)
+            GameSaveData otherSave = mergeWith as GameSaveData;
+            if (otherSave != null)
             {
-                bestScore = Math.Max(bestScore, localSave.GetBestScore());
-                rank = Math.Max(rank, localSave.rank);
-                gamesPlayed = Math.Max(gamesPlayed, localSave.gamesPlayed);
+                bestScore = Math.Max(bestScore, otherSave.GetBestScore());
+                rank = Math.Max(rank, otherSave.rank);
+                gamesPlayed = Math.Max(gamesPlayed, otherSave.gamesPlayed);
             }
         }
 
