@@ -64,8 +64,7 @@ namespace H.Common
                 if (HFramework.Windows.GetWindow<WindowPause>() == null)
                 {
                     // false and -1f are passed to OpenPauseWindow.
-                    Window newWindow = HFramework.Windows.OpenPauseWindow(false, -1f);
-                    return newWindow;
+                    return HFramework.Windows.OpenPauseWindow(false, -1f);
                 }
 
                 // An existing pause window is reused.

@@ -147,8 +147,7 @@ namespace H.Common
             if(min_age >= 18) age = YOUNG_ADULT;
             if(min_age >= 21) age = ADULT;
 
-            string param_val = age;
-            Dictionary<string, object> parameters = new Dictionary<string, object> { { AnalyticsConst.PARAM_AGE_RANGE, param_val } };
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { AnalyticsConst.PARAM_AGE_RANGE, age } };
             // The combined flags send one event to HBI, Firebase and AppsFlyer.
             HCommon.Analytics.LogCustomEvent(new CustomEventData(AnalyticsEventConst.FB_CONNECT_AGE_RANGE, AnalyticsConst.VALUE_MENU,
                                                                             AnalyticsConst.VALUE_OPTIONS, AnalyticsConst.VALUE_FACEBOOK,
