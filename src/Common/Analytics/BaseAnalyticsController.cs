@@ -26,8 +26,8 @@ namespace H.Common.Analytics
         /// </summary>
         protected void CheckForOtherInstances<T>() where T : MonoBehaviour
         {
-            T[] otherAMs = FindObjectsOfType<T>();
-            if (otherAMs.Length > 1)
+            T[] instances = FindObjectsOfType<T>();
+            if (instances.Length > 1)
             {
                 Destroy(gameObject);
             }
@@ -185,13 +185,13 @@ namespace H.Common.Analytics
 
         private static int GetSessionCount()
         {
-            var res = 0;
+            var sessionCount = 0;
             if (PlayerPrefs.HasKey(SESSION_COUNT))
             {
-                res = PlayerPrefs.GetInt(SESSION_COUNT);
+                sessionCount = PlayerPrefs.GetInt(SESSION_COUNT);
             }
 
-            return res;
+            return sessionCount;
         }
 
         protected virtual void OnGameStarted()
