@@ -13,8 +13,8 @@ namespace H.Common
         {
             bool isAppInstalled = false;
 
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject globalPackageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 
             AndroidJavaObject launchIntent = null;
@@ -32,7 +32,7 @@ namespace H.Common
 
             // Java references are released on both paths; launchIntent is null when the app is
             // missing.
-            jc.Dispose(); currentActivity.Dispose(); globalPackageManager.Dispose(); if (launchIntent != null) launchIntent.Dispose();
+            unityPlayerClass.Dispose(); currentActivity.Dispose(); globalPackageManager.Dispose(); if (launchIntent != null) launchIntent.Dispose();
         }
     }   
 }
