@@ -68,12 +68,12 @@ namespace H.Common
                 }
 
                 // An existing pause window is reused.
-                WindowPause lastWindow = HFramework.Windows.GetWindow<WindowPause>();
+                WindowPause pauseWindow = HFramework.Windows.GetWindow<WindowPause>();
                 // Prepares the existing pause window again before it is returned.
-                lastWindow.PreparePauseWindow();
+                pauseWindow.PreparePauseWindow();
 
                 // The reused window.
-                return lastWindow;
+                return pauseWindow;
             }
 
             /// <summary>
