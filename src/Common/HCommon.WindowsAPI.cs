@@ -64,17 +64,16 @@ namespace H.Common
                 if (HFramework.Windows.GetWindow<WindowPause>() == null)
                 {
                     // false and -1f are passed to OpenPauseWindow.
-                    Window newWindow = HFramework.Windows.OpenPauseWindow(false, -1f);
-                    return newWindow;
+                    return HFramework.Windows.OpenPauseWindow(false, -1f);
                 }
 
                 // An existing pause window is reused.
-                WindowPause lastWindow = HFramework.Windows.GetWindow<WindowPause>();
+                WindowPause pauseWindow = HFramework.Windows.GetWindow<WindowPause>();
                 // Prepares the existing pause window again before it is returned.
-                lastWindow.PreparePauseWindow();
+                pauseWindow.PreparePauseWindow();
 
                 // The reused window.
-                return lastWindow;
+                return pauseWindow;
             }
 
             /// <summary>
