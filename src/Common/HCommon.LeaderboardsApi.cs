@@ -44,7 +44,7 @@ namespace H.Common
 			{
 				// Needs a current game config; GameName comes from whatever SetupGameConfig set.
 				string gameName = Config.GetGameConfig().GameName;
-				// Always writes to the "normal" board in "global" mode; FetchBestScore and
+				// Always writes to the "global" board in "normal" mode; FetchBestScore and
 				// FetchLeaderboards read the same pair.
 				HFramework.Leaderboards.SetScore(gameName, score, LeaderboardConsts.DEFAULT_MODE, LeaderboardConsts.DEFAULT_LEADERBOARD);
 			}
