@@ -89,7 +89,7 @@ namespace H.Common
 				string mode = LeaderboardConsts.DEFAULT_MODE;
 				string leaderboard = LeaderboardConsts.DEFAULT_LEADERBOARD;
 				// At most 100 entries are asked for.
-				int entriesLimit = 100;
+				int entriesLimit = LeaderboardConsts.DEFAULT_ENTRIES_LIMIT;
 
 				// The result arrives through OnLeaderboardFetched.
 				HFramework.Leaderboards.GetLeaderboard(gameName, mode, leaderboard, entriesLimit);
